@@ -49,7 +49,9 @@ public partial class VideoPlayer : Form
     public enum PLAYER_MODE : int
     {
         WMP = 0,
-        DSP = 1
+        DSP = 1,
+        VLC = 2,
+        STANDBY = 3
     }
 
     /// <summary>

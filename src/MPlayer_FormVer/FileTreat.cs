@@ -154,8 +154,8 @@ namespace MPlayer_FormVer
             string sDir = Path.GetFullPath(sourcDir_);
             string dDir = Path.GetFullPath(destiDir_);
 
-            if (sDir.Last() != '\\') { sDir += @"\"; }
-            if (dDir.Last() != '\\') { dDir += @"\"; }
+            if (sDir.Last() != Path.DirectorySeparatorChar) { sDir += Path.DirectorySeparatorChar; }
+            if (dDir.Last() != Path.DirectorySeparatorChar) { dDir += Path.DirectorySeparatorChar; }
 
             return path.Replace(sDir, dDir);
         }

@@ -217,6 +217,8 @@ namespace MPlayer_FormVer
             picWindow = new PictureWindow();
             AttachPictureboxToWindow(false);
             carinfoMenuItem.Visible = false;
+            DragEnter += new DragEventHandler(Panel_DragEnter);
+            DragDrop += new DragEventHandler(Panel_DragDrop);
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(CurrentDomain_UnhandledException);
             Log.Write("Construction done");
         }
@@ -244,7 +246,10 @@ namespace MPlayer_FormVer
             int num;
             if (StrParse.TryInt32(value, out num))
             {
-                playlistWindow.PlayItem(num, PlayListWindow.PLAY_TARGET.FILE);
+                // マーカー番号は全ファイル(イベント含む)の通し番号なのでパスで探す
+                int fileIndex = playlistWindow.FilePaths.IndexOf(startFileDatas[num].Path);
+                if (fileIndex >= 0) playlistWindow.PlayItem(fileIndex, PlayListWindow.PLAY_TARGET.FILE);
+                else playlistWindow.PlayItem(playlistWindow.EventPaths.IndexOf(startFileDatas[num].Path), PlayListWindow.PLAY_TARGET.EVENT);
             }
         }
         public void OnPictureMarkerClick(string value)

@@ -7,15 +7,12 @@ using System.Security.AccessControl;
 using System.Security.Principal;
 using System.Threading;
 using System.Runtime.InteropServices;
-using DirectShowLib;
 using Ionic.Zip;
 using System.Drawing;
 using System.Globalization;
 using System.Diagnostics;
 using System.Runtime.ExceptionServices;
 using System.Security.Permissions;
-using WMPLib;
-using AxWMPLib;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Web;
 using System.Linq;
@@ -23,12 +20,10 @@ using System.Runtime.Serialization.Json;
 using MPlayer_FormVer.DataClass;
 using MPlayer_FormVer.ChildForms;
 using Microsoft.VisualBasic;
-using BondTech.HTML;
 using System.ServiceProcess;
 
 namespace MPlayer_FormVer
 {
-    [ComVisible(true)]
     public partial class MainForm : Form, IMessageFilter
     {
         /// <summary>
@@ -712,7 +707,7 @@ namespace MPlayer_FormVer
                 base.WndProc(ref m);
             }
 
-            if (m.Msg == WM_SHNOTIFY)
+            if (m.Msg == (int)WM.WM_SHNOTIFY)
             {
                 SHCNE s = (SHCNE)(int)m.LParam;
                 switch (s)
@@ -789,7 +784,7 @@ namespace MPlayer_FormVer
             shCNE.PIdl = System.IntPtr.Zero;
             shCNE.Recursively = true;
 
-            return SHChangeNotifyRegister(this.Handle, SHCNF.SHCNF_TYPE, SHCNE.SHCNE_MEDIAREMOVED | SHCNE.SHCNE_MEDIAINSERTED | SHCNE.SHCNE_DRIVEREMOVED | SHCNE.SHCNE_DRIVEADD, WM_SHNOTIFY, 1, ref shCNE);
+            return SHChangeNotifyRegister(this.Handle, SHCNF.SHCNF_TYPE, SHCNE.SHCNE_MEDIAREMOVED | SHCNE.SHCNE_MEDIAINSERTED | SHCNE.SHCNE_DRIVEREMOVED | SHCNE.SHCNE_DRIVEADD, (uint)WM.WM_SHNOTIFY, 1, ref shCNE);
         }
 
         private int ReturnComboboxIndex(ComboBox cmb, string searchParam)
@@ -894,7 +889,7 @@ namespace MPlayer_FormVer
         {
             switch (this.player.PlayState)
             {
-                case VideoPlayer.PLAYSTATE.FINISHED:
+                case VideoPlayer.PLAYSTATE.STOPPED:
                 case VideoPlayer.PLAYSTATE.PAUSED:
                     player.Play();
                     break;

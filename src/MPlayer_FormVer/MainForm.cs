@@ -1,20 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
+using System.Globalization;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using WMPLib;
 using MPlayer_FormVer.ChildForms;
-using MPlayer_FormVer.File_Classes;
 using MPlayer_FormVer.DataClass;
-using MPlayer_FormVer.UserControlEx;
+using MPlayer_FormVer.DataProcessing;
 using Ionic.Zip;
 using System.Drawing.Imaging;
-using XmlParser;
 
 namespace MPlayer_FormVer
 {
@@ -142,7 +141,7 @@ namespace MPlayer_FormVer
         private ZoomWindow zWindow;
         private PictureWindow picWindow;
         // 画面モードの列挙型。これに則って画面を表示する
-        private ScreenState screenState = ScreenState.Normal;
+        private ScreenState screenState = ScreenState.ALL;
         // 動画の再生時間。1秒未満の場合は0
         private double mediaLength;
         // 起動中にDrivesDetectを行ったフォルダ
@@ -191,58 +190,6 @@ namespace MPlayer_FormVer
             [MarshalAs(UnmanagedType.LPTStr)] StringBuilder remoteName,
             ref int length);
 
-
-        [StructLayout(LayoutKind.Sequential)]
-        struct SHChangeNotifyEntry
-        {
-            public IntPtr pIdl;
-            [MarshalAs(UnmanagedType.Bool)]
-            public bool Recursively;
-        }
-
-        [Flags]
-        private enum SHCNF
-        {
-            IDLIST = 0x0000,
-            PATHA = 0x0001,
-            PRINTERA = 0x0002,
-            DWORD = 0x0003,
-            PATHW = 0x0005,
-            PRINTERW = 0x0006,
-            TYPE = 0x00FF,
-            FLUSH = 0x1000,
-            FLUSHNOWAIT = 0x2000,
-            NOTIFYRECURSIVE = 0x10000
-        }
-
-        [Flags]
-        private enum SHCNE
-        {
-            RENAMEITEM = 0x00000001,
-            CREATE = 0x00000002,
-            DELETE = 0x00000004,
-            MKDIR = 0x00000008,
-            RMDIR = 0x00000010,
-            MEDIAINSERTED = 0x00000020,
-            MEDIAREMOVED = 0x00000040,
-            DRIVEREMOVED = 0x00000080,
-            DRIVEADD = 0x00000100,
-            NETSHARE = 0x00000200,
-            NETUNSHARE = 0x00000400,
-            ATTRIBUTES = 0x00000800,
-            UPDATEDIR = 0x00001000,
-            UPDATEITEM = 0x00002000,
-            SERVERDISCONNECT = 0x00004000,
-            UPDATEIMAGE = 0x00008000,
-            DRIVEADDGUI = 0x00010000,
-            RENAMEFOLDER = 0x00020000,
-            FREESPACE = 0x00040000,
-            ASSOCCHANGED = 0x08000000,
-            DISKEVENTS = 0x0002381F,
-            GLOBALEVENTS = 0x0C0581E0,
-            ALLEVENTS = 0x7FFFFFFF,
-            INTERRUPT = unchecked((int)0x80000000)
-        }
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         private static extern uint SHChangeNotifyRegister(
@@ -321,7 +268,7 @@ namespace MPlayer_FormVer
         {
             DeleteExtraThumbs();
             // 設定ファイルの保存
-            XmlParser.XmlParser xmlParser = new XmlParser.XmlParser();
+            XmlParser xmlParser = new XmlParser();
             xmlParser.WriteXml(this.Settings);
             // ウィンドウを閉じる
             foreach (Form f in OwnedForms)
@@ -400,6 +347,10 @@ namespace MPlayer_FormVer
 
         private void MainForm_Move_or_Resize(object sender, EventArgs e)
         {
+            if (WindowState != FormWindowState.Minimized)
+            {
+                windowState = WindowState;
+            }
         }
 
         private void Panel_LeftRegion_Resize(object sender, EventArgs e)
@@ -420,6 +371,8 @@ namespace MPlayer_FormVer
 
         private void MediaErrorOccured(object sender, EventArgs e)
         {
+            Log.Write("MediaErrorOccured {0}", player.FilePath);
+            label_PlayState.Text = Properties.Resources.STRING_ACCESS_ERROR + " " + Path.GetFileName(player.FilePath);
         }
 
         //----------------------------------------------------------------------
@@ -432,6 +385,252 @@ namespace MPlayer_FormVer
             {
                 LoadWaitingActivate = true;
             }
+        }
+
+        //----------------------------------------------------------------------
+        // フォルダ読み込み・データ表示
+        //----------------------------------------------------------------------
+        public void RefreshPlayList(string path)
+        {
+            StartLoadWaiting();
+            try
+            {
+                player.Stop();
+                playlistWindow.StopThumb();
+                baseFolder = path;
+                // レコーダーの時計設定 (SYSTEM/settings.old → settings.bin)
+                SettingRead settingRead = new SettingRead();
+                isFileUtc = !string.IsNullOrEmpty(path) && settingRead.Read(path) == SettingRead.ReadResult.READ_OK
+                    && settingRead.TimeZone != ConstC.INVALID_TIMEZONE_VALUE;
+                if (isFileUtc)
+                {
+                    timeZone = settingRead.TimeZone;
+                    dst = settingRead.Dst;
+                }
+                LoadWaitingSaveMsg = Properties.Resources.STRING_LOAD_VIDEO_FILE_COLLECT + " {0}／{1}";
+                videoLists = fileTreat.GetFileDictionary(path, FileTreat.LIST_TARGET.VIDEO);
+                LoadWaitingSaveMsg = Properties.Resources.STRING_LOAD_PICTURE_FILE_COLLECT + " {0}／{1}";
+                pictureLists = fileTreat.GetFileDictionary(path, FileTreat.LIST_TARGET.PICTURE);
+                fileTreat.AddPlayList(ref player, ref videoLists);
+                dataCreate.GetDatasFromAllCed(ref videoLists, out initLocationDatas, out eventDatas, out startFileDatas);
+                playlistWindow.LoadFiles(videoLists);
+                playlistWindow.LoadEvents(eventDatas);
+                playlistWindow.LoadPictures(pictureLists);
+                previousFilePath = string.Empty;
+                GettDataOfCurrentCED(string.Empty);
+                if ((mapWindow != null) && !mapWindow.IsDisposed)
+                {
+                    LoadPage(-1);
+                }
+            }
+            finally
+            {
+                StopLoadWaiting();
+            }
+        }
+
+        private void ShowFolderDialog()
+        {
+            folderDialog.SelectedPath = baseFolder ?? string.Empty;
+            if (folderDialog.ShowDialog(this) != DialogResult.OK) return;
+            string path = folderDialog.SelectedPath;
+            if (Path.GetFileName(path) == "DCIM")
+            {
+                path = Path.GetDirectoryName(path);
+            }
+            RefreshPlayList(path);
+        }
+
+        public DCFInfo GetVideoDCFInfo(string path)
+        {
+            DCFInfo info;
+            if (videoLists.TryGetValue(path, out info) || pictureLists.TryGetValue(path, out info))
+            {
+                return info;
+            }
+            return new DCFInfo(path);
+        }
+
+        // 再生中ファイルの位置・チャート・ADASデータ
+        private void GettDataOfCurrentCED(string path)
+        {
+            locationData = new LocationData[0];
+            chartData = new ChartData[0];
+            adasData = new ADASData[0];
+            chartDataList = new List<ChartDataSet>();
+            if (!string.IsNullOrEmpty(path) && videoLists.ContainsKey(path))
+            {
+                List<LocationDataSet> routes, locs;
+                List<ADASDataSet> adas;
+                List<EventData> evs;
+                dataCreate.GetDatasFromDCFInfo(path, ref videoLists, out routes, out locs, out chartDataList, out adas, out evs);
+                locationData = locs.First().Datas.ToArray();
+                chartData = dataCreate.RebuildChartDatas(chartDataList.First().Datas).ToArray();
+                adasData = adas.First().Datas.ToArray();
+            }
+            trackBarPlayPosition.AdasHappen = adasData;
+            ClearChart();
+            DrawChart(chartData);
+            SetLabelInfo(chartData.Length > 0 ? chartData[0] : new ChartData());
+            DrawSpeedMeter(chartData.Length > 0 ? chartData[0].Speed : 0);
+        }
+
+        private void ClearChart()
+        {
+            for (int i = 0; i < chartAccel.Series.Count; i++)
+            {
+                chartAccel.Series[i].Points.Clear();
+            }
+            lineOnChart.Visible = false;
+        }
+
+        // 0-2:G X/Y/Z 3:速度 4-6:ジャイロ X/Y/Z 7-10:車両情報(ブレーキ/バック/ウインカー左右)
+        private void DrawChart(ChartData[] datas)
+        {
+            chartAccel.ChartAreas[0].AxisX.Minimum = chartAccel.ChartAreas[1].AxisX.Minimum = 0;
+            chartAccel.ChartAreas[0].AxisX.Maximum = chartAccel.ChartAreas[1].AxisX.Maximum = Math.Max(datas.Length - 1, 1);
+            for (int i = 0; i < datas.Length; i++)
+            {
+                ChartData d = datas[i];
+                chartAccel.Series[0].Points.AddXY(i, d.XValue);
+                chartAccel.Series[1].Points.AddXY(i, d.YValue);
+                chartAccel.Series[2].Points.AddXY(i, d.ZValue);
+                chartAccel.Series[3].Points.AddXY(i, d.Speed);
+                chartAccel.Series[4].Points.AddXY(i, d.GyroX);
+                chartAccel.Series[5].Points.AddXY(i, d.GyroY);
+                chartAccel.Series[6].Points.AddXY(i, d.GyroZ);
+                if (isCarInfoDisplaying)
+                {
+                    chartAccel.Series[7].Points.AddXY(i, d.InfoBrake != 0 ? 280 : 0, d.InfoBrake != 0 ? 290 : 0);
+                    chartAccel.Series[8].Points.AddXY(i, d.InfoBack != 0 ? 260 : 0, d.InfoBack != 0 ? 270 : 0);
+                    chartAccel.Series[9].Points.AddXY(i, d.InfoBlinkerLeft != 0 ? 290 : 0, d.InfoBlinkerLeft != 0 ? 300 : 0);
+                    chartAccel.Series[10].Points.AddXY(i, d.InfoBlinkerRight != 0 ? 270 : 0, d.InfoBlinkerRight != 0 ? 280 : 0);
+                }
+            }
+        }
+
+        private void SetLabelInfo(ChartData d)
+        {
+            labelGXInfo.Text = string.Format("X:{0:0.00}G", d.XValue);
+            labelGYInfo.Text = string.Format("Y:{0:0.00}G", d.YValue);
+            labelGZInfo.Text = string.Format("Z:{0:0.00}G", d.ZValue);
+            labelSpeedInfo.Text = (d.Speed < 0 ? "--" : d.Speed.ToString("0.0")) + (Settings.SpeedUnit ? Properties.Resources.STRING_SP_MPH : Properties.Resources.STRING_SP_KMH);
+            label3.Text = string.Format("X:{0:0.00}", d.GyroX);
+            label2.Text = string.Format("Y:{0:0.00}", d.GyroY);
+            label1.Text = string.Format("Z:{0:0.00}", d.GyroZ);
+        }
+
+        // 速度計: 0から最大速度までを270度で描く
+        private void DrawSpeedMeter(double speed)
+        {
+            double max = Settings.SpeedUnit ? 120 : 180;
+            float angle = (float)(270 * Math.Min(Math.Max(speed, 0), max) / max - 135);
+            using (Bitmap needle = ImageProcess.RotateBmp(speedNeedleBmp, angle))
+            {
+                Image old = picBoxSpeedMeter.Image;
+                picBoxSpeedMeter.Image = ImageProcess.OverlayBmp(speedMeterBmps[Settings.SpeedUnit ? 1 : 0], new Bitmap[] { needle });
+                if (old != null) old.Dispose();
+            }
+        }
+
+        // 録画時刻 = ファイル日時 + 再生位置
+        private void SetTimeDisplay(int positionMs, double lengthSec)
+        {
+            DCFInfo info;
+            if (lengthSec <= 0 || player.PlayState == VideoPlayer.PLAYSTATE.STOPPED || player.PlayState == VideoPlayer.PLAYSTATE.UNLOAD
+                || player.FilePath == null || !videoLists.TryGetValue(player.FilePath, out info))
+            {
+                labelTimeDisplay.Text = ConstC.TIMECOUNT_NO_MEDIA;
+                return;
+            }
+            labelTimeDisplay.Text = info.FileDate.AddMilliseconds(positionMs).ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        private void MoveLineOnChartPosition(int index)
+        {
+            lineOnChart.Visible = index >= 0;
+            if (index < 0) return;
+            lineOnChart.Left = chartAccel.Left + (int)chartAccel.ChartAreas[0].AxisX.ValueToPixelPosition(index);
+            lineOnChart.BringToFront();
+            if (panelScope.Visible)
+            {
+                picboxScope.Image = ImageProcess.GetScopeImage(chartData, index, scopeMaxValue, picboxScope.Size);
+            }
+        }
+
+        // 車両情報アイコンを動画の上に重ねる
+        private void TransformCarinfoIcon()
+        {
+            foreach (PictureBox pb in new PictureBox[] { picCIBrkOn, picCIBrkOff, picCIBakOn, picCIBakOff, picCIWkLOn, picCIWkLOff, picCIWkROn, picCIWkROff })
+            {
+                pb.BackColor = Color.Transparent;
+                pb.BringToFront();
+            }
+        }
+
+        // Gスコープの範囲 0.5G→1G→2G
+        private void ChangeScopeMaxValue()
+        {
+            scopeMaxValue = scopeMaxValue >= 2.0 ? 0.5 : scopeMaxValue * 2;
+            buttonScale.Text = scopeMaxValue.ToString(CultureInfo.InvariantCulture) + "G";
+            picboxScope.Image = ImageProcess.GetScopeImage(chartData, GetCurrentDataIndex(trackBarPlayPosition.Value, mediaLength, chartData.Length), scopeMaxValue, picboxScope.Size);
+        }
+
+        //----------------------------------------------------------------------
+        // メニュー
+        //----------------------------------------------------------------------
+        private void ExportToKmz()
+        {
+            if (videoLists.Count == 0)
+            {
+                MessageBox.Show(this, Properties.Resources.STRING_ERROR_NO_DATA_LOADED);
+                return;
+            }
+            using (SaveFileDialog dialog = new SaveFileDialog())
+            {
+                dialog.Filter = Properties.Resources.STRING_KMZ_FILTER;
+                dialog.Title = Properties.Resources.STRING_EXPORTTO;
+                if (dialog.ShowDialog(this) != DialogResult.OK) return;
+                bool created = false;
+                StartLoadWaiting();
+                try
+                {
+                    created = new KmlCreate().CreateKml(dialog.FileName, initLocationDatas, eventDatas, Path.GetExtension(dialog.FileName).ToLower() == ".kmz");
+                }
+                catch (Exception ex)
+                {
+                    Log.Write("ExportToKmz {0}", ex);
+                }
+                finally
+                {
+                    StopLoadWaiting();
+                }
+                MessageBox.Show(this, created ? Properties.Resources.STRING_KML_CREATED : Properties.Resources.STRING_ERROR_NO_DATA_LOADED);
+            }
+        }
+
+        private void ShowBackupWindow()
+        {
+            using (var w = new BackupWindow(videoLists, baseFolder))
+            {
+                w.ShowDialog(this);
+            }
+        }
+
+        private bool SetLanguage(string cultureName)
+        {
+            int lcid = new CultureInfo(cultureName, false).LCID;
+            if (lcid == settings.LCID) return false;
+            settings.LCID = lcid;
+            return true;
+        }
+
+        // 設定を保存して再起動 (引数なし: 保存したLCIDを使う)
+        private void RestartApp()
+        {
+            new XmlParser().WriteXml(settings);
+            Process.Start(Application.ExecutablePath);
+            Close();
         }
 
         protected override void Dispose(bool disposing)

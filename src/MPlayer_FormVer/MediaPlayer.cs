@@ -1,17 +1,11 @@
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using AxWMPLib;
 using Timer = System.Windows.Forms.Timer;
-using Utility;
-using MPlayer_FormVer.FormUtility;
-using QuartzTypeLib;
 using System.Threading;
-using NMEAParser;
 using MPlayer_FormVer.DataProcessing;
 using System.Runtime.Serialization.Json;
 using System.Net;
 using System.Security.Cryptography;
-using MPlayer_FormVer.CordSystem;
 using Ionic.Zip;
 using System.Security.Policy;
 

@@ -10,8 +10,6 @@ using System.Threading;
 using System.Windows.Forms;
 using MPlayer_FormVer.DataClass;
 using MPlayer_FormVer.DataProcessing;
-using Utility.GDI;
-using Utility.IO;
 
 namespace MPlayer_FormVer.ChildForms
 {
@@ -1051,6 +1049,11 @@ namespace MPlayer_FormVer.ChildForms
 
         private void DGridFile_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0)
+            {
+                selectedList = "file";
+                showMenu(e);
+            }
             if (e.Button != MouseButtons.Left)
             {
                 return;
@@ -1185,6 +1188,11 @@ namespace MPlayer_FormVer.ChildForms
 
         private void DGridEvent_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (e.Button == MouseButtons.Right && e.RowIndex >= 0)
+            {
+                selectedList = "event";
+                showMenu(e);
+            }
             if (e.Button != MouseButtons.Left)
             {
                 return;

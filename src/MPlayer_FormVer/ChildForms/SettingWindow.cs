@@ -92,8 +92,8 @@ namespace MPlayer_FormVer.ChildForms
             comboTimeZone.Items.Add(Resources.STRING_LHST_D);
             comboTimeZone.Items.Add(Resources.STRING_LHST);
             comboTimeZone.Items.Add(Resources.STRING_AEST_D);
-            comboTimeZone.Items.Add(Resources.STRING_AEST);
             comboTimeZone.Items.Add(Resources.STRING_ACST_D);
+            comboTimeZone.Items.Add(Resources.STRING_AEST);
             comboTimeZone.Items.Add(Resources.STRING_ACST);
             comboTimeZone.Items.Add(Resources.STRING_AWST);
             comboTimeZone.Items.Add(Resources.STRING_JTS);

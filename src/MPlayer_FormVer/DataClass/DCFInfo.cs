@@ -16,6 +16,8 @@ namespace MPlayer_FormVer.DataClass
             FileDate = GetTimeFromFileName(fileName);
             SetDriveInfoFilePath(GetDriveInfoFilePath());
             Set2ndFilePath(Get2ndFilePath());
+            SetHashFilePath(GetHashFilePath());
+            SetHashFile2ndPath(GetHashFile2ndPath());
 
             ThumbPath = Path.Combine( MainForm.Instance.AppFilesPath, "thumbs",  ChildForms.PlayListWindow.CreateThumbFileName(fileName));
         }

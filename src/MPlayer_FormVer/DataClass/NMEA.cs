@@ -92,16 +92,16 @@ namespace MPlayer_FormVer.DataClass
                 {
                     case "$GNRMC":
                         var locationData = new LocationData(
-                            DateTime: "1900/1/1 0:0:0".ToDateTime(),
-                            Lat: -999,
-                            Lon: -999,
-                            LatDir: string.Empty,
-                            Speed: -1,
-                            Dir: -1,
-                            LonLatValid: false,
-                            DirValid: false,
-                            SatCount: 30,
-                            DOP: 0
+                            time_: "1900/1/1 0:0:0".ToDateTime(),
+                            yPosition_: -999,
+                            xPosition_: -999,
+                            event_: string.Empty,
+                            speed_: -1,
+                            dir_: -1,
+                            isLonLatValid_: false,
+                            isDirValid_: false,
+                            satCount_: 30,
+                            dop_: 0
                             );
 
                         if (words.Count() < 13)
