@@ -147,7 +147,7 @@ namespace MPlayer_FormVer
                         ? MainForm.Instance.TimeZone
                         : (short)tzi.BaseUtcOffset.TotalMinutes;
                     DateTime gpsTime = data.DateTime.AddMinutes(-offset);
-                    CreateTag(doc, "when", gpsTime.ToString("yyyy-MM-ddTHH:mm:ssZ"), addTo: track);
+                    CreateTag(doc, "when", gpsTime.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture), "http://www.opengis.net/kml/2.2", track);
                     CreateTag(doc, "coord", data.Lon.ToString(CultureInfo.InvariantCulture) + " " + data.Lat.ToString(CultureInfo.InvariantCulture) + " 0", "http://www.google.com/kml/ext/2.2", track);
                 }
                 CreateTag(doc, "tessellate", "1", addTo: linestring);
@@ -176,7 +176,7 @@ namespace MPlayer_FormVer
                 CreateTag(doc, "name", ev.Event, addTo: placemark);
                 XmlElement lookAt = CreateTag(doc, "LookAt", addTo: placemark);
                 XmlElement timeStamp = CreateTag(doc, "TimeStamp", nameSpace: "http://www.google.com/kml/ext/2.2", addTo: lookAt);
-                CreateTag(doc, "when", gpsTime.ToString("yyyy-MM-ddTHH:mm:ssZ"), addTo: timeStamp);
+                CreateTag(doc, "when", gpsTime.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture), "http://www.opengis.net/kml/2.2", timeStamp);
                 CreateTag(doc, "longitude", string.Format(CultureInfo.InvariantCulture, "{0:f6}", ev.Lon), addTo: lookAt);
                 CreateTag(doc, "latitude", string.Format(CultureInfo.InvariantCulture, "{0:f6}", ev.Lat), addTo: lookAt);
                 CreateTag(doc, "altitude", "0", addTo: lookAt);
@@ -205,9 +205,7 @@ namespace MPlayer_FormVer
                         {
                             if (proc != null)
                             {
-                                proc.Start();
-                                proc.PriorityClass = ProcessPriorityClass.BelowNormal;
-                                proc.WaitForExit();
+                                RunThumbProcess(proc);
                             }
                         }
 
@@ -226,9 +224,7 @@ namespace MPlayer_FormVer
                     {
                         if (proc != null)
                         {
-                            proc.Start();
-                            proc.PriorityClass = ProcessPriorityClass.BelowNormal;
-                            proc.WaitForExit();
+                            RunThumbProcess(proc);
                         }
                     }
 
@@ -336,6 +332,21 @@ namespace MPlayer_FormVer
                 addTo.AppendChild(newEle);
             }
             return newEle;
+        }
+
+        // サムネイル作成プログラムを実行する（起動できなくてもKMLの出力は続ける）
+        private void RunThumbProcess(Process proc)
+        {
+            try
+            {
+                proc.Start();
+                proc.PriorityClass = ProcessPriorityClass.BelowNormal;
+                proc.WaitForExit();
+            }
+            catch (Exception ecp)
+            {
+                MainForm.Log.Write(ecp.Message);
+            }
         }
 
         private string Bin2Base64(string filePath)
