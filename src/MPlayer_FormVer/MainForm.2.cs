@@ -107,6 +107,8 @@ namespace MPlayer_FormVer
             {
                 langItem.Visible = false;
             }
+            menuStrip.Items.Remove(languageMenuItem);
+            menuStrip.Items.Remove(speedUnitMenuItem);
             displayMenuItem.DropDownItems.Add(languageMenuItem);
             displayMenuItem.DropDownItems.Add(speedUnitMenuItem);
             languageMenuItem.DropDownItems.Remove(jpMenuItem);
@@ -313,6 +315,7 @@ namespace MPlayer_FormVer
             panelMap.Controls.Add(mapWindow);
             mapWindow.FormBorderStyle = FormBorderStyle.None;
             mapWindow.Dock = DockStyle.Fill;
+            mapWindow.Show();
             mapWindow.BringToFront();
             //リサイズが走らないように
             panelMap.Height++;
@@ -325,6 +328,9 @@ namespace MPlayer_FormVer
             panelMap.Controls.Remove(mapWindow);
             panelMap.Visible = splitterMap.Visible = false;
             mapWindow.TopLevel = true;
+            // Mono keeps the window inside its hidden parent until the handle is made again (ShowInTaskbar remakes it)
+            mapWindow.ShowInTaskbar = false;
+            mapWindow.ShowInTaskbar = true;
             mapWindow.WindowState = FormWindowState.Normal;
             mapWindow.FormBorderStyle = FormBorderStyle.Sizable;
             mapWindow.Size = mapWindow.PreviousSize == new Size(0, 0) ? playlistWindow.Size : mapWindow.PreviousSize;

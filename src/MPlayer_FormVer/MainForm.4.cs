@@ -412,6 +412,13 @@ namespace MPlayer_FormVer
             }
             previousFilePath = filePath_;
 
+            // 次のファイルへ自動で進んだときは状態が変わらずWMP_StatusChangeが来ないのでここでも更新する
+            DCFInfo info_;
+            if (videoLists.TryGetValue(filePath_, out info_))
+            {
+                labelDCFNo.Text = Path.GetFileName(info_.InfoFilePath) + (File.Exists(info_.InfoFilePath) ? " Found" : " Not Found");
+            }
+
             GettDataOfCurrentCED(filePath_);
             playlistWindow.ChangeVideoSelection(filePath_);
 
@@ -470,7 +477,11 @@ namespace MPlayer_FormVer
                     break;
 
                 case VideoPlayer.PLAYSTATE.UNLOAD:
-                    label_PlayState.Text = MPlayer_FormVer.Properties.Resources.STRING_MEDIA_UNLOAD;
+                    // 再生できなかったファイルの表示(MediaErrorOccured)は次の再生まで残す
+                    if (player.CurrentIndex < 0 || !label_PlayState.Text.StartsWith(MPlayer_FormVer.Properties.Resources.STRING_ACCESS_ERROR))
+                    {
+                        label_PlayState.Text = MPlayer_FormVer.Properties.Resources.STRING_MEDIA_UNLOAD;
+                    }
                     labelDCFNo.Text = string.Empty;
                     labelFileName.Text = string.Empty;
                     labelTimeDisplay.Text = "----/--/-- --:--:--";

@@ -111,7 +111,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 if (lo > hi)
                 {
                     lo = 0;
-                    hi = ax.Vertical ? 100 : 1;
+                    hi = !ax.Vertical ? 1 : ax.Interval > 0 ? ax.Interval * 5 : 100;
                 }
                 if (ax.Vertical)
                 {

@@ -51,6 +51,27 @@ namespace MPlayer_FormVer.Tests
             thread.Start();
             Assert.True(shown.WaitOne(60000), "the main window did not come up");
             if (error != null) throw new Exception("the main window failed", error);
+            UseDirectShowEngine();
+        }
+
+        // DSP picks its engine by DirectShowLib-2005.dll beside Application.StartupPath, which in the test host
+        // is the SDK's testhost folder: it built the Quartz engine, whose COM graph aborts Mono. Give it DSNP.
+        void UseDirectShowEngine()
+        {
+            var dsp = Get<DSP>("dsPlayer", Get<VideoPlayer>("player"));
+            Ui(() =>
+            {
+                var f = typeof(DSP).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).ToDictionary(x => x.Name);
+                if (f["qtlPlayer"].GetValue(dsp) == null) return;
+                ((Form)f["qtlPlayer"].GetValue(dsp)).Dispose();
+                var dsn = new DSP.DSNP((Control)f["playerPanel"].GetValue(dsp));
+                foreach (string e in new[] { "MediaChanged", "StatusChanged", "MediaErrorOccured", "MouseDoubleClicked" })
+                {
+                    typeof(DSP.DSNP).GetEvent(e).AddEventHandler(dsn, Delegate.CreateDelegate(typeof(EventHandler), dsp, "Player" + e));
+                }
+                f["dsnPlayer"].SetValue(dsp, dsn);
+                f["dllExist"].SetValue(dsp, true);
+            });
         }
 
         public void Ui(Action a)
