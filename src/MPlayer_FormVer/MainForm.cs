@@ -276,7 +276,8 @@ namespace MPlayer_FormVer
                 RemoveOwnedForm(f);
                 f.Dispose();
             }
-            Application.Exit();
+            // closing the main form ends Application.Run; Mono's Application.Exit here would raise
+            // this handler again and dispose the form without ending the message loop
         }
 
         private void DeleteExtraThumbs()
