@@ -175,5 +175,29 @@ namespace MPlayer_FormVer.Tests
             string log = app.Get<string>("filePath", MainForm.Log);
             Assert.Contains(name, File.ReadAllText(log));
         }
+
+        [Fact]
+        public void CaptureOffersTheRecordingTimeAsFileNameAndResumesOnCancel()
+        {
+            Play(RecorderCard.Name("F", RecorderCard.Day1, 'N', ".mp4"));
+            Wait(() => Player.PlayState == VideoPlayer.PLAYSTATE.PLAYING && Player.PlayPosition > 1);
+            var names = new System.Collections.Generic.List<string>();
+            object captured = null;
+            app.WithDialogs(() => captured = app.Call("CaptureImage"), f =>
+            {
+                var box = Descendants(f).FirstOrDefault(c => c is ComboBox && c.Text.StartsWith("20230115_1230"));
+                if (box != null) names.Add(box.Text);
+                f.DialogResult = DialogResult.Cancel;
+            });
+            Assert.False((bool)captured);
+            Assert.Single(names);
+            Assert.Matches("^20230115_12300[0-9]$", names[0]);
+            Wait(() => Player.PlayState == VideoPlayer.PLAYSTATE.PLAYING);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+        }
     }
 }
