@@ -606,7 +606,7 @@ namespace MPlayer_FormVer
                 {
                     StopLoadWaiting();
                 }
-                MessageBox.Show(this, created ? Properties.Resources.STRING_KML_CREATED : Properties.Resources.STRING_ERROR_NO_DATA_LOADED);
+                MessageBox.Show(this, created ? Properties.Resources.STRING_KML_CREATED : Properties.Resources.STRING_ACCESS_ERROR);
             }
         }
 
