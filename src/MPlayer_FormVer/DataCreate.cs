@@ -90,7 +90,7 @@ namespace MPlayer_FormVer
                 chDatas = ced.ToChartDatas();
                 if (locDatas.Count > 0)
                 {
-                    dcfInfo.TripID = locDatas.First().DateTime.ToString("yyyyMMhh");
+                    dcfInfo.TripID = locDatas.First().DateTime.ToString("yyyyMMdd");
                 }
             }
             #endregion
@@ -187,7 +187,7 @@ namespace MPlayer_FormVer
                     locDatas = ced.ToLocationDatas();
                     if (locDatas.Count > 0)
                     {
-                        kv.Value.TripID = locDatas.First().DateTime.ToString("yyyyMMhh");
+                        kv.Value.TripID = locDatas.First().DateTime.ToString("yyyyMMdd");
                     }
                 }
 

@@ -55,7 +55,7 @@ namespace MPlayer_FormVer
 
                 if (nmeaTime.Split('.').Length == 2)
                 {
-                    millisecond = StrParse.ToInt32(nmeaTime.Split('.')[1]);
+                    millisecond = StrParse.ToInt32(nmeaTime.Split('.')[1].PadRight(3, '0').Substring(0, 3));
                 }
                 else
                 {
@@ -155,9 +155,10 @@ namespace MPlayer_FormVer
             int d = (int)degree;
             double m = (degree - d)*60;
             houi = isLat ? "N" : "E";
-            if (d < 0)
+            if (degree < 0)
             {
                 d *= -1;
+                m *= -1;
                 houi = isLat ? "S" : "W";
             }
             result = string.Format("{0}{1:00.######}", d, m);
@@ -222,7 +223,7 @@ namespace MPlayer_FormVer
             int h = dms_ >= 0 ? 1 : -1;
             double d = Math.Abs(dms_);
             int deg = (int)(d / 100);
-            double a = d - deg;
+            double a = d - deg * 100;
 
             return h * (deg + (a / 60));
         }

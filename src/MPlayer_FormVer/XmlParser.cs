@@ -87,7 +87,7 @@ namespace MPlayer_FormVer
                 Version osDotNetVer = System.Environment.OSVersion.Version;
 
                 //windows7以前のバージョンの場合DirectShow版をデフォルトとする
-                if ( osDotNetVer.Major < 6 || osDotNetVer.Minor < 2)
+                if ( osDotNetVer.Major < 6 || (osDotNetVer.Major == 6 && osDotNetVer.Minor < 2))
                 {
                     PlayerMode = PLAYERMODE.DSP;            //DirectShow版の初期値
                 }

@@ -100,6 +100,31 @@ namespace MPlayer_FormVer.Tests
         }
 
         [Fact]
+        public void MotoData_UnknownTextsReadAsTheDefaultsAndAreWrittenBackAsThem()
+        {
+            WriteIni("IMPACT_LEVEL l5", "VIDEO_CLIP_TIME 2min", "AUDIO OFF", "REAR_CAMERA OFF", "VIDEO_QUALITY NORMAL", "TIME_ZONE XYZ", "WI_LAN 2G");
+            var m = new MotoData();
+
+            Assert.True(m.Read(dir));
+            Assert.Equal(MotoData.IMPACT_LEVEL.L3, m.ImpactLevel);
+            Assert.Equal(MotoData.VIDEO_CLIP_TIME.MIN_1, m.VideoClipTime);
+            Assert.Equal(MotoData.TIME_ZONE.UTC, m.TimeZone);
+            Assert.True(m.Write(dir));
+            Assert.Equal(new[] { "IMPACT_LEVEL L3", "VIDEO_CLIP_TIME 1min", "AUDIO OFF", "REAR_CAMERA OFF", "VIDEO_QUALITY NORMAL", "TIME_ZONE UTC", "WI_LAN 2G" },
+                File.ReadAllLines(Ini));
+        }
+
+        [Fact]
+        public void IniFile_TheValueIsTheWholeRestOfTheLine()
+        {
+            WriteIni("AUDIO ON", "BACKUP_DIR /media/my card/DCIM");
+            string value = null;
+
+            Assert.True(IniFile.GetPrivateProfileString("BACKUP_DIR", "-", ref value, Ini));
+            Assert.Equal("/media/my card/DCIM", value);
+        }
+
+        [Fact]
         public void MotoData_ResetWriteLeavesOnlyTheResetLine()
         {
             WriteIni(FullIni);

@@ -181,7 +181,7 @@ namespace MPlayer_FormVer.ChildForms
 		}
 
 		private void SetControlTimeZone() {
-			comboTimeZone.SelectedIndex = Enum.IsDefined(typeof(MotoData.TIME_ZONE), motoData.TimeZone) ? (int)motoData.TimeZone : (int)MotoData.TIME_ZONE.UTC;
+			comboTimeZone.SelectedIndex = (int)motoData.TimeZone;
 		}
 
 		private void SetControlWirelessLan() {

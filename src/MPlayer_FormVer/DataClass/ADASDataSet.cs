@@ -20,7 +20,7 @@ namespace MPlayer_FormVer.DataClass
 
         ~ADASDataSet()
         {
-            this.Datas.Clear();
+            this.Datas = null;
         }
 
         public List<ADASData> Datas { get; set; }

@@ -91,9 +91,9 @@ namespace MPlayer_FormVer.DataClass
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    LocationData d = new LocationData(s.Date.AddMilliseconds(i * 100), s.Longitude, s.Latitude, "NONE", s.Direction, MainForm.Instance.Settings.SpeedUnit ? (0.621371 * s.Kmh) : s.Kmh, true, true, 99, 0);
+                    LocationData d = new LocationData(s.Date.AddMilliseconds(i * 100), s.Longitude, s.Latitude, "NONE", s.Direction / 10d, MainForm.Instance.Settings.SpeedUnit ? (0.621371 * s.Kmh) : s.Kmh, true, true, 99, 0);
                     if (!Maps.IsInRange(s.Longitude, s.Latitude)) d.LonLatValid = false;
-                    if (s.Direction < 0 || 360 < s.Direction) d.DirValid = false;
+                    if (s.Direction < 0 || 360 < s.Direction / 10d) d.DirValid = false;
                     if (s.Kmh < 0) d.SpeedValid = false;
                     datas.Add(d);
                 }
@@ -109,7 +109,7 @@ namespace MPlayer_FormVer.DataClass
             List<ChartData> datas = new List<ChartData>();
             for (int i = 0; i < Data.AccelInfos.Count; i++)
             {
-                double diff = ((this.Data.GpsInfos.Count - 1 > i + 1 ? this.Data.GpsInfos[i + 1].Kmh : this.Data.GpsInfos[i].Kmh) - this.Data.GpsInfos[i].Kmh) / 5d;
+                double diff = ((this.Data.GpsInfos.Count > i + 1 ? this.Data.GpsInfos[i + 1].Kmh : this.Data.GpsInfos[i].Kmh) - this.Data.GpsInfos[i].Kmh) / 5d;
                 for (int j = 0; j < Data.AccelInfos[i].Accel.Count(); j++)
                 {
                     datas.Add(new ChartData(Data.AccelInfos[i].Accel[j].Date, Data.AccelInfos[i].Accel[j].X, Data.AccelInfos[i].Accel[j].Y, Data.AccelInfos[i].Accel[j].Z, this.Data.GpsInfos[i].Kmh > 0 ? this.Data.GpsInfos[i].Kmh + (diff * j) : 0));

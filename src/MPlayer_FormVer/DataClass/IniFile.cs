@@ -30,7 +30,7 @@ namespace MPlayer_FormVer.DataClass
                 while (!rs.EndOfStream)
                 {
                     //読み込んだ文字列を再設定
-                    string[] keyValue = rs.ReadLine().Split(' ');
+                    string[] keyValue = rs.ReadLine().Split(new char[] { ' ' }, 2);
 
                     //取得したキーの配列が2つ以上で、指定したキーが存在する場合
                     if (((keyValue.Length >= 2) && (keyValue[0] == key)))

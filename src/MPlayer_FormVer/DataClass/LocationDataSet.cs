@@ -20,7 +20,7 @@ namespace MPlayer_FormVer.DataClass
 
         ~LocationDataSet()
         {
-            Datas.Clear();
+            Datas = null;
         }
 
         public DateTime InfoFileDate

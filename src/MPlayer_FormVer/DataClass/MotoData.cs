@@ -337,7 +337,7 @@ namespace MPlayer_FormVer.DataClass
             }
             //衝撃検出レベルを設定値に変換
             workInt = Array.IndexOf(INI_STRING_IMPACT_LEVEL, workString);
-            ImpactLevel = (IMPACT_LEVEL)Enum.ToObject(typeof(IMPACT_LEVEL), workInt);
+            ImpactLevel = workInt < 0 ? IMPACT_LEVEL.L3 : (IMPACT_LEVEL)Enum.ToObject(typeof(IMPACT_LEVEL), workInt);
 
             //ビデオ映像時間
             if (!IniFile.GetPrivateProfileString(INI_KEY_VIDEO_CLIP_TIME, INI_STRING_VIDEO_CLIP_TIME_1MIN, ref workString, iniFilePath))
@@ -347,7 +347,7 @@ namespace MPlayer_FormVer.DataClass
             }
             //ビデオ映像時間
             workInt = Array.IndexOf(INI_STRING_VIDEO_CLIP_TIME, workString.ToString());
-            VideoClipTime = (VIDEO_CLIP_TIME)Enum.ToObject(typeof(VIDEO_CLIP_TIME), workInt);
+            VideoClipTime = workInt < 0 ? VIDEO_CLIP_TIME.MIN_1 : (VIDEO_CLIP_TIME)Enum.ToObject(typeof(VIDEO_CLIP_TIME), workInt);
 
             //音声録音
             if (!IniFile.GetPrivateProfileString(INI_KEY_AUDIO, INI_STRING_ON, ref workString, iniFilePath))
@@ -391,7 +391,7 @@ namespace MPlayer_FormVer.DataClass
             }
             //タイムゾーンを設定値に変換
             workInt = Array.IndexOf(INI_STRING_TIME_ZONE, workString.ToString());
-            TimeZone = (TIME_ZONE)Enum.ToObject(typeof(TIME_ZONE), workInt);
+            TimeZone = workInt < 0 ? TIME_ZONE_DEFAULT_VALUE : (TIME_ZONE)Enum.ToObject(typeof(TIME_ZONE), workInt);
             
             //無線周波数
             if (!IniFile.GetPrivateProfileString(INI_KEY_WI_LAN, INI_STRING_WI_LAN_5_GHZ, ref workString, iniFilePath))

@@ -178,7 +178,7 @@ namespace MPlayer_FormVer.DataClass
                         chartData.SpeedValid = lastLoc.SpeedValid;
 
                         double x, y, z;
-                        if (words[1].TryDouble(out x) & words[2].TryDouble(out y) & !words[3].TryDouble(out z))
+                        if (!(words[1].TryDouble(out x) & words[2].TryDouble(out y) & words[3].TryDouble(out z)))
                         {
                             x = y = z = 0;
                         }

@@ -404,7 +404,7 @@ namespace MPlayer_FormVer.DataProcessing
             byte[] typ = new byte[JpgTyp.Length];
             FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             fs.Read(typ, 0, typ.Length);
-            if (JpgTyp.SequenceEqual(typ)) return null;  //暗号化されていないと思われる。
+            if (JpgTyp.SequenceEqual(typ)) { fs.Close(); return null; }  //暗号化されていないと思われる。
             fs.Seek(0, SeekOrigin.Begin);
             return fs;
         }
@@ -424,7 +424,7 @@ namespace MPlayer_FormVer.DataProcessing
             FileStream fs = new FileStream(filepath, FileMode.Open, FileAccess.Read);
             fs.Read(typ, 0, typ.Length);
             fs.Read(typ, 0, typ.Length);
-            if (FTyp.SequenceEqual(typ)) return null;  //暗号化されていないと思われる
+            if (FTyp.SequenceEqual(typ)) { fs.Close(); return null; }  //暗号化されていないと思われる
             fs.Seek(0, SeekOrigin.Begin);
             return fs;
         }

@@ -20,7 +20,7 @@ namespace MPlayer_FormVer.DataProcessing
         {
             string hash;
 
-            SHA256 mySHA256 = new SHA256CryptoServiceProvider();
+            using SHA256 mySHA256 = new SHA256CryptoServiceProvider();
             byte[] fileHash = null;
             using (FileStream readStream = new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
@@ -34,7 +34,7 @@ namespace MPlayer_FormVer.DataProcessing
         // SHA256ハッシュを取得
         private static byte[] getSHA256(string message)
         {
-            SHA256 mySHA256 = new SHA256CryptoServiceProvider();
+            using SHA256 mySHA256 = new SHA256CryptoServiceProvider();
             Encoding enc = new UTF8Encoding(true, true);
             return mySHA256.ComputeHash(enc.GetBytes(message));
         }
@@ -43,7 +43,7 @@ namespace MPlayer_FormVer.DataProcessing
         private static string encrypt(string password, string message)
         {
             Encoding enc = new UTF8Encoding(true, true);
-            AesManaged aes = new AesManaged();
+            using AesManaged aes = new AesManaged();
             aes.Mode = CipherMode.CBC;
             aes.Padding = PaddingMode.PKCS7;
 
@@ -54,7 +54,8 @@ namespace MPlayer_FormVer.DataProcessing
 
             using (MemoryStream msEncrypt = new MemoryStream())
             {
-                using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, aes.CreateEncryptor(), CryptoStreamMode.Write))
+                using (ICryptoTransform encryptor = aes.CreateEncryptor())
+                using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write))
                 {
                     byte[] messageBytes = enc.GetBytes(message);
                     csEncrypt.Write(messageBytes, 0, messageBytes.Length);
