@@ -83,14 +83,14 @@ namespace MPlayer_FormVer
             {
                 XmlElement trackStyle = CreateTag(doc, "StyleMap", addTo: document);
                 trackStyle.SetAttribute("id", string.Format("tracks{0}", i));
-                Color cl = Color.Blue;
+                Color cl = lineColors[i];
                 CreateAction(doc, 6, cl, "LineStyle", trackStyle);
             }
             for (int i = 0; i < 4; i++)
             {
                 XmlElement eventStyle = CreateTag(doc, "StyleMap", addTo: document);
                 eventStyle.SetAttribute("id", string.Format("Events{0}", i));
-                Color cl = System.Drawing.Color.Blue;
+                Color cl = eventColors[i];
                 CreateAction(doc, 6, cl, "IconStyle", eventStyle);
             }
 
@@ -145,7 +145,7 @@ namespace MPlayer_FormVer
 
                     short offset = MainForm.Instance.IsFileUtc
                         ? MainForm.Instance.TimeZone
-                        : (short)tzi.BaseUtcOffset.TotalMinutes;
+                        : (short)tzi.GetUtcOffset(data.DateTime).TotalMinutes;
                     DateTime gpsTime = data.DateTime.AddMinutes(-offset);
                     CreateTag(doc, "when", gpsTime.ToString("yyyy-MM-ddTHH:mm:ssZ", CultureInfo.InvariantCulture), "http://www.opengis.net/kml/2.2", track);
                     CreateTag(doc, "coord", data.Lon.ToString(CultureInfo.InvariantCulture) + " " + data.Lat.ToString(CultureInfo.InvariantCulture) + " 0", "http://www.google.com/kml/ext/2.2", track);
@@ -169,7 +169,7 @@ namespace MPlayer_FormVer
                 #region kml
                 short offset = MainForm.Instance.IsFileUtc
                     ? MainForm.Instance.TimeZone
-                    : (short)tzi.BaseUtcOffset.TotalMinutes;
+                    : (short)tzi.GetUtcOffset(ev.Date).TotalMinutes;
                 DateTime gpsTime = ev.Date.AddMinutes(-offset);
 
                 placemark = CreateTag(doc, "Placemark", addTo: evtFolder);
@@ -279,11 +279,14 @@ namespace MPlayer_FormVer
                     {
                         using (FileStream fs = new FileStream(filePath, FileMode.Create, FileAccess.Write))
                         {
-                            string zipName = Path.GetTempFileName() + ".kml";
+                            string tmpName = Path.GetTempFileName();
+                            string zipName = tmpName + ".kml";
                             File.Copy(tmpFile, zipName, true);
                             zfile.AddFile(zipName, "/");
 
                             zfile.Save(fs);
+                            File.Delete(zipName);
+                            File.Delete(tmpName);
                         }
                     }
                 }

@@ -124,7 +124,7 @@ namespace MPlayer_FormVer
             }
             catch (Exception ex)
             {
-                MainForm.ExceptionConduct("AddLayersToMap", string.Format("{0}", lineDatas_[0].Path), ex);
+                MainForm.ExceptionConduct("AddLayersToMap", string.Format("{0}", lineDatas_.Count > 0 ? lineDatas_[0].Path : string.Empty), ex);
             }
         }
 
@@ -140,8 +140,10 @@ namespace MPlayer_FormVer
             try
             {
                 string layerName = Resources.STRING_ROUTE + ": " + locDataSet_.InfoFileDate.ToString(Resources.FORMAT_DATE, Thread.CurrentThread.CurrentUICulture);
+                string lineString = CreateLineString(locDataSet_.Datas);
+                if (lineString == string.Empty) return;
 
-                browser.Document.InvokeScript("addLineLayers", new object[] { CreateLineString(locDataSet_.Datas), layerName });
+                browser.Document.InvokeScript("addLineLayers", new object[] { lineString, layerName });
             }
             catch (Exception ex)
             {
@@ -205,7 +207,7 @@ namespace MPlayer_FormVer
                 }
                 catch (Exception ex)
                 {
-                    MainForm.ExceptionConduct("AddFileStartMarksToMap", string.Format("{0}", startFilesDatas_[0].Path), ex);
+                    MainForm.ExceptionConduct("AddFileStartMarksToMap", string.Format("{0}", startFilesDatas_[i].Path), ex);
                 }
 
                 Application.DoEvents();
@@ -244,7 +246,7 @@ namespace MPlayer_FormVer
                 }
                 catch (Exception ex)
                 {
-                    MainForm.ExceptionConduct("AddEventMarksToMap", string.Format("{0}", eventDatas_[0].Path), ex);
+                    MainForm.ExceptionConduct("AddEventMarksToMap", string.Format("{0}", eventDatas_[i].Path), ex);
                 }
 
                 Application.DoEvents();
@@ -266,7 +268,7 @@ namespace MPlayer_FormVer
                 if (browser.Document != null)
                 {
                     // 方角に対応したマーカーを計算する (168パターンの場合) = (168 / 360) * 方角
-                    int index = (int)Math.Round(locData.Dir * (MainForm.Instance.CurrentMarkers.Count / 360.0f), 0);
+                    int index = (int)Math.Round(locData.Dir * (MainForm.Instance.CurrentMarkers.Count / 360.0f), 0) % MainForm.Instance.CurrentMarkers.Count;
                     if (!locData.LonLatValid || !locData.DirValid)
                     {   // 位置情報・コースのいずれかが無効な場合はマーカーをGPS非表示-168パターンにする
                         index += MainForm.Instance.CurrentMarkers.Count;
@@ -316,7 +318,7 @@ namespace MPlayer_FormVer
             sb.AppendLine(@"
 <html>
    <head>
-        <meta http-qeuiv='X-UA-Compatible' content='IE=edge'/>        
+        <meta http-equiv='X-UA-Compatible' content='IE=edge'/>        
         <meta http-equiv='content-type' content='text/html; charset='utf-16'/>
  
         <style type='text/css'>
@@ -721,7 +723,7 @@ namespace MPlayer_FormVer
                     popupEventIndex = marker.id;
                     popupFileIndex = -1;
  
-                    str[1] = '<font size=2>' + str[1] + '</font>';                                  // ポップアップの文字のフォントを指定する
+                    str[1] = '<font size=2>' + str.slice(1).join(',') + '</font>';                                  // ポップアップの文字のフォントを指定する
  
                     if (imgSrc != null) { str[1] = str[1] + '<br><center><img src=""' + imgSrc + '"" width=\'128\' height=\'72\'>'; }   // 画像がある場合は画像のリンクを追加する
  
@@ -807,7 +809,7 @@ namespace MPlayer_FormVer
                     popupEventIndex = -1;
                     popupFileIndex = marker.id;
  
-                    str[1] = '<font size=2>' + str[1] + '</font>';
+                    str[1] = '<font size=2>' + str.slice(1).join(',') + '</font>';
  
                     if (imgSrc != null) { str[1] = str[1] + '<br><center><img src=""' + imgSrc + '""  width=\'128\' height=\'72\'>'; }
  

@@ -90,6 +90,11 @@ namespace MPlayer_FormVer.Tests
                 {
                     doc = XDocument.Load(path);
                 }
+                // day tracks and event types each have their own colour (aabbggrr): blue, red, ... / red, yellow, ...
+                var colours = doc.Root.Element(Kml + "Document").Elements(Kml + "StyleMap")
+                    .ToDictionary(s => (string)s.Attribute("id"), s => (string)s.Descendants(Kml + "color").First());
+                Assert.Equal(new[] { "FFFF0000", "FF0000FF", "FF008000" }, new[] { "tracks0", "tracks1", "tracks2" }.Select(id => colours[id]));
+                Assert.Equal(new[] { "FF0000FF", "FF00FFFF" }, new[] { "Events0", "Events1" }.Select(id => colours[id]));
                 var folders = doc.Root.Element(Kml + "Document").Elements(Kml + "Folder").ToList();
                 Assert.Equal(new[] { "2023/01/15", "2023/01/16", R.STRING_EVENTS }, folders.Select(f => (string)f.Element(Kml + "name")));
                 var day1 = folders[0].Elements(Kml + "Placemark").First();
@@ -110,6 +115,32 @@ namespace MPlayer_FormVer.Tests
             }
         }
     
+        [Fact]
+        public void Export_TrackTimesOfASummerTimeLogReadInLocalTimeAreUtc()
+        {
+            // no recorder clock: the log's times are shown in the computer's time zone, here one with summer time
+            const string summer = "20230715123000";
+            File.Copy(RecorderCard.Clip(), Path.Combine(card, "NORMAL", RecorderCard.Name("F", summer, 'N', ".mp4")));
+            File.WriteAllText(Path.Combine(card, "NORMAL", RecorderCard.Name("N", summer, 'N', ".NMEA")), RecorderCard.Nmea(summer, 3));
+            File.Delete(Path.Combine(card, "SYSTEM", "settings.bin"));
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+                TimeZoneInfo.ClearCachedData();
+                app.Call("RefreshPlayList", card);
+                string path = Path.Combine(outDir, "summer.kml");
+                Assert.Equal(new[] { R.STRING_KML_CREATED }, Export(path));
+                var day = XDocument.Load(path).Root.Element(Kml + "Document").Elements(Kml + "Folder").Single(f => (string)f.Element(Kml + "name") == "2023/07/15");
+                Assert.Equal("2023-07-15T12:30:00Z", (string)day.Element(Kml + "Placemark").Element(Gx + "Track").Element(Kml + "when"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
         // File › Backup on the loaded card: the window is pointed at dest, act runs in it, and it is closed
         // when it reports the end; returns the messages it showed (every question answered Yes).
         List<string> Backup(string dest, Action<BackupWindow> act)

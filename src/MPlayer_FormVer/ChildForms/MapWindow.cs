@@ -239,6 +239,12 @@ namespace MPlayer_FormVer.ChildForms
     /// <param name="e">イベントハンドラデータ.</param>
     private void BrowserWindow_FormClosing(object sender, FormClosingEventArgs e)
     {
+      // アプリケーション終了・シャットダウン等はそのまま閉じる
+      if (e.CloseReason != CloseReason.UserClosing && e.CloseReason != CloseReason.None)
+      {
+        return;
+      }
+
       // マップ画面を通常化する。
       MainForm.Instance.AttachMapWindow();
 
