@@ -248,8 +248,9 @@ public partial class DSP
         }
         /// <summary>
         /// Stop runs first so both graphs are still there to be stopped. Then both graphs, the
-        /// lists, the decrypted temporary files and the buffers are released, and the execution
-        /// state captured in the constructor is restored.
+        /// lists, the decrypted temporary files and the buffers are released, the execution state
+        /// captured in the constructor is restored, and the full-screen window and the form
+        /// itself are disposed.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
@@ -276,6 +277,11 @@ public partial class DSP
 
             // 通電状態の復元
             debExecutionState = SetThreadExecutionState(prevExecutionState);
+
+            // 全画面ウィンドウ(メッセージフィルタ)の解放
+            if (this.fullWnd != null)
+                this.fullWnd.Dispose();
+            base.Dispose(disposing);
         }
         public event System.EventHandler MediaChanged;
         public event System.EventHandler StatusChanged;
@@ -637,8 +643,8 @@ public partial class DSP
             int height1 = size.Height / multi;
             int num1 = (int)((double)size.Width * centerX);
             int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Max(num1 - width1 / 2, 0);
-            int y = Math.Max(num2 - height1 / 2, 0);
+            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
+            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
 
             // 表示更新タイミングでは、描画範囲が変わっていなければ処理をスキップする
             try
@@ -714,8 +720,8 @@ public partial class DSP
             int height1 = size.Height / multi;
             int num1 = (int)((double)size.Width * centerX);
             int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Max(num1 - width1 / 2, 0);
-            int y = Math.Max(num2 - height1 / 2, 0);
+            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
+            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
 
             // 表示更新タイミングでは、描画範囲が変わっていなければ処理をスキップする
             try
@@ -833,7 +839,7 @@ public partial class DSP
                 case PLAYSTATE.PAUSED:
 
                     // 再生中はスリープしない様にする。
-                    this.debExecutionState = SetThreadExecutionState(ExecutionState.SystemRequired | ExecutionState.DisplayRequired);
+                    this.debExecutionState = SetThreadExecutionState(ExecutionState.Continuous | ExecutionState.SystemRequired | ExecutionState.DisplayRequired);
 
                     this.mediaControl.Run();
                     if (this.mediaControl2 != null)
@@ -939,7 +945,7 @@ public partial class DSP
             {
                 // Both graphs were paused and positioned separately and share the first graph's
                 // clock; here they are run back to back.
-                this.debExecutionState = SetThreadExecutionState(ExecutionState.SystemRequired | ExecutionState.DisplayRequired);
+                this.debExecutionState = SetThreadExecutionState(ExecutionState.Continuous | ExecutionState.SystemRequired | ExecutionState.DisplayRequired);
 
                 this.mediaControl.Run();
                 if (this.mediaControl2 != null)
@@ -2024,8 +2030,8 @@ public partial class DSP
                 int height = captured.Height / multi;
                 int centerPosX = (int)((double)captured.Width * centerX);
                 int centerPosY = (int)((double)captured.Height * centerY);
-                int left = Math.Max(centerPosX - width / 2, 0);
-                int top = Math.Max(centerPosY - height / 2, 0);
+                int left = Math.Min(Math.Max(centerPosX - width / 2, 0), captured.Width - width);
+                int top = Math.Min(Math.Max(centerPosY - height / 2, 0), captured.Height - height);
                 Rectangle srcRect = new Rectangle(left, top, width, height);
                 Bitmap picture = new Bitmap(width, height);
                 using (Graphics g = Graphics.FromImage(picture))
@@ -2069,8 +2075,8 @@ public partial class DSP
                 int height = captured.Height / multi;
                 int centerPosX = (int)((double)captured.Width * centerX);
                 int centerPosY = (int)((double)captured.Height * centerY);
-                int left = Math.Max(centerPosX - width / 2, 0);
-                int top = Math.Max(centerPosY - height / 2, 0);
+                int left = Math.Min(Math.Max(centerPosX - width / 2, 0), captured.Width - width);
+                int top = Math.Min(Math.Max(centerPosY - height / 2, 0), captured.Height - height);
                 Rectangle srcRect = new Rectangle(left, top, width, height);
                 Bitmap picture = new Bitmap(width, height);
                 using (Graphics g = Graphics.FromImage(picture))
@@ -2123,7 +2129,10 @@ public partial class DSP
                     ms.Write(fileHeader, 0, fileHeader.Length);
                     ms.Write(dib, 0, dib.Length);
                     ms.Seek(0, SeekOrigin.Begin);
-                    return Image.FromStream(ms);
+                    using (Image image = Image.FromStream(ms))
+                    {
+                        return new Bitmap(image);
+                    }
                 }
             }
             catch (Exception e)
@@ -2173,8 +2182,9 @@ public partial class DSP
                 // If loading fails, for example because ffmpeg wrote no file, the error is logged
                 // and null is returned. Deleting the file is attempted either way.
                 using (FileStream fs = File.OpenRead(outputPath))
+                using (Image image = Image.FromStream(fs))
                 {
-                    picture = Image.FromStream(fs);
+                    picture = new Bitmap(image);
                     if (reversed_)
                         picture.RotateFlip(RotateFlipType.RotateNoneFlipX);
                 }
@@ -2498,6 +2508,7 @@ public partial class DSP
                 this.Shown += new System.EventHandler(this.FullWindow_Shown);
 
                 Application.AddMessageFilter(this);
+                this.Disposed += (s, e) => Application.RemoveMessageFilter(this);
             }
 
             /// <summary>
@@ -2614,8 +2625,8 @@ public partial class DSP
         #endregion
 
         /// <summary>
-        /// Flag values passed to SetThreadExecutionState. Continuous is not used by any call in
-        /// this class.
+        /// Flag values passed to SetThreadExecutionState. Starting and resuming playback pass
+        /// Continuous so the request lasts until the captured state is restored.
         /// </summary>
         [Flags]
         private enum ExecutionState : uint

@@ -64,7 +64,7 @@ public class GUISetting {
             ch_.BackColor = BackColor;
             ch_.AntiAliasing = AntiAliasingStyles.None;
             float m_ = MPlayer_FormVer.MainForm.Instance.FontMulti;
-            titleFont = new Font(titleFont.Name, titleFont.Size * m_, titleFont.Style);
+            Font titleFont_ = new Font(titleFont.Name, titleFont.Size * m_, titleFont.Style);
 
             ch_.ChartAreas[0].BackColor = AreaColor1;
             ch_.ChartAreas[0].BackSecondaryColor = AreaColor2;
@@ -91,7 +91,7 @@ public class GUISetting {
             ch_.ChartAreas[0].AxisY.Crossing = ch_.ChartAreas[0].AxisY2.Crossing = 0;
             ch_.ChartAreas[1].AxisY.Crossing = ch_.ChartAreas[1].AxisY2.Crossing = 0;
             ch_.ChartAreas[0].AxisY.TitleFont
-                = ch_.ChartAreas[0].AxisY2.TitleFont = TitleFont;
+                = ch_.ChartAreas[0].AxisY2.TitleFont = titleFont_;
             ch_.ChartAreas[0].AxisY.Title = axisTitles_[0]; ch_.ChartAreas[0].AxisY2.Title = axisTitles_[1];
             Axis b1_ = ch_.ChartAreas[0].AxisY, b2_ = ch_.ChartAreas[0].AxisY2;
             b2_.TitleAlignment = b1_.TitleAlignment = StringAlignment.Near;
@@ -119,12 +119,12 @@ public class GUISetting {
             ch_.ChartAreas[0].AxisY.LabelStyle.Enabled = ch_.ChartAreas[0].AxisY2.LabelStyle.Enabled = true;
             LabelStyle l1_ = ch_.ChartAreas[0].AxisY.LabelStyle, l2_ = ch_.ChartAreas[0].AxisY2.LabelStyle;
             l2_.ForeColor = l1_.ForeColor = TitleFontColor;
-            l2_.Font = l1_.Font = TitleFont;
+            l2_.Font = l1_.Font = titleFont_;
 
             ch_.ChartAreas[1].AxisY.LabelStyle.Enabled = ch_.ChartAreas[1].AxisY2.LabelStyle.Enabled = false;
             LabelStyle l3_ = ch_.ChartAreas[1].AxisY.LabelStyle;
             l3_.ForeColor = ch_.ChartAreas[1].AxisY2.LabelStyle.ForeColor = TitleFontColor;
-            l3_.Font = ch_.ChartAreas[1].AxisY2.LabelStyle.Font = TitleFont;
+            l3_.Font = ch_.ChartAreas[1].AxisY2.LabelStyle.Font = titleFont_;
 
             ch_.ChartAreas[0].AxisX.LabelStyle.Enabled = ch_.ChartAreas[0].AxisX2.LabelStyle.Enabled = false;
             ch_.ChartAreas[1].AxisX.LabelStyle.Enabled

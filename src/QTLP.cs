@@ -102,9 +102,9 @@ public partial class DSP
         private FullWindow fullWnd = null;
         private List<String> playList;
         /// <summary>
-        /// Index into playList of the file loaded or last requested. Play(string, double) sets it
-        /// from the path with IndexOf, so a duplicated path always resolves to its first
-        /// occurrence.
+        /// Index into playList of the file loaded or last requested. Play(int, double) sets it;
+        /// Play(string, double) resolves it from the path with IndexOf only when it does not
+        /// already point at that path.
         /// </summary>
         private int currentIndex;
 
@@ -219,6 +219,21 @@ public partial class DSP
             this.SizeChanged += new System.EventHandler(DSPlayer_Resize);
 
             this.Visible = true;
+        }
+        /// <summary>
+        /// 破棄時にタイマーと全画面ウィンドウを止める
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                btimerStop = true;
+                timer.Stop();
+                timer.Dispose();
+                if (this.fullWnd != null)
+                    this.fullWnd.Dispose();
+            }
+            base.Dispose(disposing);
         }
         /// <summary>
         /// デスクトラクタ
@@ -510,13 +525,13 @@ public partial class DSP
                 return;
             // Example: a 1280x720 video with multi 2 and centre (0.5, 0.5) gives a 640x360 source
             // at (320, 180), which is the centre (640, 360) minus half the size. Left and top are
-            // clamped at 0, while width and height stay at the zoomed size.
+            // clamped to the frame, while width and height stay at the zoomed size.
             int width1 = size.Width / multi;
             int height1 = size.Height / multi;
             int num1 = (int)((double)size.Width * centerX);
             int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Max(num1 - width1 / 2, 0);
-            int y = Math.Max(num2 - height1 / 2, 0);
+            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
+            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
             
             try
             {
@@ -645,10 +660,12 @@ public partial class DSP
         /// <param name="pos">位置（単位：秒）</param>
         public bool Play(int index, double pos = 0)
         {
-            // Looks up the path and delegates; the private overload then resolves the index again
-            // from the path.
+            // Sets the index and delegates with its path; the private overload keeps that index.
             if (playList.Count > index)
+            {
+                this.currentIndex = index;
                 return this.Play(this.playList[index], pos);
+            }
             else
                 return false;
         }
@@ -1099,7 +1116,8 @@ public partial class DSP
             // false is returned.
             if (playList.IndexOf(path_) >= 0)
             {
-                this.currentIndex = playList.IndexOf(path_);
+                if (this.currentIndex < 0 || this.currentIndex >= playList.Count || playList[this.currentIndex] != path_)
+                    this.currentIndex = playList.IndexOf(path_);
                 try
                 {
                     // 表示したらおかしくなるので抑制
@@ -1173,6 +1191,10 @@ public partial class DSP
                     // MediaErrorOccured is raised; control stays hidden.
                     MPlayer_FormVer.MainForm.Log.Write(ee.ToString());
                     this.FreeResource();
+
+                    // タイマー再開
+                    btimerStop = false;
+                    timer.Start();
 
                     if (MediaErrorOccured != null)
                         MediaErrorOccured(this, new System.EventArgs());
@@ -1252,6 +1274,7 @@ public partial class DSP
                 this.Shown += new System.EventHandler(this.FullWindow_Shown);
 
                 Application.AddMessageFilter(this);
+                this.Disposed += (s, e) => Application.RemoveMessageFilter(this);
             }
 
             /// <summary>

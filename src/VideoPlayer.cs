@@ -94,7 +94,7 @@ public partial class VideoPlayer : Form
 
     //プレイヤーモード変更
     //+++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
-    public PLAYER_MODE PlayerMode { get { return playerMode; } set { playerMode = value; } }
+    public PLAYER_MODE PlayerMode { get { return playerMode; } private set { playerMode = value; } }
 
     //メディアサイズ（秒）
     //+++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
@@ -486,6 +486,11 @@ public partial class VideoPlayer : Form
 
         //プレイリスト
         private List<string> playList;
+        /// <summary>
+        /// Empty stand-in files given to the control for items whose length could not be read,
+        /// each mapped to the playList path it stands for.
+        /// </summary>
+        private Dictionary<string, string> standIns = new Dictionary<string, string>();
 
 
         //プレイヤー親
@@ -585,13 +590,16 @@ public partial class VideoPlayer : Form
         {
             get
             {
-                // Linear search matching the control's sourceURL against the stored paths. The
-                // first match wins, so a duplicated path always reports its earlier index. No
-                // match returns -1.
+                // Linear search matching the control's sourceURL, or the path a stand-in file
+                // stands for, against the stored paths. The first match wins, so a duplicated path
+                // always reports its earlier index. No match returns -1.
                 int idx = -1;
+                string url = mediaPlayer.currentMedia.sourceURL;
+                if (standIns.ContainsKey(url))
+                    url = standIns[url];
                 for (int i = 0; i < playList.Count; i++)
                 {
-                    if (playList[i] == mediaPlayer.currentMedia.sourceURL)
+                    if (playList[i] == url)
                     {
                         idx = i;
                         break;
@@ -689,8 +697,9 @@ public partial class VideoPlayer : Form
         }
 
         /// <summary>
-        /// Registered application-wide in the constructor, so it sees every message in the
-        /// application's message loop, not only this form's. Returning true swallows the message.
+        /// Registered application-wide in the constructor until the form is disposed, so it sees
+        /// every message in the application's message loop, not only this form's. Returning true
+        /// swallows the message.
         /// </summary>
         public bool PreFilterMessage(ref Message m)
         {
@@ -704,9 +713,9 @@ public partial class VideoPlayer : Form
                     return true;
                 }
             }
-            // A double-click outside full screen goes to the host control with fixed parameters
-            // and is consumed. In full screen it passes through.
-            if (m.Msg == 0x0203 && !mediaPlayer.fullScreen)
+            // A double-click on the player outside full screen goes to the host control with fixed
+            // parameters and is consumed. In full screen, and on other controls, it passes through.
+            if (m.Msg == 0x0203 && !mediaPlayer.fullScreen && Control.FromChildHandle(m.HWnd) == (Control)mediaPlayer)
             {
                 SendMessage(control.Handle.ToInt32(), 0x0203, 9999, 9999);
                 return true;
@@ -940,6 +949,7 @@ public partial class VideoPlayer : Form
                 // appended, so the control's playlist still gets exactly one item for this path.
                 path = Path.GetTempFileName();
                 File.Move(path, path + ".mp4");
+                standIns[path + ".mp4"] = filePath;
                 mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(path + ".mp4"));
             }
             else
@@ -965,6 +975,7 @@ public partial class VideoPlayer : Form
                     string path_;
                     path_ = Path.GetTempFileName();
                     File.Move(path_, path_ + ".mp4");
+                    standIns[path_ + ".mp4"] = path;
                     mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(path_ + ".mp4"));
                 }
                 else
@@ -989,6 +1000,11 @@ public partial class VideoPlayer : Form
             catch
             {
             }
+            foreach (string standIn in standIns.Keys)
+            {
+                File.Delete(standIn);
+            }
+            standIns.Clear();
 
             // Resets the tracking state, so the next Timer_Tick compares against -1 and the
             // playlist counts as unloaded.
@@ -1035,8 +1051,9 @@ public partial class VideoPlayer : Form
             ((Control)mediaPlayer).Visible = true;
             ((Control)mediaPlayer).BringToFront();
 
-            // プリフィルタに登録する
+            // プリフィルタに登録する（破棄時に解除）
             Application.AddMessageFilter(this);
+            this.Disposed += (s, e) => Application.RemoveMessageFilter(this);
 
 
             // Target of forwarded double-clicks in PreFilterMessage.

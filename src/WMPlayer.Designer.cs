@@ -22,6 +22,7 @@ public class WMPlayer: System.Windows.Forms.Form
 
 	public WMPlayer()
 	{
+		InitializeComponent();
 	}
 
 	//メモ: 以下のプロシージャは、Windows フォーム デザイナで必要です。

@@ -107,7 +107,7 @@ namespace TrackBarCustom
             set 
             {
                 this.bAdasDisp = value;
-                this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+                using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             }
         }
 
@@ -327,10 +327,14 @@ namespace TrackBarCustom
                         {
                             type.Add(Resources.STRING_EVENTNAME_WOBBLE);
                         }
-                        if (a.AbruptHandleRight.Condition == ADASData.AHRW.CONDITION.WARN ||
-                            a.AbruptHandleLeft.Condition == ADASData.AHLW.CONDITION.WARN)
+                        if (a.AbruptHandleRight.Condition == ADASData.AHRW.CONDITION.WARN)
                         {
                             type.Add(Resources.STRING_EVENTNAME_ABRUPT_HANDLE_RIGHT);
+                            iconImage = Ico_HANDLE;
+                        }
+                        if (a.AbruptHandleLeft.Condition == ADASData.AHLW.CONDITION.WARN)
+                        {
+                            type.Add(Resources.STRING_EVENTNAME_ABRUPT_HANDLE_LEFT);
                             iconImage = Ico_HANDLE;
                         }
                         if (a.LongRunning.Condition == ADASData.LRW.CONDITION.WARN)
@@ -475,9 +479,10 @@ namespace TrackBarCustom
                 {
                     if (this.BackgroundImage == null)
                     {
-                        g.FillRectangle(
-                            new SolidBrush(this.BackColor),
-                            this.ClientRectangle);
+                        using (Brush br = new SolidBrush(this.BackColor))
+                        {
+                            g.FillRectangle(br, this.ClientRectangle);
+                        }
                     }
                     else
                     {
@@ -489,8 +494,10 @@ namespace TrackBarCustom
                         Point BarStartP = new Point(this.margin, (this.Height - Thick) / 2);
                         Size BarSizeUnsel = new Size((this.Width - 2 * this.margin), Thick);
 
-                        g.FillRectangle(new SolidBrush(this.barColorUnselected),
-                            new Rectangle(BarStartP.X + 2, BarStartP.Y, BarSizeUnsel.Width, BarSizeUnsel.Height));
+                        using (Brush br = new SolidBrush(this.barColorUnselected))
+                        {
+                            g.FillRectangle(br, new Rectangle(BarStartP.X + 2, BarStartP.Y, BarSizeUnsel.Width, BarSizeUnsel.Height));
+                        }
 
                         //バーの選択部分
                         Point BarStartSel = new Point(this.margin, (this.Height - ThickSelected) / 2);
@@ -547,9 +554,11 @@ namespace TrackBarCustom
                         Point BarStartP = new Point((this.Width - Thick) / 2, this.margin);
                         Size BarSizeUnsel = new Size(Thick, (this.Height - 2 * this.margin));
 						
-                        g.FillRectangle(new SolidBrush(this.barColorUnselected),
-                            new Rectangle(BarStartP.X, BarStartP.Y,
+                        using (Brush br = new SolidBrush(this.barColorUnselected))
+                        {
+                            g.FillRectangle(br, new Rectangle(BarStartP.X, BarStartP.Y,
                                 BarSizeUnsel.Width, BarSizeUnsel.Height - 2));
+                        }
                         //バーの選択部分
                         Point BarStartSel = new Point((this.Width - ThickSelected) / 2, this.margin);
                         Size BarSizeSel;
@@ -643,7 +652,7 @@ namespace TrackBarCustom
 
             ii =this.PointToValue(e.Location);
             this.Value = Math.Min(Math.Max(this.Minimum, ii + this.Minimum), this.Maximum);
-            this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             base.OnMouseMove(e);
         }
         
@@ -661,7 +670,7 @@ namespace TrackBarCustom
             Int32 i = PointToValue(e.Location);
 
             this.Value = Math.Min(Math.Max(this.Minimum, i + this.Minimum), this.Maximum);
-            this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             base.OnMouseDown(e);
         }
 
@@ -704,7 +713,7 @@ namespace TrackBarCustom
             }
 
             this.value = value_;
-            this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             this.OnValueChange(new EventArgs());
         }
 
@@ -724,7 +733,7 @@ namespace TrackBarCustom
             {
                 this.Value = this.maximum;
             }
-            this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
         }
 
         /// <summary>
@@ -745,7 +754,7 @@ namespace TrackBarCustom
                 this.Value = this.minimum;
             }
 
-            this.OnPaint(new PaintEventArgs(this.CreateGraphics(), this.ClientRectangle));
+            using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
         }
 
         /// <summary>
@@ -767,7 +776,8 @@ namespace TrackBarCustom
             SetStyle(ControlStyles.UserPaint, true);
             ResizeRedraw = true;
 
-            adas = datas_;
+            AdasHappen = datas_;
+            bAdasDisp = true;
         }
     }
 }

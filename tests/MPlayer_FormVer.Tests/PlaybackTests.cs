@@ -136,6 +136,10 @@ namespace MPlayer_FormVer.Tests
             int l = 0, t = 0, w = 0, h = 0;
             app.Ui(() => graph.GetSourcePosition(out l, out t, out w, out h));
             Assert.Equal(new[] { 0, 0, 80, 45 }, new[] { l, t, w, h });
+            // a centre near the bottom-right corner: the zoomed quarter stays inside the frame
+            app.Ui(() => app.Form.SetMediaPlayerViewPoint(0.95, 0.95));
+            app.Ui(() => graph.GetSourcePosition(out l, out t, out w, out h));
+            Assert.Equal(new[] { 80, 45, 80, 45 }, new[] { l, t, w, h });
             app.Call("ChangeScreenSetting", app.Get<ToolStripMenuItem>("PosALLMenuItem"));
 
             // the volume pop-up sets the volume; a second click closes it
