@@ -163,8 +163,12 @@ namespace MPlayer_FormVer
                 int loadNum = 72;
                 for (int i = 0; i < loadNum; i++)
                 {
-                    CurrentMarkers.Add(ImageProcess.GetBase64FromImage(ImageProcess.RotateBmp(bmp, i * (360 / (float)loadNum)), ImageFormat.Png));
-                    CurrentMarker_Disable.Add(ImageProcess.GetBase64FromImage(ImageProcess.RotateBmp(bmp_Disable, i * (360 / (float)loadNum)), ImageFormat.Png));
+                    using (Bitmap rotated = ImageProcess.RotateBmp(bmp, i * (360 / (float)loadNum)))
+                    using (Bitmap rotated_Disable = ImageProcess.RotateBmp(bmp_Disable, i * (360 / (float)loadNum)))
+                    {
+                        CurrentMarkers.Add(ImageProcess.GetBase64FromImage(rotated, ImageFormat.Png));
+                        CurrentMarker_Disable.Add(ImageProcess.GetBase64FromImage(rotated_Disable, ImageFormat.Png));
+                    }
                 }
             }
             FileStartMarkerB64 = ImageProcess.GetBase64FromImage(Resources.fileStartMarker, null);

@@ -65,13 +65,13 @@ namespace MPlayer_FormVer
             try
             {
                 string message = funcname + "\n\n" + param + "\n\n";
-                EventLog myLog = new EventLog("Application");
+                using EventLog myLog = new EventLog("Application");
                 myLog.Source = "Application Error";
                 if (e != null)
                 {
                     message = message + e.ToString() + "\n\n";
                 }
-                myLog.WriteEntry(message, EventLogEntryType.Information, 1000);
+                myLog.WriteEntry(message, EventLogEntryType.Error, 1000);
             }
             catch (Exception e2)
             {
@@ -706,8 +706,7 @@ namespace MPlayer_FormVer
 
                 base.WndProc(ref m);
             }
-
-            if (m.Msg == (int)WM.WM_SHNOTIFY)
+            else if (m.Msg == (int)WM.WM_SHNOTIFY)
             {
                 SHCNE s = (SHCNE)(int)m.LParam;
                 switch (s)

@@ -153,7 +153,11 @@ namespace MPlayer_FormVer
             using (var image1 = player.GetPicture())
             using (var image2 = player.GetPicture2())
             {
-                if (image1 == null) return false;
+                if (image1 == null)
+                {
+                    if (pausedFlag) player.Pause();
+                    return false;
+                }
                 var imageWidth1 = Math.Min(this.panel_MediaPlayer.Width, (int)(this.panel_MediaPlayer.Height * (double)image1.Width / image1.Height));
                 var imageHeight1 = Math.Min(this.panel_MediaPlayer.Height, (int)(this.panel_MediaPlayer.Width * (double)image1.Height / image1.Width));
                 var imageWidth2 = 0;
@@ -177,7 +181,7 @@ namespace MPlayer_FormVer
                 dialog.DefaultExt = ".jpg";
                 dialog.AddExtension = true;
                 dialog.OverwritePrompt = true;
-                dialog.InitialDirectory = player.FilePath;
+                dialog.InitialDirectory = Path.GetDirectoryName(player.FilePath);
 
                 DateTime mediaDate;
                 var mpos = trackBarPlayPosition.Value;
@@ -213,6 +217,7 @@ namespace MPlayer_FormVer
 
                 if (dialog.ShowDialog() == DialogResult.Cancel)
                 {
+                    image.Dispose();
                     if (beforePlayState == VideoPlayer.PLAYSTATE.PLAYING)
                     {
                         player.Pause();
@@ -227,7 +232,10 @@ namespace MPlayer_FormVer
                     {
                         tempBitmap.Save(mStream, System.Drawing.Imaging.ImageFormat.Jpeg);
                         mStream.Seek(0, SeekOrigin.Begin);
-                        sourcePropertyItem = Image.FromStream(mStream).PropertyItems[0];
+                        using (var probe = Image.FromStream(mStream))
+                        {
+                            sourcePropertyItem = probe.PropertyItems[0];
+                        }
                     }
                 }
 
@@ -280,7 +288,7 @@ namespace MPlayer_FormVer
 
                 if (speed >= 0)
                 {
-                    Exif.AddTag(image, sourcePropertyItem, Exif.ID.SPEED_UNIT, asciiEncoding.GetBytes("K" + "\0"));
+                    Exif.AddTag(image, sourcePropertyItem, Exif.ID.SPEED_UNIT, asciiEncoding.GetBytes((settings.SpeedUnit ? "M" : "K") + "\0"));
                     Exif.AddTag(image, sourcePropertyItem, Exif.ID.SPEED, DataTrans.GetRational(speed, 0));
                 }
 

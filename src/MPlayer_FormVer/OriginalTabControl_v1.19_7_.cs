@@ -137,7 +137,7 @@ namespace MPlayer_FormVer
 				//bitmap作成
 				Bitmap img = new Bitmap(targetSize.Width, targetSize.Height);
 				Graphics imgG = Graphics.FromImage(img);
-				StringFormat drawFormat = new StringFormat();
+				using StringFormat drawFormat = new StringFormat();
                 drawFormat.Alignment = StringAlignment.Center;      //文字列の描画を中央揃えに
                 drawFormat.LineAlignment = StringAlignment.Center;  //文字列の描画を中央揃えに
 

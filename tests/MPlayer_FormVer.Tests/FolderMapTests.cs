@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using MPlayer_FormVer.ChildForms;
@@ -105,6 +106,49 @@ namespace MPlayer_FormVer.Tests
             Assert.Equal(4, Count(output, "addFileStartMark"));
         }
 
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static List<LocationData> PointsOf(string log)
+        {
+            return new NMEA(log).LocDatas.Datas;
+        }
+
+        [Fact]
+        public void PointsTakenFromALogOutliveTheLogObject()
+        {
+            // as DataCreate takes them: the list is kept, the NMEA object and its data set are dropped
+            List<LocationData> points = null;
+            var reader = new System.Threading.Thread(() => points = PointsOf(Path.Combine(card, "NORMAL", RecorderCard.Name("N", RecorderCard.Day1, 'N', ".NMEA"))));
+            reader.Start();
+            reader.Join();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.Equal(33, points.Count);
+        }
+
+        [Fact]
+        public void ThumbnailWorkerGoesThroughEveryClipWhenTheThumbnailProgramCannotStart()
+        {
+            // the test host has no thumbnail program beside it
+            var worker = app.Get<System.ComponentModel.BackgroundWorker>("bgWorkerFile", List);
+            Exception error = null;
+            object last = null;
+            bool done = false;
+            System.ComponentModel.RunWorkerCompletedEventHandler completed = (s, e) => { error = e.Error; last = e.Error == null ? e.Result : null; done = true; };
+            app.WaitFor(() => !worker.IsBusy, 30000);
+            app.Ui(() => worker.RunWorkerCompleted += completed);
+            try
+            {
+                app.Ui(() => app.Form.RefreshPlayList(card));
+                app.WaitFor(() => done, 30000);
+            }
+            finally
+            {
+                app.Ui(() => worker.RunWorkerCompleted -= completed);
+            }
+            Assert.Null(error);
+            Assert.Equal(2, last);
+        }
+
         [Fact]
         public void FolderWithoutRecorderFilesGivesEmptyListsAndDroppingAFileDoesNothing()
         {
@@ -155,6 +199,23 @@ namespace MPlayer_FormVer.Tests
                 Console.SetOut(old);
             }
             Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",18\)", sw.ToString());
+
+            // a heading that rounds up to the full circle shows the 0-degree marker
+            File.WriteAllText(Path.Combine(card, "EVENT", RecorderCard.Name("N", RecorderCard.Event, 'E', ".NMEA")),
+                RecorderCard.Nmea(RecorderCard.Event, 3).Replace(",90.0,", ",359.0,"));
+            sw = new StringWriter();
+            Console.SetOut(TextWriter.Synchronized(sw));
+            try
+            {
+                app.Ui(() => map.OnEventMarkerClick("0"));
+                Assert.Equal(Clip("EVENT", RecorderCard.Event, 'E'), app.Ui(() => Rel(player.FilePath)));
+                app.WaitFor(() => sw.ToString().Contains("map: moveMap("));
+            }
+            finally
+            {
+                Console.SetOut(old);
+            }
+            Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",0\)", sw.ToString());
         }
 
         /// <summary>What a click on one of the map window's buttons runs.</summary>
@@ -176,6 +237,10 @@ namespace MPlayer_FormVer.Tests
             Click(map, "ButtonDivide_Click");
             Assert.NotEqual(docked, app.Ui(() => map.Handle)); // a top-level window of its own
             Assert.True(app.Ui(() => map.TopLevel && map.Visible && map.FormBorderStyle == FormBorderStyle.Sizable && !panel.Visible));
+            // the program's exit or a shutdown is not held up by the detached map
+            var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+            app.Ui(() => typeof(Form).GetMethod("OnFormClosing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(map, new object[] { exit }));
+            Assert.False(exit.Cancel);
             app.Ui(() => map.Close());
             Assert.True(app.Ui(() => !map.IsDisposed && !map.TopLevel && map.Parent == panel && panel.Visible && map.Visible));
 

@@ -294,7 +294,7 @@ namespace MPlayer_FormVer.ChildForms
             {
                 FileInfo fi = new FileInfo(fileName_);
                 string fileSize = string.Format("{0:D10}", fi.Length);
-                string timeString = fi.LastWriteTime.ToString("yyyyMMddhhmmss");
+                string timeString = fi.LastWriteTime.ToString("yyyyMMddHHmmss");
                 string hashString = "FFFFFFFFFFFFFFFFFFFF";
                 if (fi.Length > 0)
                 {
@@ -655,6 +655,11 @@ namespace MPlayer_FormVer.ChildForms
 	            }
             }
             waitingProcess.Clear();
+
+            // 強制終了したプロセスを待っていたワーカーの終了を待つ
+            cancel(bgWorkerFile, "bgWorkerFile");
+            cancel(bgWorkerEvent, "bgWorkerEvent");
+            cancel(bgWorkerPicture, "gbWorkerPicture");
         }
         /// <summary>
         /// ログインダイアログが開かれているかどうか
@@ -705,11 +710,13 @@ namespace MPlayer_FormVer.ChildForms
                 Process process = ImageProcess.CreateThumbProcess(decryptFile, outFile);
                 if (process != null)
                 {
+                    bool started = false;
                     try
                     {
                         //サムネ作成プロセスのトラック
                         waitingProcess.Add(process);
                         process.Start();
+                        started = true;
                         process.PriorityClass = ProcessPriorityClass.BelowNormal;
                         process.WaitForExit();
                     }
@@ -722,7 +729,7 @@ namespace MPlayer_FormVer.ChildForms
                         //decryptしたファイルをサムネたぶんで作ったら消す
                         File.Delete(decryptFile);
                     }
-                    if (process.ExitCode == 1)
+                    if (!started || process.ExitCode == 1)
                     {
                         //正常にサムネイルが作れなかったらの処理
                         if (decrypt.isEncrypted(false))
@@ -741,8 +748,9 @@ namespace MPlayer_FormVer.ChildForms
                 try
                 {
                     using (FileStream fs = new FileStream(outFile, FileMode.Open, FileAccess.Read))
+                    using (Image img = Image.FromStream(fs))
                     {
-                        return Image.FromStream(fs);
+                        return new Bitmap(img);
                     }
                 }
                 catch (Exception e)
@@ -855,8 +863,9 @@ namespace MPlayer_FormVer.ChildForms
                             using (MemoryStream ms = new MemoryStream(picVideobuff.Buff))
                             {
                                 using (Graphics g = Graphics.FromImage(localImg))
+                                using (Image src = Image.FromStream(ms))
                                 {
-                                    g.DrawImage(Image.FromStream(ms),
+                                    g.DrawImage(src,
                                         0, 0, localImg.Width, localImg.Height);
                                 }
                             }
