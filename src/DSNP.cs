@@ -833,8 +833,8 @@ public partial class DSP
             if (this.mediaControl == null)
                 return false;
 
-            // 再生状態にあわせて、一時停止/再生を実行
-            switch (PlayState)
+            // 再生状態にあわせて、一時停止/再生を実行 (直前の切替えも反映されるようグラフの状態を読む)
+            switch (this.GetState())
             {
                 case PLAYSTATE.PAUSED:
 
@@ -2162,7 +2162,7 @@ public partial class DSP
             // Seconds become an h:mm:ss.ffffff string for -ss. Example: 75.5 s gives
             // 0:01:15.500000.
             DateTime positionTime = new DateTime(1970, 1, 1, 0, 0, 0).AddTicks((long)(position_ * 1e7));
-            string position = positionTime.ToString("H:mm:ss.ffffff");
+            string position = positionTime.ToString("H:mm:ss.ffffff", System.Globalization.CultureInfo.InvariantCulture);
             string inputPath = System.IO.Path.GetFullPath(filePath_);
             string outputPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "temp_" + DateTime.Now.ToString("HHMMssff") + ".BMP");
             using (Process process = new Process())

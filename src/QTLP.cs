@@ -638,8 +638,8 @@ public partial class DSP
             if (this.filterGraphManager == null)
                 return false;
 
-            // 再生状態にあわせて、一時停止/再生を実行
-            switch (PlayState)
+            // 再生状態にあわせて、一時停止/再生を実行 (直前の切替えも反映されるようグラフの状態を読む)
+            switch (this.GetState())
             {
                 case PLAYSTATE.PAUSED:
                     this.filterGraphManager.Run();

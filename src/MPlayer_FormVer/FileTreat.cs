@@ -211,7 +211,7 @@ namespace MPlayer_FormVer
             // 着目フォルダ以下のフォルダを検索
             foreach (string dir in Directory.GetDirectories(rootPath_).Where(d => regxFolder.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length))
             {
-                IEnumerable<string> p = Directory.GetFiles(dir).Where(d => regxVideo.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length);
+                IEnumerable<string> p = Directory.GetFiles(dir).Where(d => regxVideo.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length).ToList();
                 
                 // 該当フォルダ以下のファイルを検索
                 foreach (string file in p)

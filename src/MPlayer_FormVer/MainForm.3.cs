@@ -888,6 +888,7 @@ namespace MPlayer_FormVer
         {
             switch (this.player.PlayState)
             {
+                case VideoPlayer.PLAYSTATE.UNLOAD:
                 case VideoPlayer.PLAYSTATE.STOPPED:
                 case VideoPlayer.PLAYSTATE.PAUSED:
                     player.Play();

@@ -275,7 +275,7 @@ namespace MPlayer_FormVer
                 Exif.AddTag(image, sourcePropertyItem, Exif.ID.MANUFACTURER, asciiEncoding.GetBytes("DormeLia" + "\0"));
                 Exif.AddTag(image, sourcePropertyItem, Exif.ID.SOFTWARE, asciiEncoding.GetBytes(MPlayer_FormVer.Properties.Resources.STRING_APPNAME + "\0"));
                 Exif.AddTag(image, sourcePropertyItem, Exif.ID.EXIF_VER, asciiEncoding.GetBytes("0210"));
-                Exif.AddTag(image, sourcePropertyItem, Exif.ID.RECORD_DATE, asciiEncoding.GetBytes(mediaDate.ToString("yyyy:MM:dd HH:mm:ss" + "\0")));
+                Exif.AddTag(image, sourcePropertyItem, Exif.ID.RECORD_DATE, asciiEncoding.GetBytes(mediaDate.ToString("yyyy:MM:dd HH:mm:ss" + "\0", CultureInfo.InvariantCulture)));
                 Exif.AddTag(image, sourcePropertyItem, Exif.ID.GPS_VER, new byte[] { 0x02, 0x00, 0x00, 0x00 });
 
                 if (Maps.IsInRange(longitude, latitude))

@@ -105,6 +105,10 @@ namespace MPlayer_FormVer.Tests
             Play(RecorderCard.Name("F", RecorderCard.Day1, 'N', ".mp4"));
             var player = Player;
             Wait(() => player.PlayState == VideoPlayer.PLAYSTATE.PLAYING);
+            // pause and resume within one step (as capture does when it gets no frame) leaves it playing
+            app.Ui(() => { player.Pause(); player.Pause(); });
+            System.Threading.Thread.Sleep(300);
+            Assert.Equal(VideoPlayer.PLAYSTATE.PLAYING, app.Ui(() => player.PlayState));
             app.Call("Button_Play_Click", null, EventArgs.Empty);
             Wait(() => Text("label_PlayState") == Properties.Resources.STRING_MEDIA_PAUSE);
 
@@ -165,6 +169,17 @@ namespace MPlayer_FormVer.Tests
         }
 
         [Fact]
+        public void PlayWithNothingLoadedStartsTheCardsFirstClip()
+        {
+            app.Ui(() => app.Form.RefreshPlayList(card));
+            var player = Player;
+            Assert.Equal(VideoPlayer.PLAYSTATE.UNLOAD, app.Ui(() => player.PlayState));
+            app.Call("Button_Play_Click", null, EventArgs.Empty);
+            Wait(() => player.PlayState == VideoPlayer.PLAYSTATE.PLAYING);
+            Assert.EndsWith(RecorderCard.Name("F", RecorderCard.Day1, 'N', ".mp4"), app.Ui(() => player.FilePath));
+        }
+
+        [Fact]
         public void BrokenClipIsReported()
         {
             string name = RecorderCard.Name("F", "20230115123200", 'N', ".mp4");
@@ -197,6 +212,32 @@ namespace MPlayer_FormVer.Tests
             Assert.Single(names);
             Assert.Matches("^20230115_12300[0-9]$", names[0]);
             Wait(() => Player.PlayState == VideoPlayer.PLAYSTATE.PLAYING);
+        }
+
+        [Fact]
+        public void FfmpegFrameGrabDoesNotDependOnTheRegionsTimeSeparator()
+        {
+            var dsn = app.Get<DSP.DSNP>("dsnPlayer", app.Get<DSP>("dsPlayer", Player));
+            var grab = typeof(DSP.DSNP).GetMethod("GetPictureFfmpeg", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            string ffmpeg = Path.Combine(Path.GetDirectoryName(typeof(PlaybackTests).Assembly.Location), "ffmpeg.exe");
+            string clip = Path.Combine(card, "NORMAL", RecorderCard.Name("F", RecorderCard.Day1, 'N', ".mp4"));
+            var size = app.Ui(() =>
+            {
+                var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("fi-FI");
+                try
+                {
+                    using (var image = (System.Drawing.Image)grab.Invoke(dsn, new object[] { ffmpeg, false, clip, 1.5 }))
+                    {
+                        return image == null ? System.Drawing.Size.Empty : image.Size;
+                    }
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+            });
+            Assert.Equal(new System.Drawing.Size(160, 90), size);
         }
 
         static System.Collections.Generic.IEnumerable<Control> Descendants(Control c)
