@@ -184,38 +184,31 @@ namespace MPlayer_FormVer.Tests
             app.Ui(() => map.OnFileMarkerClick("1"));
             Assert.Equal(Clip("EVENT", RecorderCard.Event, 'E'), app.Ui(() => Rel(player.FilePath)));
 
-            // event marker #1 = the manual clip; while it plays the current-position marker follows its log
-            var old = Console.Out;
-            var sw = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(sw));
-            try
+            // an event marker plays its clip; while it plays the current-position marker follows its log
+            Func<string, string, string> clickEvent = (marker, clip) =>
             {
-                app.Ui(() => map.OnEventMarkerClick("1"));
-                Assert.Equal(Clip("MANUAL", RecorderCard.Manual, 'M'), app.Ui(() => Rel(player.FilePath)));
-                app.WaitFor(() => sw.ToString().Contains("map: moveMap("));
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",18\)", sw.ToString());
+                var old = Console.Out;
+                var sw = new StringWriter();
+                Console.SetOut(TextWriter.Synchronized(sw));
+                try
+                {
+                    app.Ui(() => map.OnEventMarkerClick(marker));
+                    Assert.Equal(clip, app.Ui(() => Rel(player.FilePath)));
+                    app.WaitFor(() => sw.ToString().Contains("map: moveMap("));
+                }
+                finally
+                {
+                    Console.SetOut(old);
+                }
+                return sw.ToString();
+            };
+            // event marker #1 = the manual clip
+            Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",18\)", clickEvent("1", Clip("MANUAL", RecorderCard.Manual, 'M')));
 
-            // a heading that rounds up to the full circle shows the 0-degree marker
+            // a heading that rounds up to the full circle shows the 0-degree marker (#0 = the event clip)
             File.WriteAllText(Path.Combine(card, "EVENT", RecorderCard.Name("N", RecorderCard.Event, 'E', ".NMEA")),
                 RecorderCard.Nmea(RecorderCard.Event, 3).Replace(",90.0,", ",359.0,"));
-            sw = new StringWriter();
-            Console.SetOut(TextWriter.Synchronized(sw));
-            try
-            {
-                app.Ui(() => map.OnEventMarkerClick("0"));
-                Assert.Equal(Clip("EVENT", RecorderCard.Event, 'E'), app.Ui(() => Rel(player.FilePath)));
-                app.WaitFor(() => sw.ToString().Contains("map: moveMap("));
-            }
-            finally
-            {
-                Console.SetOut(old);
-            }
-            Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",0\)", sw.ToString());
+            Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",0\)", clickEvent("0", Clip("EVENT", RecorderCard.Event, 'E')));
         }
 
         /// <summary>What a click on one of the map window's buttons runs.</summary>
