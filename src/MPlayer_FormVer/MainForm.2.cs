@@ -424,32 +424,42 @@ namespace MPlayer_FormVer
         //ロード中待機画面(Backgroundworker)
         private void BGLoadWaiting(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            if (isLoadWaiting) return;
-            isLoadWaiting = true;
-            WaitingDlg loadWaitingDlg = new WaitingDlg();
-            loadWaitingDlg.Show();
-            loadWaitingDlg.Refresh();
-            loadWaitingDlg.Activate();
+            // The dialog is made, updated and closed on the UI thread, which pumps while it loads: with Mono's
+            // X11 driver every pumping thread repaints every window, so a form pumped on this worker races the
+            // UI thread's paints (and throws inside its DoEvents, which emptied the folder listing).
+            WaitingDlg loadWaitingDlg = null;
+            Invoke((Action)(() =>
+            {
+                loadWaitingDlg = new WaitingDlg();
+                loadWaitingDlg.Show();
+                loadWaitingDlg.Refresh();
+                loadWaitingDlg.Activate();
+            }));
             SetLoadWaitingMsg(Resources.STRING_LOAD_FILE_COLLECT);
             while (isLoadWaiting)
             {
                 if (LoadWaitingActivate)
                 {
                     LoadWaitingActivate = false;
-                    loadWaitingDlg.Activate();
+                    BeginInvoke((Action)loadWaitingDlg.Activate);
                 }
                 if (isLoadWaitingMsg)
                 {
                     isLoadWaitingMsg = false;
-                    loadWaitingDlg.SetLabelText(LoadWaitingMsg);
+                    string msg = LoadWaitingMsg;
+                    BeginInvoke((Action)(() => loadWaitingDlg.SetLabelText(msg)));
                 }
                 Thread.Sleep(50);
-                Application.DoEvents();
             }
-            loadWaitingDlg.Close();
+            // Dispose, not Close: Mono ignores Close on a form disabled by a modal window (the message box that
+            // follows an export), which left the notice open
+            BeginInvoke((Action)loadWaitingDlg.Dispose);
         }
         public void StartLoadWaiting()
         {
+            // set here, not in the worker, so that a StopLoadWaiting before the worker has started still ends it
+            if (isLoadWaiting) return;
+            isLoadWaiting = true;
             //カルチャを反映させるための処理
             var bgWorker = new BackgroundWorkerCulture(Thread.CurrentThread.CurrentCulture, Thread.CurrentThread.CurrentUICulture);
 

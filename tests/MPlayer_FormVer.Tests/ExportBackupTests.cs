@@ -77,6 +77,8 @@ namespace MPlayer_FormVer.Tests
             {
                 string path = Path.Combine(outDir, name);
                 Assert.Equal(new[] { R.STRING_KML_CREATED }, Export(path));
+                // the "please wait" notice closes, though the message box is already up when the export ends
+                app.WaitFor(() => !Application.OpenForms.OfType<WaitingDlg>().Any());
                 XDocument doc;
                 if (name.EndsWith(".kmz"))
                 {

@@ -171,6 +171,18 @@ namespace MPlayer_FormVer.Tests
         }
 
         [Fact]
+        public void LoadingNoticeIsAWindowOfTheUiThreadAndClosesWhenTheLoadEnds()
+        {
+            // under Mono a window pumped on a second thread is repainted by both threads at once, which threw
+            // inside the listing's DoEvents and left the folder's lists empty
+            app.Ui(() => app.Form.StartLoadWaiting());
+            app.WaitFor(() => Application.OpenForms.OfType<WaitingDlg>().Any());
+            Assert.True(app.Ui(() => Application.OpenForms.OfType<WaitingDlg>().All(f => !f.InvokeRequired)));
+            app.Ui(() => app.Form.StopLoadWaiting());
+            app.WaitFor(() => !Application.OpenForms.OfType<WaitingDlg>().Any());
+        }
+
+        [Fact]
         public void MarkerClicksPlayTheirClipAndPlaybackMovesTheMap()
         {
             app.Ui(() => app.Form.RefreshPlayList(card));
@@ -190,17 +202,19 @@ namespace MPlayer_FormVer.Tests
                 var old = Console.Out;
                 var sw = new StringWriter();
                 Console.SetOut(TextWriter.Synchronized(sw));
+                int start;
                 try
                 {
                     app.Ui(() => map.OnEventMarkerClick(marker));
+                    start = sw.ToString().Length; // what the clip played before wrote is left out
                     Assert.Equal(clip, app.Ui(() => Rel(player.FilePath)));
-                    app.WaitFor(() => sw.ToString().Contains("map: moveMap("));
+                    app.WaitFor(() => sw.ToString().IndexOf("map: moveMap(", start) >= 0);
                 }
                 finally
                 {
                     Console.SetOut(old);
                 }
-                return sw.ToString();
+                return sw.ToString().Substring(start);
             };
             // event marker #1 = the manual clip
             Assert.Matches(@"map: moveMap\(-77\.041\d+,38\.90756,""CURRENT"",18\)", clickEvent("1", Clip("MANUAL", RecorderCard.Manual, 'M')));

@@ -110,7 +110,8 @@ namespace MPlayer_FormVer.Tests
 
         /// <summary>
         /// Runs action on the UI thread, where it opens modal windows; each new window is handed to
-        /// answer (a message box's text through MessageText) until the action has returned.
+        /// answer (a message box's text through MessageText) until the action has returned; the loading
+        /// notice (WaitingDlg), which closes by itself, is not handed on.
         /// </summary>
         public void WithDialogs(Action action, Action<Form> answer, int timeoutMs = 60000)
         {
@@ -131,7 +132,7 @@ namespace MPlayer_FormVer.Tests
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
-                        if (known.Add(f) && f.Visible) answer(f);
+                        if (known.Add(f) && f.Visible && !(f is ChildForms.WaitingDlg)) answer(f);
                     }
                 });
             }

@@ -772,7 +772,6 @@ namespace MPlayer_FormVer.ChildForms
             var kopy = files.Paths.ToList();
             for (int i = 0; i < kopy.Count; i++)
             {
-                Application.DoEvents();
                 if (bgWorkerFile.CancellationPending)
                 {
                      return;
