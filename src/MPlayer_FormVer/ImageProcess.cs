@@ -47,9 +47,9 @@ namespace MPlayer_FormVer
             using (Graphics gr = Graphics.FromImage(outBMP))
             {
                 gr.FillRectangle(Brushes.Transparent, new Rectangle(new Point(0, 0), outBMP.Size));
-                gr.TranslateTransform(-(float)inBMP.Width / 2.0f, -(float)inBMP.Height / 2.0f);
+                gr.TranslateTransform(-inBMP.Width / 2.0f, -inBMP.Height / 2.0f);
                 gr.RotateTransform(angle, System.Drawing.Drawing2D.MatrixOrder.Append);
-                gr.TranslateTransform((float)inBMP.Width / 2.0f, (float)inBMP.Height / 2.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
+                gr.TranslateTransform(inBMP.Width / 2.0f, inBMP.Height / 2.0f, System.Drawing.Drawing2D.MatrixOrder.Append);
                 gr.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
                 gr.DrawImageUnscaled(inBMP, 0, 0);
             }
@@ -81,10 +81,10 @@ namespace MPlayer_FormVer
         //Gスコープ
         public static Image GetScopeImage(ChartData[] chData, int id, double maxValue, Size target)
         {
-            Size pen = new Size(10, 10);
+            Size dotSize = new Size(10, 10);
             Size scopeSize = new Size(108, 108);
 
-            Point[] points = chData.Where<ChartData>((name, index) => index <= id).Select(data => GetPoint(data, maxValue, target, scopeSize)).ToArray();
+            Point[] points = chData.Where((data, index) => index <= id).Select(data => GetPoint(data, maxValue, target, scopeSize)).ToArray();
             if (target.Width <= 0 || target.Height <= 0)
             {
                 return null;
@@ -93,7 +93,7 @@ namespace MPlayer_FormVer
             Image img = new Bitmap(target.Width, target.Height);
             using (Pen graphPen = new Pen(Color.FromArgb(255, 255, 160), 1.5f))
             {
-                using (Brush b = new SolidBrush(Color.FromArgb(255, 165, 0)))
+                using (Brush dotBrush = new SolidBrush(Color.FromArgb(255, 165, 0)))
                 {
                     using (Graphics gr = Graphics.FromImage(img))
                     {
@@ -109,8 +109,8 @@ namespace MPlayer_FormVer
                         {
                             gr.DrawLines(graphPen, points);
                         }
-                        Point c = points.Last();
-                        gr.FillEllipse(b, new Rectangle(c.X - pen.Width / 2, c.Y - pen.Height / 2, pen.Width, pen.Height));
+                        Point lastPoint = points.Last();
+                        gr.FillEllipse(dotBrush, new Rectangle(lastPoint.X - dotSize.Width / 2, lastPoint.Y - dotSize.Height / 2, dotSize.Width, dotSize.Height));
                     }
                 }
             }
@@ -121,16 +121,16 @@ namespace MPlayer_FormVer
         //ffmpeg
         public static Process CreateThumbProcess(string inFile, string outFile)
         {
-            Process ParseProcess = null;
+            Process thumbProcess = null;
             try
             {
-                int n_thumbWidth = 192;
-                int n_thumbHeight = 108;
-                string thumbSize = n_thumbWidth.ToString() + "x" + n_thumbHeight.ToString();
+                int thumbWidth = 192;
+                int thumbHeight = 108;
+                string thumbSize = thumbWidth.ToString() + "x" + thumbHeight.ToString();
 
                 //外部コンバーターの有無でサムネイル表示を分岐
-                string currentFile, ffmpegExe;
-                currentFile = Path.Combine(Application.StartupPath, "ThumCreate.exe");
+                string thumbCreateExe, ffmpegExe;
+                thumbCreateExe = Path.Combine(Application.StartupPath, "ThumCreate.exe");
                 ffmpegExe = Path.Combine(Application.StartupPath, "ffmpeg.exe");
                 //ffmpegが存在したら
                 if (File.Exists(ffmpegExe))
@@ -139,7 +139,7 @@ namespace MPlayer_FormVer
 
                     string ffmpegArg = String.Format("-ss 0 -i \"{0}\" -frames 1 -vcodec mjpeg -s \"{1}\" \"{2}\""
                         , inFile, thumbSize, outFile);
-                    ParseProcess = new Process
+                    thumbProcess = new Process
                     {
                         StartInfo = new ProcessStartInfo
                         {
@@ -153,13 +153,13 @@ namespace MPlayer_FormVer
                 }
                 else//ffmpegが存在しなかったら、これまで通り。
                 {
-                    string txtArg = string.Format("\"{0}\" \"{1}\" {2} {3}", inFile, outFile, n_thumbWidth, n_thumbHeight);
-                    ParseProcess = new Process
+                    string thumbCreateArg = string.Format("\"{0}\" \"{1}\" {2} {3}", inFile, outFile, thumbWidth, thumbHeight);
+                    thumbProcess = new Process
                     {
                         StartInfo = new ProcessStartInfo
                         {
-                            FileName = currentFile,
-                            Arguments = txtArg,
+                            FileName = thumbCreateExe,
+                            Arguments = thumbCreateArg,
                             CreateNoWindow = true,
                             UseShellExecute = false,
                             WindowStyle = ProcessWindowStyle.Hidden
@@ -172,7 +172,7 @@ namespace MPlayer_FormVer
                 MainForm.Log.Write("サムネイル取得できない:" + ecp);
                 return null;
             }
-            return ParseProcess;
+            return thumbProcess;
         }
 
         public static Image CreateThumbPicture(string path_, Size thumbSize)
@@ -204,12 +204,12 @@ namespace MPlayer_FormVer
         //リソースから画像を読み込む
         public static Bitmap Resource2Bitmap(Bitmap res_, Size size_)
         {
-            Bitmap tmpDuty1 = new Bitmap(size_.Width, size_.Height);
-            using (Graphics gr = Graphics.FromImage(tmpDuty1))
+            Bitmap resized = new Bitmap(size_.Width, size_.Height);
+            using (Graphics gr = Graphics.FromImage(resized))
             {
                 gr.DrawImage(res_, new Rectangle(0, 0, size_.Width, size_.Height));
             }
-            return tmpDuty1;
+            return resized;
         }
 
 
@@ -217,8 +217,8 @@ namespace MPlayer_FormVer
         private static Point GetPoint(ChartData chData, double maxValue, Size target, Size scopeSize)
         {
             PointF scopeCenter = new PointF(target.Width / 2f, target.Height / 2f);
-            double scopeRatioX = (double)(scopeSize.Width / 2) / maxValue;
-            double scopeRatioY = (double)(scopeSize.Height / 2) / maxValue;
+            double scopeRatioX = (scopeSize.Width / 2) / maxValue;
+            double scopeRatioY = (scopeSize.Height / 2) / maxValue;
             double value = chData.VectorValue;
             if (value > maxValue) value = maxValue;
             double x = value * Math.Cos(chData.VectorAngle);
