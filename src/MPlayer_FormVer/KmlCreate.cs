@@ -48,7 +48,7 @@ namespace MPlayer_FormVer
         public bool CreateKml(string filePath, List<LocationDataSet> gmDatas, List<EventData> evDatas,bool compress = true)
         {
             #region ローカル関数
-            Action<XmlDocument, int, Color, string, XmlElement> CreateAction = (doc_, width, cl, styleName, parent) =>
+            Action<XmlDocument, int, Color, string, XmlElement> addStylePairs = (doc_, width, cl, styleName, parent) =>
             {
                 XmlElement pair = CreateTag(doc_, "Pair", addTo: parent);
                 CreateTag(doc_, "key", "normal", addTo: pair);
@@ -84,14 +84,14 @@ namespace MPlayer_FormVer
                 XmlElement trackStyle = CreateTag(doc, "StyleMap", addTo: document);
                 trackStyle.SetAttribute("id", string.Format("tracks{0}", i));
                 Color cl = lineColors[i];
-                CreateAction(doc, 6, cl, "LineStyle", trackStyle);
+                addStylePairs(doc, 6, cl, "LineStyle", trackStyle);
             }
             for (int i = 0; i < 4; i++)
             {
                 XmlElement eventStyle = CreateTag(doc, "StyleMap", addTo: document);
                 eventStyle.SetAttribute("id", string.Format("Events{0}", i));
                 Color cl = eventColors[i];
-                CreateAction(doc, 6, cl, "IconStyle", eventStyle);
+                addStylePairs(doc, 6, cl, "IconStyle", eventStyle);
             }
 
             #region 走行ログ
@@ -103,7 +103,7 @@ namespace MPlayer_FormVer
             XmlElement linestring = null;
             XmlElement track = null;
 
-            int limitCount = 0;
+            int folderIndex = 0;
 
             for (int i = 0; i < gmDatas.Count; i++)
             {
@@ -116,10 +116,10 @@ namespace MPlayer_FormVer
                 {
                     folder = CreateTag(doc, "Folder", addTo: document);
                     folderName = CreateTag(doc, "name", gmDatas[i].InfoFileDate.ToString(Resources.FORMAT_DATE), addTo: folder);
-                    limitCount++;
+                    folderIndex++;
                 }
                 placemark = CreateTag(doc, "Placemark", addTo: folder);
-                CreateTag(doc, "styleUrl", string.Format("#tracks{0}", limitCount % 7), addTo: placemark);
+                CreateTag(doc, "styleUrl", string.Format("#tracks{0}", folderIndex % 7), addTo: placemark);
                 linestring = CreateTag(doc, "LineString", addTo: placemark);
                 track = CreateTag(doc, "Track", nameSpace: "http://www.google.com/kml/ext/2.2", addTo: placemark);
                 double saveLon = 0;
@@ -354,11 +354,11 @@ namespace MPlayer_FormVer
 
         private string Bin2Base64(string filePath)
         {
-            using (FileStream fs2 = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
             {
-                byte[] b = new byte[fs2.Length];
-                fs2.Read(b, 0, b.Length);
-                return Convert.ToBase64String(b);
+                byte[] bytes = new byte[fs.Length];
+                fs.Read(bytes, 0, bytes.Length);
+                return Convert.ToBase64String(bytes);
             }
         }
         #endregion
