@@ -117,9 +117,9 @@ namespace MPlayer_FormVer
                 AddFileStartMarksToMap(startFileDatas_, browser);	 // ファイル開始マーカー
 
                 //// 線の追加
-                foreach (LocationDataSet key in lineDatas_)
+                foreach (LocationDataSet lineData in lineDatas_)
                 {
-                    AddLineLayers(key, browser);
+                    AddLineLayers(lineData, browser);
                 }
             }
             catch (Exception ex)
@@ -199,11 +199,11 @@ namespace MPlayer_FormVer
 
                 string thumbnamePath = WebUtility.HtmlEncode(MainForm.Instance.GetVideoDCFInfo(startFilesDatas_[i].Path).ThumbPath);
 
-                object[] obj = { startFilesDatas_[i].Lon, startFilesDatas_[i].Lat, popupStr, piecesString, thumbnamePath };
+                object[] markArgs = { startFilesDatas_[i].Lon, startFilesDatas_[i].Lat, popupStr, piecesString, thumbnamePath };
 
                 try
                 {
-                    browser.Document.InvokeScript("addFileStartMark", obj);
+                    browser.Document.InvokeScript("addFileStartMark", markArgs);
                 }
                 catch (Exception ex)
                 {
@@ -238,11 +238,11 @@ namespace MPlayer_FormVer
 
                 string thumbnamePath = WebUtility.HtmlEncode(MainForm.Instance.GetVideoDCFInfo(eventDatas_[i].Path).ThumbPath);
 
-                object[] obj = { eventDatas_[i].Lon, eventDatas_[i].Lat, popupStr, piecesString, thumbnamePath };
+                object[] markArgs = { eventDatas_[i].Lon, eventDatas_[i].Lat, popupStr, piecesString, thumbnamePath };
 
                 try
                 {
-                    browser.Document.InvokeScript("addEventMark", obj);
+                    browser.Document.InvokeScript("addEventMark", markArgs);
                 }
                 catch (Exception ex)
                 {
@@ -303,7 +303,7 @@ namespace MPlayer_FormVer
             return sb.ToString();
         }
 
-        public static string CreateOpenLayers(LocationData potision_)
+        public static string CreateOpenLayers(LocationData position_)
         {
             StringBuilder sb = new StringBuilder();
 
@@ -371,8 +371,8 @@ namespace MPlayer_FormVer
         var isMouseOver = false;        // マウスが地図上にあるかどうか
  
         //// 初期値
-        var initCX = " + potision_.Lon.ToString(CultureInfo.InvariantCulture) + @";                // 初期経度
-        var initCY = " + potision_.Lat.ToString(CultureInfo.InvariantCulture) + @";                // 初期緯度
+        var initCX = " + position_.Lon.ToString(CultureInfo.InvariantCulture) + @";                // 初期経度
+        var initCY = " + position_.Lat.ToString(CultureInfo.InvariantCulture) + @";                // 初期緯度
         var initZoomLv = " + MainForm.Instance.Settings.MapZoomLv.ToString() + @";    // 初期ズームレベル
  
         //// マーカーアイコンの生成
