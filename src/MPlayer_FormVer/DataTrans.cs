@@ -127,7 +127,7 @@ namespace MPlayer_FormVer
                     return false;
             }
 
-            result = Dmm2Degree((double)Math.Abs(d) * (double)hou);
+            result = Dmm2Degree(Math.Abs(d) * hou);
             return true;
         }
 
@@ -193,7 +193,7 @@ namespace MPlayer_FormVer
                     return false;
             }
 
-            result = Dms2Degree(d * (double)hou);
+            result = Dms2Degree(d * hou);
             return true;
         }
 
@@ -220,12 +220,12 @@ namespace MPlayer_FormVer
         /// <returns></returns>
         public static double Dms2Degree(double dms_)
         {
-            int h = dms_ >= 0 ? 1 : -1;
+            int sign = dms_ >= 0 ? 1 : -1;
             double d = Math.Abs(dms_);
             int deg = (int)(d / 100);
-            double a = d - deg * 100;
+            double minutes = d - deg * 100;
 
-            return h * (deg + (a / 60));
+            return sign * (deg + (minutes / 60));
         }
 
         /// <summary>

@@ -68,24 +68,24 @@ namespace MPlayer_FormVer
             ulong required = 0;
 
             uint sectorPerCluster;
-            uint clusterPerBytes;
-            uint cluster;
+            uint bytesPerSector;
+            uint freeClusters;
             uint totalCluster;
             // ドライブ情報の取得（ファイルシステム依存）
             if (!GetDiskFreeSpace(destinationPath_,
-                                  out sectorPerCluster, out clusterPerBytes,
-                                  out cluster, out totalCluster))
+                                  out sectorPerCluster, out bytesPerSector,
+                                  out freeClusters, out totalCluster))
             {
                 return ulong.MaxValue;
             }
-            uint blockSize = clusterPerBytes * sectorPerCluster;
+            uint blockSize = bytesPerSector * sectorPerCluster;
 
             foreach (string file in targetFiles_)
             {
                 if (File.Exists(file))
                 {
                     FileInfo fi = new FileInfo(file);
-                    ulong filesize = (ulong)Math.Ceiling((double)fi.Length / (double)blockSize) * blockSize;
+                    ulong filesize = (ulong)Math.Ceiling((double)fi.Length / blockSize) * blockSize;
                     required += filesize;
                 }
             }
@@ -99,12 +99,12 @@ namespace MPlayer_FormVer
         /// </summary>
         public Dictionary<string, DCFInfo> GetFileDictionary(string baseFolder, LIST_TARGET listTarget)
         {
-            Dictionary<string, DCFInfo> _fileNames = new Dictionary<string, DCFInfo>();
+            Dictionary<string, DCFInfo> fileDictionary = new Dictionary<string, DCFInfo>();
             try
             {
                 foreach (var info in GetFileList(baseFolder, listTarget))
                 {
-                    _fileNames.Add(info.FilePath, info);
+                    fileDictionary.Add(info.FilePath, info);
                 }
             }
             catch
@@ -112,7 +112,7 @@ namespace MPlayer_FormVer
                 Console.WriteLine(Resources.STRING_NO_FILE);
             }
 
-            return _fileNames;
+            return fileDictionary;
         }
 
         /// <summary>
@@ -211,13 +211,13 @@ namespace MPlayer_FormVer
             // 着目フォルダ以下のフォルダを検索
             foreach (string dir in Directory.GetDirectories(rootPath_).Where(d => regxFolder.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length))
             {
-                IEnumerable<string> p = Directory.GetFiles(dir).Where(d => regxVideo.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length).ToList();
+                IEnumerable<string> matchedFiles = Directory.GetFiles(dir).Where(d => regxVideo.Match(Path.GetFileName(d)).Length == Path.GetFileName(d).Length).ToList();
                 
                 // 該当フォルダ以下のファイルを検索
-                foreach (string file in p)
+                foreach (string file in matchedFiles)
                 {
                     fileCnt++;
-                    MainForm.Instance.SetLoadWaitingMsg(string.Format(MainForm.Instance.LoadWaitingSaveMsg, fileCnt, p.Count()));
+                    MainForm.Instance.SetLoadWaitingMsg(string.Format(MainForm.Instance.LoadWaitingSaveMsg, fileCnt, matchedFiles.Count()));
                     files.Add(new DCFInfo(file));
                     System.Windows.Forms.Application.DoEvents();
                 }
