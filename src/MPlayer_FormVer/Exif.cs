@@ -49,7 +49,7 @@ namespace MPlayer_FormVer
             S_RATIONAL = 10
         }
 
-        private static Dictionary<ID, TYPE> ids = new Dictionary<ID, TYPE>() {
+        private static Dictionary<ID, TYPE> tagTypes = new Dictionary<ID, TYPE>() {
             { ID.IMAGE_TITLE , TYPE.ASCII },
             { ID.MANUFACTURER , TYPE.ASCII },
             { ID.MODEL_NAME , TYPE.ASCII },
@@ -81,7 +81,7 @@ namespace MPlayer_FormVer
         {
             TYPE type;
 
-            if (!ids.TryGetValue(tagName, out type))
+            if (!tagTypes.TryGetValue(tagName, out type))
             {
                 return;
             }

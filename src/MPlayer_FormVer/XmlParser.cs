@@ -21,7 +21,7 @@ namespace MPlayer_FormVer
 		}
 		
 		//xmlファイル読み込み
-		public void ReadXml(ref Settings sp)
+		public void ReadXml(ref Settings settings)
 		{
 			try
 			{
@@ -30,20 +30,20 @@ namespace MPlayer_FormVer
 					= new System.Runtime.Serialization.DataContractSerializer(typeof(Settings));
 				using (System.IO.FileStream fs = System.IO.File.OpenRead(xmlFilePath))
 				{
-					sp = (Settings)ser.ReadObject(fs);
+					settings = (Settings)ser.ReadObject(fs);
 				}
 
 			}
 			catch
 			{
 				Console.WriteLine("アプリケーション設定の読み取りに失敗");
-				sp = new Settings();
+				settings = new Settings();
 			}
 
 		}
 
 		//xmlファイル書き込み
-		public void WriteXml(Settings sp)
+		public void WriteXml(Settings settings)
 		{
 			try
 			{
@@ -52,7 +52,7 @@ namespace MPlayer_FormVer
 					= new System.Runtime.Serialization.DataContractSerializer(typeof(Settings));
 				using (System.IO.FileStream fs = new FileStream(xmlFilePath,FileMode.Create,FileAccess.Write))
 				{
-					ser.WriteObject(fs, sp);
+					ser.WriteObject(fs, settings);
 				}
 
 			}
@@ -84,10 +84,10 @@ namespace MPlayer_FormVer
 				LogOut = DefaultLogOut;
 
                 //バージョン判定用
-                Version osDotNetVer = System.Environment.OSVersion.Version;
+                Version osVersion = System.Environment.OSVersion.Version;
 
                 //windows7以前のバージョンの場合DirectShow版をデフォルトとする
-                if ( osDotNetVer.Major < 6 || (osDotNetVer.Major == 6 && osDotNetVer.Minor < 2))
+                if ( osVersion.Major < 6 || (osVersion.Major == 6 && osVersion.Minor < 2))
                 {
                     PlayerMode = PLAYERMODE.DSP;            //DirectShow版の初期値
                 }

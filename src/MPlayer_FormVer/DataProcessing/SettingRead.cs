@@ -8,7 +8,7 @@ using Ionic.Zip;
 namespace MPlayer_FormVer.DataProcessing {
 
 	public class SettingRead {	
-		private SettingParam sp = null;
+		private SettingParam settingParam = null;
 		private string fileLocation;
 		private string filePath;
 		private string filePath_old;
@@ -20,22 +20,22 @@ namespace MPlayer_FormVer.DataProcessing {
 			FILE_UNMATCH = 1,
 		};
 
-		public short TimeZone { get { return sp.TimeZone; } }
-		public bool Dst { get { return sp.Dst; } }
+		public short TimeZone { get { return settingParam.TimeZone; } }
+		public bool Dst { get { return settingParam.Dst; } }
 
 		public ReadResult Read( String baseDirectory_ ) {
 
 			fileLocation = Path.Combine(baseDirectory_, ConstC.SETTING_LOCATION) ;
 			filePath = Path.Combine(fileLocation, ConstC.SETTING_FILE);
 			filePath_old = Path.Combine(fileLocation, ConstC.SETTING_FILE_OLD);
-			sp = new SettingParam();
+			settingParam = new SettingParam();
 
-			ReadResult r;
-			r = sp.LoadSetting( filePath_old );
-			if( r == ReadResult.READ_OK ) return r;
+			ReadResult result;
+			result = settingParam.LoadSetting( filePath_old );
+			if( result == ReadResult.READ_OK ) return result;
 
-			r = sp.LoadSetting( filePath );
-			return r;
+			result = settingParam.LoadSetting( filePath );
+			return result;
 		}
 
 
