@@ -283,7 +283,7 @@ namespace MPlayer_FormVer
         public List<DataClass.ChartData> RebuildChartDatas(List<DataClass.ChartData> chDatas)
         {
             List<DataClass.ChartData> results = new List<DataClass.ChartData>();
-            int bkDataValidOffCount = 150;
+            int bkDataValidOffCount = ConstC.INTERPORATE_SPEED_LIMIT;
             //地図表示用のデータを作る+欠損データは前の値を使用
             foreach (DataClass.ChartData chData in chDatas)
             {
@@ -302,7 +302,7 @@ namespace MPlayer_FormVer
                     }
                     else
                     {
-                        bkDataValidOffCount = 150;
+                        bkDataValidOffCount = ConstC.INTERPORATE_SPEED_LIMIT;
                     }
                     logicNo++;
                     results.Add(d);

@@ -124,8 +124,8 @@ namespace MPlayer_FormVer
             Process thumbProcess = null;
             try
             {
-                int thumbWidth = 192;
-                int thumbHeight = 108;
+                int thumbWidth = ConstC.THUMB_WIDTH;
+                int thumbHeight = ConstC.THUMB_HEIGHT;
                 string thumbSize = thumbWidth.ToString() + "x" + thumbHeight.ToString();
 
                 //外部コンバーターの有無でサムネイル表示を分岐

@@ -110,7 +110,7 @@ namespace MPlayer_FormVer
 			public String OpenLayersTileURL { get; set; }
 
 			//地図ズーム倍率
-			public readonly int DefaultMapZoomLV = 13;
+			public readonly int DefaultMapZoomLV = ConstC.MAP_INIT_ZOOM;
 			[System.Runtime.Serialization.DataMember()]
 			public int MapZoomLv { get; set; }
 
@@ -121,7 +121,7 @@ namespace MPlayer_FormVer
 			public String GpsMeasure { get; set; }
 
 			//最大サムネイルキャッシュファイル数
-			public readonly int DefaultMaxThumbCache = 5000; 
+			public readonly int DefaultMaxThumbCache = ConstC.MAX_THUMB_CACHE; 
 			[System.Runtime.Serialization.DataMember()]
 			public int MaxThumbCache { get; set; }
 
@@ -134,7 +134,7 @@ namespace MPlayer_FormVer
 			public int LCID { get; set; }
 
 			//速度単位
-			public readonly bool DefaultSpeedUnit = Convert.ToBoolean(1); //true:km false:mile
+			public readonly bool DefaultSpeedUnit = Convert.ToBoolean(ConstC.SPEED_IS_MILE); //true:mile false:km
 			[System.Runtime.Serialization.DataMember()]
 			public bool SpeedUnit { get; set; }
 
