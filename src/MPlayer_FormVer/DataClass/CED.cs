@@ -492,8 +492,8 @@ namespace MPlayer_FormVer.DataClass
                     for (int j = 0; j < entries[i].Count(); j++)
                     {
                         // 記録情報IDの値
-                        string str = BitConverter.ToString(entryInfos[j].Entry_id);
-                        switch (str)
+                        string entryId = BitConverter.ToString(entryInfos[j].Entry_id);
+                        switch (entryId)
                         {
                             case "00-00-00-00": // 予約
                                 break;
@@ -555,13 +555,13 @@ namespace MPlayer_FormVer.DataClass
                     if (MainForm.Instance.Settings.GpsMeasure == "WGS84")
                     {
                         // Tokyoを元にGpsのWGS84で利用できるように座標変換をする
-                        float oldLat_ = this.Latitude;
-                        float oldLon_ = this.Longitude;
+                        float wgsLat = this.Latitude;
+                        float wgsLon = this.Longitude;
 
-                        DataTrans.TKY2WGS(this.Latitude, this.Longitude, out oldLat_, out oldLon_);
+                        DataTrans.TKY2WGS(this.Latitude, this.Longitude, out wgsLat, out wgsLon);
 
-                        this.Latitude = oldLat_;
-                        this.Longitude = oldLon_;
+                        this.Latitude = wgsLat;
+                        this.Longitude = wgsLon;
                     }
 
                     Array.Copy(byteData, 12, byteData4, 0, 4);
@@ -657,9 +657,9 @@ namespace MPlayer_FormVer.DataClass
                     Array.Reverse(inByte);
 
                     // byte配列から数値へ変換
-                    int int_ = BitConverter.ToInt32(inByte, 0);
+                    int magnitude = BitConverter.ToInt32(inByte, 0);
 
-                    return (float)DataTrans.From256ToDegree(sign_ * int_);
+                    return (float)DataTrans.From256ToDegree(sign_ * magnitude);
                 }
             }
 
@@ -692,10 +692,10 @@ namespace MPlayer_FormVer.DataClass
 
                         int accelValue;
 
-                        accelValue = GetFloat(BigLittle(inByte, 4 + i * 6, 2, 4), samplingFreq);
+                        accelValue = GetSignedValue(BigLittle(inByte, 4 + i * 6, 2, 4), samplingFreq);
                         this.Accel[i].X = (float)(accelValue * magVal);
 
-                        accelValue = GetFloat(BigLittle(inByte, 6 + i * 6, 2, 4), samplingFreq);
+                        accelValue = GetSignedValue(BigLittle(inByte, 6 + i * 6, 2, 4), samplingFreq);
                         this.Accel[i].Y = (float)(accelValue * magVal);
 
                         if (1 == Version)
@@ -704,7 +704,7 @@ namespace MPlayer_FormVer.DataClass
                         }
                         else
                         {
-                            accelValue = GetFloat(BigLittle(inByte, 8 + i * 6, 2, 4), samplingFreq);
+                            accelValue = GetSignedValue(BigLittle(inByte, 8 + i * 6, 2, 4), samplingFreq);
                         }
                         this.Accel[i].Z = (float)(accelValue * magVal);
                     }
@@ -737,18 +737,18 @@ namespace MPlayer_FormVer.DataClass
                     return calcData;
                 }
 
-                private int GetFloat(byte[] byte_, int digit)
+                private int GetSignedValue(byte[] byte_, int digit)
                 {
                     // 加速度計算
                     int functionVal = BitConverter.ToInt32(byte_, 0);  //2バイトint配列からint32変換
-                    int temp_ = functionVal;
+                    int signBits = functionVal;
 
-                    int int_ = 0;
-                    for (int j = 0; j < digit - 1; j++) int_ += 1 << j;
-                    functionVal = functionVal & int_;   //下(digit - 1)bitのみ
+                    int mask = 0;
+                    for (int j = 0; j < digit - 1; j++) mask += 1 << j;
+                    functionVal = functionVal & mask;   //下(digit - 1)bitのみ
 
-                    temp_ = temp_ >> (digit - 1);       //1なら符号フラグが立っている
-                    functionVal = (temp_ == 0) ? (functionVal) : (functionVal - 2048);  //符号フラグが立っているなら - 2048で負にする
+                    signBits = signBits >> (digit - 1);       //1なら符号フラグが立っている
+                    functionVal = (signBits == 0) ? (functionVal) : (functionVal - 2048);  //符号フラグが立っているなら - 2048で負にする
                     return functionVal;
                 }
 
