@@ -500,12 +500,10 @@ namespace MPlayer_FormVer.DataClass
                             case "00-00-00-01": // 記事見出し
                                 break;
                             case "00-00-00-02": // 位置情報
-                                GPSInfo g_info = new GPSInfo(entries[i][j], cedDate.AddMilliseconds(500 * i));
-                                gInfos.Add(g_info);
+                                gInfos.Add(new GPSInfo(entries[i][j], cedDate.AddMilliseconds(500 * i)));
                                 break;
                             case "00-00-00-03": // 加速度情報
-                                AccelInfo a_info = new AccelInfo(entries[i][j], cedDate.AddMilliseconds(500 * i));
-                                aInfos.Add(a_info);
+                                aInfos.Add(new AccelInfo(entries[i][j], cedDate.AddMilliseconds(500 * i)));
                                 break;
                             default:
                                 break;
@@ -681,7 +679,7 @@ namespace MPlayer_FormVer.DataClass
                     int samplingFreq = inByte[3];
 
                     // maxAccel / (2の(サンプリング周波数 - 1)乗)
-                    double magVal = ((double)maxAccel / Math.Pow(2, samplingFreq - 1));    // 倍率を求める
+                    double magVal = (maxAccel / Math.Pow(2, samplingFreq - 1));    // 倍率を求める
 
                     this.Accel = new AccelInfo.Accels[5];
                     for (int i = 0; i < this.Accel.Count(); i++)

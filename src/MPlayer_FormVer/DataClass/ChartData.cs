@@ -81,8 +81,7 @@ namespace MPlayer_FormVer.DataClass
             }
             set
             {
-                TimeSpan t_ = value - MainForm.Instance.UnixEpoch;
-                TimeValue = (long)t_.TotalMilliseconds;
+                TimeValue = (long)(value - MainForm.Instance.UnixEpoch).TotalMilliseconds;
             }
         }
 

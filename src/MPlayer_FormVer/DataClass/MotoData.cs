@@ -346,7 +346,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //ビデオ映像時間
-            workInt = Array.IndexOf(INI_STRING_VIDEO_CLIP_TIME, workString.ToString());
+            workInt = Array.IndexOf(INI_STRING_VIDEO_CLIP_TIME, workString);
             VideoClipTime = workInt < 0 ? VIDEO_CLIP_TIME.MIN_1 : (VIDEO_CLIP_TIME)Enum.ToObject(typeof(VIDEO_CLIP_TIME), workInt);
 
             //音声録音
@@ -356,7 +356,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //音声録音
-            Audio = (INI_STRING_OFF != workString.ToString());
+            Audio = (INI_STRING_OFF != workString);
 
             //リアカメラ
             if (!IniFile.GetPrivateProfileString(INI_KEY_REAR_CAMERA, INI_STRING_ON, ref workString, iniFilePath))
@@ -365,7 +365,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //リアカメラ
-            RearCamara = (INI_STRING_OFF != workString.ToString());
+            RearCamara = (INI_STRING_OFF != workString);
 
             //ビデオ保存画質
             if (!IniFile.GetPrivateProfileString(INI_KEY_VIDEO_QUALITY, INI_STRING_VIDEO_QUALITY_FINE, ref workString, iniFilePath))
@@ -374,7 +374,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //ビデオ保存画質
-            if (INI_STRING_VIDEO_QUALITY_NORMAL  == workString.ToString())
+            if (INI_STRING_VIDEO_QUALITY_NORMAL  == workString)
             {
                 VideoQuality = VIDEO_QUALITY.NORMAL;
             }
@@ -390,7 +390,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //タイムゾーンを設定値に変換
-            workInt = Array.IndexOf(INI_STRING_TIME_ZONE, workString.ToString());
+            workInt = Array.IndexOf(INI_STRING_TIME_ZONE, workString);
             TimeZone = workInt < 0 ? TIME_ZONE_DEFAULT_VALUE : (TIME_ZONE)Enum.ToObject(typeof(TIME_ZONE), workInt);
             
             //無線周波数
@@ -400,7 +400,7 @@ namespace MPlayer_FormVer.DataClass
                 ret = false;
             }
             //無線周波数
-            if (INI_STRING_WI_LAN_2_4_GHZ == workString.ToString())
+            if (INI_STRING_WI_LAN_2_4_GHZ == workString)
             {
                 WirelessLan = WIRELESS_LAN.GHZ_24;
             }
