@@ -91,7 +91,7 @@ namespace MPlayer_FormVer.DataClass
             {
                 for (int i = 0; i < 5; i++)
                 {
-                    LocationData d = new LocationData(s.Date.AddMilliseconds(i * 100), s.Longitude, s.Latitude, "NONE", s.Direction / 10d, MainForm.Instance.Settings.SpeedUnit ? (0.621371 * s.Kmh) : s.Kmh, true, true, 99, 0);
+                    LocationData d = new LocationData(s.Date.AddMilliseconds(i * 100), s.Longitude, s.Latitude, "NONE", s.Direction / 10d, MainForm.Instance.Settings.SpeedUnit ? (ConstC.KMH_MPH_RATIO * s.Kmh) : s.Kmh, true, true, 99, 0);
                     if (!Maps.IsInRange(s.Longitude, s.Latitude)) d.LonLatValid = false;
                     if (s.Direction < 0 || 360 < s.Direction / 10d) d.DirValid = false;
                     if (s.Kmh < 0) d.SpeedValid = false;
@@ -117,7 +117,7 @@ namespace MPlayer_FormVer.DataClass
                     if (MainForm.Instance.Settings.SpeedUnit)
                     {
                         // 速度の単位をマイルへ
-                        datas.Last().Speed = 0.621371 * datas.Last().Speed;
+                        datas.Last().Speed = ConstC.KMH_MPH_RATIO * datas.Last().Speed;
                     }
                     if (this.data.GpsInfos[i].Kmh < 0) datas.Last().SpeedValid = false;
                 }

@@ -143,7 +143,7 @@ namespace MPlayer_FormVer.DataClass
                         locationData.DateTime = jst;
 
                         // 速度単位変換
-                        double kmph = MainForm.Instance.Settings.SpeedUnit ? speed * 1.15103 : speed * 1.852;
+                        double kmph = MainForm.Instance.Settings.SpeedUnit ? speed * ConstC.KNOT_MPH_RATIO : speed * ConstC.KNOT_KMH_RATIO;
 
                         // 緯度経度
                         this.SetLatLon(locationData, lat, lon);
