@@ -10,7 +10,7 @@ namespace MPlayer_FormVer.DataClass
     {
         int nOneGopNum = 0;
         readonly double dopMin = 2;
-        readonly int sateliteMin = 5;
+        readonly int satelliteMin = 5;
 
         /// <summary>
         /// 位置情報データセット
@@ -72,16 +72,16 @@ namespace MPlayer_FormVer.DataClass
             ChartDatas = new ChartDataSet();
             ADASDatas = new ADASDataSet();
 
-            var strs = this.File2StringList(filePath);
+            var lines = this.File2StringList(filePath);
 
             if (!File.Exists(filePath))
             {
                 return;
             }
 
-            foreach (var str in strs)
+            foreach (var line in lines)
             {
-                var words = str.Split(',');
+                var words = line.Split(',');
 
                 if (words.Count() == 0)  // データ切れ
                 {
@@ -138,18 +138,18 @@ namespace MPlayer_FormVer.DataClass
                         }
 
                         // 時刻をローカル時刻に変換する
-                        DateTime jst = MainForm.Instance.IsFileUtc ? utc.AddMinutes(MainForm.Instance.TimeZone) : utc.ToLocalTime();
+                        DateTime localTime = MainForm.Instance.IsFileUtc ? utc.AddMinutes(MainForm.Instance.TimeZone) : utc.ToLocalTime();
 
-                        locationData.DateTime = jst;
+                        locationData.DateTime = localTime;
 
                         // 速度単位変換
-                        double kmph = MainForm.Instance.Settings.SpeedUnit ? speed * ConstC.KNOT_MPH_RATIO : speed * ConstC.KNOT_KMH_RATIO;
+                        double convertedSpeed = MainForm.Instance.Settings.SpeedUnit ? speed * ConstC.KNOT_MPH_RATIO : speed * ConstC.KNOT_KMH_RATIO;
 
                         // 緯度経度
                         this.SetLatLon(locationData, lat, lon);
 
                         // スピードと方位
-                        this.SetSpeedAndDirection(locationData, kmph, dir);
+                        this.SetSpeedAndDirection(locationData, convertedSpeed, dir);
 
                         LocDatas.Datas.Add(locationData);
 
@@ -220,7 +220,7 @@ namespace MPlayer_FormVer.DataClass
             // GPSの精度が低い場合は、速度を０にする
             for (int i = 0; i < LocDatas.Datas.Count; i++)
             {
-                if (LocDatas.Datas[i].SatCount <= sateliteMin && LocDatas.Datas[i].DOP > dopMin)
+                if (LocDatas.Datas[i].SatCount <= satelliteMin && LocDatas.Datas[i].DOP > dopMin)
                 {
                     ChartDatas.Datas[i].SpeedValid = LocDatas.Datas[i].SpeedValid = false;
                     ChartDatas.Datas[i].Speed =LocDatas.Datas[i].Speed =  0;
@@ -489,9 +489,9 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddAdas(ADASData data)
         {
-            int myndx = ADASDatas.Datas.Count;
+            int adasCount = ADASDatas.Datas.Count;
 
-            if (myndx < nOneGopNum)
+            if (adasCount < nOneGopNum)
             {
                 // チャートのデータがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -637,7 +637,7 @@ namespace MPlayer_FormVer.DataClass
                     }
                 }
 
-                ADASDatas.Datas[myndx - nOneGopNum + i] = newData; // 設定
+                ADASDatas.Datas[adasCount - nOneGopNum + i] = newData; // 設定
             }
 
             return true;
@@ -646,10 +646,10 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddDate(DateTime date)
         {
-            int myndx = LocDatas.Datas.Count;
-            int mylndx = ChartDatas.Datas.Count;
+            int locCount = LocDatas.Datas.Count;
+            int chartCount = ChartDatas.Datas.Count;
 
-            if (myndx < nOneGopNum || mylndx < nOneGopNum)
+            if (locCount < nOneGopNum || chartCount < nOneGopNum)
             {
                 // チャートのデータがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -658,8 +658,8 @@ namespace MPlayer_FormVer.DataClass
             // 日付の追加
             for (int i = nOneGopNum; i > 0; i--)
             {
-                LocDatas.Datas[myndx - i].DateTime = date;
-                ChartDatas.Datas[mylndx - i].Date = date;
+                LocDatas.Datas[locCount - i].DateTime = date;
+                ChartDatas.Datas[chartCount - i].Date = date;
             }
 
             return true;
@@ -668,9 +668,9 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddGpsAccuracy(int satCount_ = 0, double dop_ = 99.9)
         {
-            int myndx = LocDatas.Datas.Count;
+            int locCount = LocDatas.Datas.Count;
 
-            if (myndx < nOneGopNum)
+            if (locCount < nOneGopNum)
             {
                 // データがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -678,8 +678,8 @@ namespace MPlayer_FormVer.DataClass
 
             for (int i = nOneGopNum; i > 0; i--)
             {
-                LocDatas.Datas[myndx - i].SatCount = satCount_;
-                LocDatas.Datas[myndx - i].DOP = dop_;
+                LocDatas.Datas[locCount - i].SatCount = satCount_;
+                LocDatas.Datas[locCount - i].DOP = dop_;
             }
 
             return true;
@@ -687,10 +687,10 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddSpeedAndDirection(double speed, double direction)
         {
-            int myndx = LocDatas.Datas.Count;
-            int mylndx = ChartDatas.Datas.Count;
+            int locCount = LocDatas.Datas.Count;
+            int chartCount = ChartDatas.Datas.Count;
 
-            if (myndx < nOneGopNum || mylndx < nOneGopNum)
+            if (locCount < nOneGopNum || chartCount < nOneGopNum)
             {
                 // チャートのデータがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -699,11 +699,11 @@ namespace MPlayer_FormVer.DataClass
             // 速度と方位の追加
             for (int i = nOneGopNum; i > 0; i--)
             {
-                this.SetSpeedAndDirection(LocDatas.Datas[myndx - i], speed, direction);
+                this.SetSpeedAndDirection(LocDatas.Datas[locCount - i], speed, direction);
 
                 // チャートにも同じ速度を設定する
-                ChartDatas.Datas[mylndx - i].Speed = LocDatas.Datas[myndx - i].Speed;
-                ChartDatas.Datas[mylndx - i].SpeedValid = LocDatas.Datas[myndx - i].SpeedValid;
+                ChartDatas.Datas[chartCount - i].Speed = LocDatas.Datas[locCount - i].Speed;
+                ChartDatas.Datas[chartCount - i].SpeedValid = LocDatas.Datas[locCount - i].SpeedValid;
             }
 
             return true;
@@ -739,9 +739,9 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddLatLon(double lat, double lon)
         {
-            int myndx = LocDatas.Datas.Count;
+            int locCount = LocDatas.Datas.Count;
 
-            if (myndx < nOneGopNum)
+            if (locCount < nOneGopNum)
             {
                 // チャートのデータがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -750,7 +750,7 @@ namespace MPlayer_FormVer.DataClass
             // 緯度経度の追加
             for (int i = nOneGopNum; i > 0; i--)
             {
-                this.SetLatLon(LocDatas.Datas[myndx - i], lat, lon);
+                this.SetLatLon(LocDatas.Datas[locCount - i], lat, lon);
             }
 
             return true;
@@ -769,9 +769,9 @@ namespace MPlayer_FormVer.DataClass
 
         private bool AddGyro(double gyroX, double gyroY, double gyroZ)
         {
-            int mylndx = ChartDatas.Datas.Count;
+            int chartCount = ChartDatas.Datas.Count;
 
-            if (mylndx < nOneGopNum)
+            if (chartCount < nOneGopNum)
             {
                 // データがなかったり、分が変わったばかりだったら何もしない
                 return false;
@@ -780,9 +780,9 @@ namespace MPlayer_FormVer.DataClass
             // ジャイロデータの追加
             for (int i = nOneGopNum; i > 0; i--)
             {
-                ChartDatas.Datas[mylndx - i].GyroX = gyroX;
-                ChartDatas.Datas[mylndx - i].GyroY = gyroY;
-                ChartDatas.Datas[mylndx - i].GyroZ = gyroZ;
+                ChartDatas.Datas[chartCount - i].GyroX = gyroX;
+                ChartDatas.Datas[chartCount - i].GyroY = gyroY;
+                ChartDatas.Datas[chartCount - i].GyroZ = gyroZ;
             }
 
             return true;
