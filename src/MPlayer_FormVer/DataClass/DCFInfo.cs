@@ -209,7 +209,7 @@ namespace MPlayer_FormVer.DataClass
         /// <returns></returns>
         public string Get2ndFilePath()
         {
-            string dirName = Path.GetDirectoryName(FilePath);
+            string dirPath = Path.GetDirectoryName(FilePath);
             string fileNameWithOutExt = Path.GetFileNameWithoutExtension(FilePath);
             string fileExt = Path.GetExtension(FilePath);
 
@@ -217,7 +217,7 @@ namespace MPlayer_FormVer.DataClass
             {
                 string fileNameInDcf = fileNameWithOutExt;
                 fileNameInDcf = fileNameInDcf.Remove(0, 1);                    //先頭のFをRに置き換える
-                string path = Path.Combine(dirName, fileNameInDcf.Insert(0, "R")) + fileExt;
+                string path = Path.Combine(dirPath, fileNameInDcf.Insert(0, "R")) + fileExt;
                 if (File.Exists(path))
                 {
                     return path;
@@ -229,8 +229,8 @@ namespace MPlayer_FormVer.DataClass
 
         public string GetEventName()
         {
-            string folerName = Path.GetFileName(Path.GetDirectoryName(FilePath));
-            switch (folerName.ToUpper())
+            string folderName = Path.GetFileName(Path.GetDirectoryName(FilePath));
+            switch (folderName.ToUpper())
             {
                 case "EVENT":
                     return Properties.Resources.STRING_EVENT_EVENTREC;
@@ -300,14 +300,14 @@ namespace MPlayer_FormVer.DataClass
 
             if (fileName.Length == fileNameFormat.Length)
             {
-                int[] setInt = new int[7];
+                int[] dateParts = new int[7];
                 try
                 {
-                    for (int i = 0; i < setInt.Length; i++)
+                    for (int i = 0; i < dateParts.Length; i++)
                     {
-                        setInt[i] = StrParse.ToInt32( fileName.Substring(i * 2, 2));
+                        dateParts[i] = StrParse.ToInt32( fileName.Substring(i * 2, 2));
                     }
-                    DateTime recDay = new DateTime(setInt[0] * 100 + setInt[1], setInt[2], setInt[3], setInt[4], setInt[5], setInt[6]);
+                    DateTime recDay = new DateTime(dateParts[0] * 100 + dateParts[1], dateParts[2], dateParts[3], dateParts[4], dateParts[5], dateParts[6]);
                     recDay = recDay.AddMinutes(dcfTimezone);
                     return recDay;
                 }

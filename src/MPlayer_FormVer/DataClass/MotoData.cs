@@ -153,7 +153,7 @@ namespace MPlayer_FormVer.DataClass
             audio = true;
             rearCamara = true;
             videoQuality = VIDEO_QUALITY.FINE;
-            timeZnoe = TIME_ZONE.UTC;
+            timeZone = TIME_ZONE.UTC;
             wirelessLan = WIRELESS_LAN.GHZ_24;
         }
 
@@ -170,7 +170,7 @@ namespace MPlayer_FormVer.DataClass
         //ビデオ保存画質
         VIDEO_QUALITY videoQuality;
         //タイムゾーン
-        TIME_ZONE timeZnoe;
+        TIME_ZONE timeZone;
         //無線周波数
         WIRELESS_LAN wirelessLan;
 
@@ -286,7 +286,7 @@ namespace MPlayer_FormVer.DataClass
         /// <summary>
         /// タイムゾーン
         /// </summary>
-        public TIME_ZONE TimeZone { get { return timeZnoe; } set { timeZnoe = value; } }
+        public TIME_ZONE TimeZone { get { return timeZone; } set { timeZone = value; } }
 
         /// <summary>
         /// 無線周波数
