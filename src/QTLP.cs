@@ -260,7 +260,7 @@ public partial class DSP
                 if (this.mediaPosition == null)
                     return 0.0;
                 else
-                    return (double)this.mediaPosition.Duration;
+                    return this.mediaPosition.Duration;
             }
         }
         /// <summary>
@@ -508,7 +508,7 @@ public partial class DSP
             }
             catch (Exception e)
             {
-                Console.WriteLine("描画ターゲットを指定できない : {0}", (object)e);
+                Console.WriteLine("描画ターゲットを指定できない : {0}", e);
             }
         }
         /// <summary>
@@ -526,12 +526,12 @@ public partial class DSP
             // Example: a 1280x720 video with multi 2 and centre (0.5, 0.5) gives a 640x360 source
             // at (320, 180), which is the centre (640, 360) minus half the size. Left and top are
             // clamped to the frame, while width and height stay at the zoomed size.
-            int width1 = size.Width / multi;
-            int height1 = size.Height / multi;
-            int num1 = (int)((double)size.Width * centerX);
-            int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
-            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
+            int srcWidth = size.Width / multi;
+            int srcHeight = size.Height / multi;
+            int centerPixelX = (int)(size.Width * centerX);
+            int centerPixelY = (int)(size.Height * centerY);
+            int x = Math.Min(Math.Max(centerPixelX - srcWidth / 2, 0), size.Width - srcWidth);
+            int y = Math.Min(Math.Max(centerPixelY - srcHeight / 2, 0), size.Height - srcHeight);
             
             try
             {
@@ -539,7 +539,7 @@ public partial class DSP
                 {
                     return;
                 }
-                this.basicVideo.SetSourcePosition(x, y, width1, height1);
+                this.basicVideo.SetSourcePosition(x, y, srcWidth, srcHeight);
                 
                 if (!this.fullScreen)
                 {
@@ -547,12 +547,12 @@ public partial class DSP
                     // fits. Example: 1280x720 in an 800x600 control gives ratios 0.625 and 0.833,
                     // so scale 0.625, a box of 800x450 placed at (0, 75). This form and the video
                     // window are both moved onto that box.
-                    double num5 = (double)this.control.Width / (double)size.Width;
-                    double num6 = (double)this.control.Height / (double)size.Height;
-                    int width2 = (int)((double)size.Width * Math.Min(num5, num6));  // Destination.Width
-                    int height2 = (int)((double)size.Height * Math.Min(num5, num6)); // Destination.Height
-                    this.Location = new Point((this.control.Width - width2)/ 2, (this.control.Height - height2) / 2);
-                    this.Size = new Size(width2, height2);
+                    double scaleX = (double)this.control.Width / size.Width;
+                    double scaleY = (double)this.control.Height / size.Height;
+                    int destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));  // Destination.Width
+                    int destHeight = (int)(size.Height * Math.Min(scaleX, scaleY)); // Destination.Height
+                    this.Location = new Point((this.control.Width - destWidth)/ 2, (this.control.Height - destHeight) / 2);
+                    this.Size = new Size(destWidth, destHeight);
                     // Size here is this form's size as just assigned, so the destination covers
                     // the whole box.
                     this.basicVideo.SetDestinationPosition(0,0,Size.Width,Size.Height);
@@ -563,18 +563,18 @@ public partial class DSP
                     // Uses the bounds of the screen that holds the fullscreen window. The video
                     // window covers the entire screen and the letterboxed destination is centred
                     // inside it.
-                    Size size2 = Screen.GetBounds(this.fullWnd.Location).Size;
-                    double a = (double)size2.Width / (double)size.Width;
-                    double b = (double)size2.Height / (double)size.Height;
-                    int num7 = (int)((double)size.Width * Math.Min(a, b));                  // Destination.Width
-                    int num8 = (int)((double)size.Height * Math.Min(a, b));                 // Destination.Height
-                    this.basicVideo.SetDestinationPosition((size2.Width - num7) / 2, (size2.Height - num8) / 2, num7, num8);
-                    this.videoWindow.SetWindowPosition(0, 0, size2.Width, size2.Height);
+                    Size screenSize = Screen.GetBounds(this.fullWnd.Location).Size;
+                    double scaleX = (double)screenSize.Width / size.Width;
+                    double scaleY = (double)screenSize.Height / size.Height;
+                    int destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));                  // Destination.Width
+                    int destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));                 // Destination.Height
+                    this.basicVideo.SetDestinationPosition((screenSize.Width - destWidth) / 2, (screenSize.Height - destHeight) / 2, destWidth, destHeight);
+                    this.videoWindow.SetWindowPosition(0, 0, screenSize.Width, screenSize.Height);
                 }
             }
             catch (Exception e)
             {
-                System.Console.WriteLine("SetDrawPositionでエラー: {0}", (object)e);
+                System.Console.WriteLine("SetDrawPositionでエラー: {0}", e);
             }
         }
 
