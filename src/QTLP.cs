@@ -170,13 +170,13 @@ public partial class DSP
 
         public REPEATMODE Repeat
         {
-            get { return repleat; }
-            set { repleat = value; }
+            get { return repeatMode; }
+            set { repeatMode = value; }
         }
         /// <summary>
         /// Starts as ALL (0): play through the list and stop after the last file.
         /// </summary>
-        private REPEATMODE repleat;
+        private REPEATMODE repeatMode;
 
 
         // コンストラクタ
@@ -688,7 +688,7 @@ public partial class DSP
             this.basicAudio = null;
             this.basicVideo = null;
             // Delivered to this form's own WndProc with lParam 2, the user-stop value.
-            SendMessage((int)this.Handle, (int)WM.WM_MEDIASTOP, 9999, 2);
+            SendMessage((int)this.Handle, (int)WM.WM_MEDIASTOP, 9999, LPARAM_USER_STOP);
             return true;
         }
         // コマ送り
@@ -707,8 +707,7 @@ public partial class DSP
             {
                 this.Pause();
             }
-            double posi = this.PlayPosition;
-            this.PlayPosition = posi + (this.basicVideo.AvgTimePerFrame * 1.0);
+            this.PlayPosition = this.PlayPosition + (this.basicVideo.AvgTimePerFrame * 1.0);
             return true;
         }
         // コマ戻し
@@ -725,8 +724,7 @@ public partial class DSP
             {
                 this.Pause();
             }
-            double posi = this.PlayPosition;
-            this.PlayPosition = posi - (this.basicVideo.AvgTimePerFrame * 1.0);
+            this.PlayPosition = this.PlayPosition - (this.basicVideo.AvgTimePerFrame * 1.0);
             return true;
         }
 
@@ -875,8 +873,8 @@ public partial class DSP
             // and returns silently on timeout. Application.DoEvents keeps messages flowing
             // meanwhile, so other handlers, including timer ticks, can run during the wait.
             TimeCounter tm = new TimeCounter(); tm.Start();
-            double dto = timeOut * 0.001;
-            while (tm.ElapsedSec() < dto)
+            double timeOutSec = timeOut * 0.001;
+            while (tm.ElapsedSec() < timeOutSec)
             {
                 if (this.GetState() == state)
                     break;
@@ -1016,7 +1014,7 @@ public partial class DSP
                         if (currentIndex == playList.Count - 1)
                         {
                             SendMessage((int)this.Handle, (int)WM.WM_MEDIASTOP, 9999, LPARAM_LIST_LAST);   // 親にメッセージ伝達
-                            switch (repleat)
+                            switch (repeatMode)
                             {
                                 case REPEATMODE.ALL_REPEAT: this.Play(0, 0.0); break;            // リピートオン時リストの最後は先頭に戻る
                                 case REPEATMODE.ONE_REPEAT: this.Play(currentIndex, 0); break;   // 現在の曲を再生
@@ -1028,7 +1026,7 @@ public partial class DSP
                             // Not the last entry: ALL and ALL_REPEAT advance, ONE_REPEAT replays,
                             // and ONE pauses at the end of the clip.
                             SendMessage((int)this.Handle, (int)WM.WM_MEDIASTOP, 9999, LPARAM_FILE_LAST);   // 親にメッセージ伝達
-                            switch (repleat)
+                            switch (repeatMode)
                             {
                                 case REPEATMODE.ALL:          // リピートオフ
                                 case REPEATMODE.ALL_REPEAT:   // オールリピート
@@ -1394,7 +1392,7 @@ public partial class DSP
                 catch
                 {
                     // 取得できない場合はタイマー間隔分の秒数を返す
-                    return (double)TIMER_INTERVAL * 0.001;
+                    return TIMER_INTERVAL * 0.001;
                 }
             }
         }
