@@ -67,7 +67,7 @@ public partial class VideoPlayer : Form
     }
 
     /// <summary>
-    /// WM_APP + 1 to + 4 give 0x8001 to 0x8004, the literal values that WMPlayer sends to itself
+    /// WM_APP + 1 to + 4 give 0x8001 to 0x8004, the values that WMPlayer sends to itself
     /// and switches on in its WndProc.
     /// </summary>
     public enum WM : uint
@@ -325,15 +325,12 @@ public partial class VideoPlayer : Form
     //+++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++++
     void VideoPlayer_SizeChanged(object sender, EventArgs e)
     {
-        int wid = ClientSize.Width;
-        int hei = ClientSize.Height;
+        // Largest 16:9 box that fits, using integer division. For a 1000x500 client: boxWidth =
+        // min(1000, 500*16/9 = 888) = 888 and boxHeight = min(500, 1000*9/16 = 562) = 500.
+        int boxWidth = Math.Min(ClientSize.Width, ClientSize.Height * 16 / 9);
+        int boxHeight = Math.Min(ClientSize.Height, ClientSize.Width * 9 / 16);
 
-        // Largest 16:9 box that fits, using integer division. For a 1000x500 client: w_1 =
-        // min(1000, 500*16/9 = 888) = 888 and h_1 = min(500, 1000*9/16 = 562) = 500.
-        int w_1 = Math.Min(ClientSize.Width, ClientSize.Height * 16 / 9);
-        int h_1 = Math.Min(ClientSize.Height, ClientSize.Width * 9 / 16);
-
-        playerPanel.Size = new Size(w_1, h_1);
+        playerPanel.Size = new Size(boxWidth, boxHeight);
         // Centres the box. In the 1000x500 example the panel lands at ((1000-888)/2, 0) = (56, 0).
         playerPanel.Location = new Point((ClientSize.Width - playerPanel.Width) / 2, (ClientSize.Height - playerPanel.Height) / 2);
 
@@ -944,13 +941,13 @@ public partial class VideoPlayer : Form
             // A length of 0 covers both unreadable files and exceptions in GetVideoLength.
             if (GetVideoLength(filePath) == 0)
             {
-                string path;
+                string tempPath;
                 // GetTempFileName creates an empty file. It is renamed with an .mp4 extension and
                 // appended, so the control's playlist still gets exactly one item for this path.
-                path = Path.GetTempFileName();
-                File.Move(path, path + ".mp4");
-                standIns[path + ".mp4"] = filePath;
-                mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(path + ".mp4"));
+                tempPath = Path.GetTempFileName();
+                File.Move(tempPath, tempPath + ".mp4");
+                standIns[tempPath + ".mp4"] = filePath;
+                mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(tempPath + ".mp4"));
             }
             else
             {
@@ -972,11 +969,11 @@ public partial class VideoPlayer : Form
             {
                 if (GetVideoLength(path) == 0)
                 {
-                    string path_;
-                    path_ = Path.GetTempFileName();
-                    File.Move(path_, path_ + ".mp4");
-                    standIns[path_ + ".mp4"] = path;
-                    mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(path_ + ".mp4"));
+                    string tempPath;
+                    tempPath = Path.GetTempFileName();
+                    File.Move(tempPath, tempPath + ".mp4");
+                    standIns[tempPath + ".mp4"] = path;
+                    mediaPlayer.currentPlaylist.appendItem(mediaPlayer.newMedia(tempPath + ".mp4"));
                 }
                 else
                 {
@@ -1171,10 +1168,9 @@ public partial class VideoPlayer : Form
         }
         private void Status_Change(object sender, EventArgs e)
         {
-            int statusChange = 0x8004;  // WM_STATUSCHANGE
             // The status change is sent as a message to this form instead of being raised
             // directly, so the handling runs in WndProc.
-            SendMessage(this.Handle.ToInt32(), statusChange, 9999, 0);
+            SendMessage(this.Handle.ToInt32(), (int)WM.WM_STATUSCHANGE, 9999, 0);
         }
         private void Timer_Tick(object sender, EventArgs e)
         {
@@ -1183,8 +1179,7 @@ public partial class VideoPlayer : Form
             if (previous != CurrentIndex)
             {
                 previous = CurrentIndex;
-                int mediaChnage = 0x8003;   // WM_MEDIACHANGE
-                SendMessage(this.Handle.ToInt32(), mediaChnage, 9999, 0);
+                SendMessage(this.Handle.ToInt32(), (int)WM.WM_MEDIACHANGE, 9999, 0);
             }
         }
         private double GetVideoLength(string path_)
@@ -1209,7 +1204,7 @@ public partial class VideoPlayer : Form
                 mediaPlayer.Ctlcontrols.currentPosition = pos;
             }
         }
-        private void DSPlayer_Resize(object sender, EventArgs e)
+        private void WMPlayer_Resize(object sender, EventArgs e)
         {
             // Reapplies zoom and pan for the form's current size.
             SetDrawPosition();
