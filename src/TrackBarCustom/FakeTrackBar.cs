@@ -319,7 +319,7 @@ namespace TrackBarCustom
                     for (int i = 0; i < value.Length; i++)
                     {
                         //フレーム位置
-                        ADASData a = (ADASData)value[i];
+                        ADASData a = value[i];
                         List<string> type = new List<string>();
                         Image iconImage = Ico_OTHER;
 
@@ -401,13 +401,13 @@ namespace TrackBarCustom
 						
                         if (0 < type.Count)
                         {
-                            ADASPos add = new ADASPos();
+                            ADASPos adasPos = new ADASPos();
 
-                            add.tooltip = String.Join(",", type);
-                            add.position = i;
-                            add.Icon = iconImage;
+                            adasPos.tooltip = String.Join(",", type);
+                            adasPos.position = i;
+                            adasPos.Icon = iconImage;
 							
-                            pointList.Add(add);
+                            pointList.Add(adasPos);
                         }
                     }
                 }
@@ -520,20 +520,20 @@ namespace TrackBarCustom
                         if (0 < pointList.Count && this.bAdasDisp == true)
                         {
                             //位置情報の表示
-                            foreach (ADASPos i in pointList)
+                            foreach (ADASPos adasPos in pointList)
                             {
                                 //図形描画
-                                int pos = (i.position == 0) ? 0 : (this.Width - 2 * this.margin) * (i.position - minimum) / (adas.Length);
-                                i.rect = new Rectangle(BarStartP.X + pos - adasSize.Width / 2, (this.Height - adasSize.Height) / 2, adasSize.Width, adasSize.Height);
-                                if (i.Icon != null)
+                                int pos = (adasPos.position == 0) ? 0 : (this.Width - 2 * this.margin) * (adasPos.position - minimum) / (adas.Length);
+                                adasPos.rect = new Rectangle(BarStartP.X + pos - adasSize.Width / 2, (this.Height - adasSize.Height) / 2, adasSize.Width, adasSize.Height);
+                                if (adasPos.Icon != null)
                                 { 
                                     //イメージを取得する
-                                    g.DrawImage(i.Icon, i.rect);
+                                    g.DrawImage(adasPos.Icon, adasPos.rect);
                                 }
                                 else
                                 { 
                                     //バーを取得する
-                                    g.FillRectangle(Brushes.Yellow, i.rect);
+                                    g.FillRectangle(Brushes.Yellow, adasPos.rect);
                                 }
                             }
                         }
@@ -622,7 +622,7 @@ namespace TrackBarCustom
         /// <param name="e"></param>
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            int ii;
+            int offset;
 
             // ツールチップ表示の確認
             if (this.ToolTip != null)
@@ -650,8 +650,8 @@ namespace TrackBarCustom
                 return;
             }
 
-            ii =this.PointToValue(e.Location);
-            this.Value = Math.Min(Math.Max(this.Minimum, ii + this.Minimum), this.Maximum);
+            offset =this.PointToValue(e.Location);
+            this.Value = Math.Min(Math.Max(this.Minimum, offset + this.Minimum), this.Maximum);
             using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             base.OnMouseMove(e);
         }
@@ -667,9 +667,9 @@ namespace TrackBarCustom
                 base.OnMouseDown(e);
                 return;
             }
-            Int32 i = PointToValue(e.Location);
+            int offset = PointToValue(e.Location);
 
-            this.Value = Math.Min(Math.Max(this.Minimum, i + this.Minimum), this.Maximum);
+            this.Value = Math.Min(Math.Max(this.Minimum, offset + this.Minimum), this.Maximum);
             using (Graphics g = this.CreateGraphics()) this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
             base.OnMouseDown(e);
         }
@@ -683,11 +683,11 @@ namespace TrackBarCustom
         {
             if (this.Direction == Directions.Horizontal)
             {
-                return (int)((double)(location.X - margin) / (double)(this.Width - 2*this.margin) * ((double)(this.Maximum - this.Minimum)+1));
+                return (int)((double)(location.X - margin) / (this.Width - 2*this.margin) * ((double)(this.Maximum - this.Minimum)+1));
             }
             else        //垂直
             {
-                return (int)((double)(this.Height - this.margin - location.Y) / (double)(this.Height - 2*this.margin) * ((double)(this.Maximum - this.Minimum)+1));
+                return (int)((double)(this.Height - this.margin - location.Y) / (this.Height - 2*this.margin) * ((double)(this.Maximum - this.Minimum)+1));
             }
         }
 
