@@ -73,14 +73,14 @@ namespace MPlayer_FormVer
                 }
                 myLog.WriteEntry(message, EventLogEntryType.Error, 1000);
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
                 MessageBox.Show(string.Format("EventLog例外発生:{0} {1} {2} e:{3}", new object[]
 				{
 					Application.ExecutablePath,
 					funcname,
 					param,
-					e2
+					ex
 				}));
             }
         }
@@ -665,8 +665,8 @@ namespace MPlayer_FormVer
             int margin = 12;
             int slidableX = e.X - margin;
             int slidableW = this.trackBarPlayPosition.Width - (margin * 2);
-            double k = (double)this.trackBarPlayPosition.Maximum / (double)slidableW;
-            int newValue = (int)((slidableX) * k);
+            double valuePerPixel = (double)this.trackBarPlayPosition.Maximum / (double)slidableW;
+            int newValue = (int)((slidableX) * valuePerPixel);
             newValue = Math.Min(newValue, this.trackBarPlayPosition.Maximum);
             newValue = Math.Max(newValue, this.trackBarPlayPosition.Minimum);
             this.trackBarPlayPosition.Value = newValue;
@@ -684,8 +684,8 @@ namespace MPlayer_FormVer
         {
             if (m.Msg == WM_WTSSESSION_CHANGE)
             {
-                int param = m.WParam.ToInt32();
-                if (param == 0x7)
+                int sessionEvent = m.WParam.ToInt32();
+                if (sessionEvent == 0x7)
                 {
                     //ロックされたときの処理
                     StdLog.Write("ロックの通知");
@@ -698,7 +698,7 @@ namespace MPlayer_FormVer
                     }
                     StdLog.Write("ロックへ移行");
                 }
-                else if (param == 0x8)
+                else if (sessionEvent == 0x8)
                 {
                     this.WindowState = windowState;
                     StdLog.Write("ロックから復帰");
@@ -708,8 +708,8 @@ namespace MPlayer_FormVer
             }
             else if (m.Msg == (int)WM.WM_SHNOTIFY)
             {
-                SHCNE s = (SHCNE)(int)m.LParam;
-                switch (s)
+                SHCNE notifyEvent = (SHCNE)(int)m.LParam;
+                switch (notifyEvent)
                 {
                     case SHCNE.SHCNE_MEDIAINSERTED:
                     case SHCNE.SHCNE_MEDIAREMOVED:
@@ -732,21 +732,21 @@ namespace MPlayer_FormVer
                         }
 
                         SHNOTIFYSTRUCT shNotify = (SHNOTIFYSTRUCT)Marshal.PtrToStructure(m.WParam, typeof(SHNOTIFYSTRUCT));
-                        StringBuilder Path = new StringBuilder("");
-                        SHGetPathFromIDList((IntPtr)shNotify.DwItem1, Path);
+                        StringBuilder itemPath = new StringBuilder("");
+                        SHGetPathFromIDList((IntPtr)shNotify.DwItem1, itemPath);
 
-                        DriveInfo drvInfo = new System.IO.DriveInfo(Path.ToString());
-                        int i = this.ReturnComboboxIndex(this.comboBox_Drives, Path.ToString().Substring(0, 2));
-                        if (i != -1)
+                        DriveInfo drvInfo = new System.IO.DriveInfo(itemPath.ToString());
+                        int driveIndex = this.ReturnComboboxIndex(this.comboBox_Drives, itemPath.ToString().Substring(0, 2));
+                        if (driveIndex != -1)
                         {
                             try
                             {
-                                if (string.IsNullOrEmpty(drvInfo.VolumeLabel)) this.comboBox_Drives.Items[i] = Path.ToString().Substring(0, 2) + " NO NAME";
-                                else this.comboBox_Drives.Items[i] = Path.ToString().Substring(0, 2) + " " + drvInfo.VolumeLabel;
+                                if (string.IsNullOrEmpty(drvInfo.VolumeLabel)) this.comboBox_Drives.Items[driveIndex] = itemPath.ToString().Substring(0, 2) + " NO NAME";
+                                else this.comboBox_Drives.Items[driveIndex] = itemPath.ToString().Substring(0, 2) + " " + drvInfo.VolumeLabel;
                             }
                             catch
                             {
-                                this.comboBox_Drives.Items[i] = Path.ToString().Substring(0, 2);
+                                this.comboBox_Drives.Items[driveIndex] = itemPath.ToString().Substring(0, 2);
                             }
                         }
                         break;
@@ -923,15 +923,15 @@ namespace MPlayer_FormVer
         {
             if ((this.vCtrl == null) || this.vCtrl.IsDisposed)
             {
-                Size s = new Size(40, 120);
+                Size volumeSize = new Size(40, 120);
 
                 this.vCtrl = new VolumeCtrl();
                 this.vCtrl.StartPosition = FormStartPosition.Manual;
                 this.AddOwnedForm(this.vCtrl);
                 Point p = this.button_Vol.PointToScreen(new Point(0, 0));
-                this.vCtrl.SetDesktopLocation(p.X + (this.button_Vol.Width - s.Width) / 2, p.Y - s.Height);
+                this.vCtrl.SetDesktopLocation(p.X + (this.button_Vol.Width - volumeSize.Width) / 2, p.Y - volumeSize.Height);
                 this.vCtrl.Show();
-                this.vCtrl.Size = s;
+                this.vCtrl.Size = volumeSize;
             }
             else
             {

@@ -21,16 +21,16 @@ namespace MPlayer_FormVer
     public partial class MainForm : Form, IMessageFilter
     {
 
-        public void UpdateMediaPlayer(int interval, double pp_)
+        public void UpdateMediaPlayer(int interval, double playPosition)
         {
             if (player.PlayerMode == VideoPlayer.PLAYER_MODE.DSP)
             {
                 return;
             }
             player.Visible = false;
-            if (pp_ >= 0)
+            if (playPosition >= 0)
             {
-                player.PlayPosition = pp_;
+                player.PlayPosition = playPosition;
             }
 
             System.Threading.Thread.Sleep(interval);
@@ -321,7 +321,7 @@ namespace MPlayer_FormVer
             }
         }
 
-        private bool SaveImageFile(Image in_, string savePath_)
+        private bool SaveImageFile(Image image, string savePath_)
         {
             try
             {
@@ -358,19 +358,19 @@ namespace MPlayer_FormVer
                                 myEncoderParameters.Param[0] = myEncoderParameter;
 
                                 // Save Image
-                                in_.Save(savePath_, myImageCodecInfo, myEncoderParameters);
+                                image.Save(savePath_, myImageCodecInfo, myEncoderParameters);
                             }
                             else
                             {
-                                in_.Save(savePath_, System.Drawing.Imaging.ImageFormat.Jpeg);
+                                image.Save(savePath_, System.Drawing.Imaging.ImageFormat.Jpeg);
                             }
                             break;
                         }
                     case ".PNG":
-                        in_.Save(savePath_, System.Drawing.Imaging.ImageFormat.Png);
+                        image.Save(savePath_, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                     case ".BMP":
-                        in_.Save(savePath_, System.Drawing.Imaging.ImageFormat.Bmp);
+                        image.Save(savePath_, System.Drawing.Imaging.ImageFormat.Bmp);
                         break;
                     default:
                         return false;
@@ -384,13 +384,13 @@ namespace MPlayer_FormVer
             }
         }
 
-        private double GetCEDInterval(double entryLength, int entryNumber)
+        private double GetCEDInterval(double lengthSec, int entryCount)
         {
-            if(entryLength <= 0 || entryNumber == 0)
+            if(lengthSec <= 0 || entryCount == 0)
             {
                 return 1500;
             }
-            return Math.Min(1500, entryLength * 1000 / entryNumber);
+            return Math.Min(1500, lengthSec * 1000 / entryCount);
         }
 
         private double GetMediaLength()

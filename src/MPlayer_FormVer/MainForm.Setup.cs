@@ -152,19 +152,19 @@ namespace MPlayer_FormVer
             Log.Write("Chart setting OK");
             CurrentMarkers = new List<string>();
             CurrentMarker_Disable = new List<string>();
-            Size s = Resources.CurrentPos.Size;
-            using (Bitmap bmp = new Bitmap(s.Width, s.Height))
-            using (Bitmap bmp_Disable = new Bitmap(s.Width, s.Height))
-            using (Graphics g1 = Graphics.FromImage(bmp))
-            using (Graphics g2 = Graphics.FromImage(bmp_Disable))
+            Size markerSize = Resources.CurrentPos.Size;
+            using (Bitmap bmp = new Bitmap(markerSize.Width, markerSize.Height))
+            using (Bitmap bmp_Disable = new Bitmap(markerSize.Width, markerSize.Height))
+            using (Graphics g = Graphics.FromImage(bmp))
+            using (Graphics g_Disable = Graphics.FromImage(bmp_Disable))
             {
-                g1.DrawImage(Resources.CurrentPos, new Rectangle(0, 0, bmp.Width, bmp.Height));
-                g2.DrawImage(Resources.CurrentPos_Disable, new Rectangle(0, 0, bmp.Width, bmp.Height));
-                int loadNum = 72;
-                for (int i = 0; i < loadNum; i++)
+                g.DrawImage(Resources.CurrentPos, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                g_Disable.DrawImage(Resources.CurrentPos_Disable, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                int rotationCount = 72;
+                for (int i = 0; i < rotationCount; i++)
                 {
-                    using (Bitmap rotated = ImageProcess.RotateBmp(bmp, i * (360 / (float)loadNum)))
-                    using (Bitmap rotated_Disable = ImageProcess.RotateBmp(bmp_Disable, i * (360 / (float)loadNum)))
+                    using (Bitmap rotated = ImageProcess.RotateBmp(bmp, i * (360 / (float)rotationCount)))
+                    using (Bitmap rotated_Disable = ImageProcess.RotateBmp(bmp_Disable, i * (360 / (float)rotationCount)))
                     {
                         CurrentMarkers.Add(ImageProcess.GetBase64FromImage(rotated, ImageFormat.Png));
                         CurrentMarker_Disable.Add(ImageProcess.GetBase64FromImage(rotated_Disable, ImageFormat.Png));
@@ -206,9 +206,9 @@ namespace MPlayer_FormVer
             {
                 PictureBox pb = new PictureBox();
                 pb.Image = new Bitmap(92, 18);
-                ToolStripControlHost tscb = new ToolStripControlHost(pb);
-                tscb.Alignment = ToolStripItemAlignment.Right;
-                menuStrip.Items.Add(tscb);
+                ToolStripControlHost logoHost = new ToolStripControlHost(pb);
+                logoHost.Alignment = ToolStripItemAlignment.Right;
+                menuStrip.Items.Add(logoHost);
                 using (Graphics g = Graphics.FromImage(pb.Image))
                 using (Bitmap srcbmp = Resources.logo.Clone(new Rectangle(7, 6, 92, 18), Resources.logo.PixelFormat))
                 {
@@ -241,29 +241,29 @@ namespace MPlayer_FormVer
         #region eventhandler_delegate
         public void OnEventMarkerClick(string value)
         {
-            int num;
-            if (StrParse.TryInt32(value, out num))
+            int markerIndex;
+            if (StrParse.TryInt32(value, out markerIndex))
             {
-                playlistWindow.PlayItem(num, PlayListWindow.PLAY_TARGET.EVENT);
+                playlistWindow.PlayItem(markerIndex, PlayListWindow.PLAY_TARGET.EVENT);
             }
         }
         public void OnFileMarkerClick(string value)
         {
-            int num;
-            if (StrParse.TryInt32(value, out num))
+            int markerIndex;
+            if (StrParse.TryInt32(value, out markerIndex))
             {
                 // マーカー番号は全ファイル(イベント含む)の通し番号なのでパスで探す
-                int fileIndex = playlistWindow.FilePaths.IndexOf(startFileDatas[num].Path);
+                int fileIndex = playlistWindow.FilePaths.IndexOf(startFileDatas[markerIndex].Path);
                 if (fileIndex >= 0) playlistWindow.PlayItem(fileIndex, PlayListWindow.PLAY_TARGET.FILE);
-                else playlistWindow.PlayItem(playlistWindow.EventPaths.IndexOf(startFileDatas[num].Path), PlayListWindow.PLAY_TARGET.EVENT);
+                else playlistWindow.PlayItem(playlistWindow.EventPaths.IndexOf(startFileDatas[markerIndex].Path), PlayListWindow.PLAY_TARGET.EVENT);
             }
         }
         public void OnPictureMarkerClick(string value)
         {
-            int num;
-            if (StrParse.TryInt32(value, out num))
+            int markerIndex;
+            if (StrParse.TryInt32(value, out markerIndex))
             {
-                playlistWindow.PlayItem(num, PlayListWindow.PLAY_TARGET.PICTURE);
+                playlistWindow.PlayItem(markerIndex, PlayListWindow.PLAY_TARGET.PICTURE);
             }
         }
         #endregion
@@ -285,9 +285,9 @@ namespace MPlayer_FormVer
                     MainForm.StdLog.Write("WTSUnRegisterSessionNotification failler");
                 }
             }
-            catch (Exception e2)
+            catch (Exception ex)
             {
-                MainForm.StdLog.Write("WTSUnRegisterSessionNotification exception", e2);
+                MainForm.StdLog.Write("WTSUnRegisterSessionNotification exception", ex);
             }
             base.OnHandleDestroyed(e);
         }

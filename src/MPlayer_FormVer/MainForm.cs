@@ -290,23 +290,23 @@ namespace MPlayer_FormVer
             }
 
             DirectoryInfo d = new DirectoryInfo(thumbsdir);
-            List<FileInfo> thumpInfo = d.GetFiles("*.jpg").ToList();
+            List<FileInfo> thumbFiles = d.GetFiles("*.jpg").ToList();
 
-            if (thumpInfo.Count > Settings.MaxThumbCache)
+            if (thumbFiles.Count > Settings.MaxThumbCache)
             {
                 // Objectを並び変える
-                thumpInfo.Sort(delegate(FileInfo a, FileInfo b)
+                thumbFiles.Sort(delegate(FileInfo a, FileInfo b)
                 {
                     return a.CreationTime.CompareTo(b.CreationTime);
                 });
 
                 // 削除
-                while ((thumpInfo.Count()) > Settings.MaxThumbCache)
+                while ((thumbFiles.Count()) > Settings.MaxThumbCache)
                 {
-                    string rmpath = thumpInfo.First().FullName;
+                    string rmpath = thumbFiles.First().FullName;
                     try
                     {
-                        thumpInfo.Remove(thumpInfo.First());
+                        thumbFiles.Remove(thumbFiles.First());
                         File.Delete(rmpath);
                     }
                     catch (Exception ex)

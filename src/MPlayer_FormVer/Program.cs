@@ -46,20 +46,20 @@ namespace MPlayer_FormVer
             /// </summary>
             public override String ToString()
             {
-                var str_ = "[";
-                str_ += String.Format("ExceptionCode:0x{0:x8}", this.ExceptionCode);
-                str_ += String.Format(", ExceptionFlags:{0}", this.ExceptionFlags);
-                str_ += String.Format(", ExceptionAddress:0x{0:x8}", (int)this.ExceptionAddress);
+                var text = "[";
+                text += String.Format("ExceptionCode:0x{0:x8}", this.ExceptionCode);
+                text += String.Format(", ExceptionFlags:{0}", this.ExceptionFlags);
+                text += String.Format(", ExceptionAddress:0x{0:x8}", (int)this.ExceptionAddress);
 
                 if (this.pExceptionRecord != IntPtr.Zero)
                 {
                     // 何かの例外レコードを持っている場合
-                    var erec_ = (_EXCEPTION_RECORD)Marshal.PtrToStructure(this.pExceptionRecord, typeof(_EXCEPTION_RECORD));
-                    str_ += String.Format("\n ExceptionRecord:[{0}]", erec_.ToString());
+                    var innerRecord = (_EXCEPTION_RECORD)Marshal.PtrToStructure(this.pExceptionRecord, typeof(_EXCEPTION_RECORD));
+                    text += String.Format("\n ExceptionRecord:[{0}]", innerRecord.ToString());
                 }
-                str_ += "]";
+                text += "]";
 
-                return str_;
+                return text;
             }
 
             /// <summary>
@@ -145,15 +145,15 @@ namespace MPlayer_FormVer
 
             try
             {
-                int i = 20;
+                int checksLeft = 20;
 
                 // 多重起動チェック
                 while (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
                 {
-                    i--;
+                    checksLeft--;
 
                     // Already launched
-                    if (i == 0)
+                    if (checksLeft == 0)
                     {
                         MessageBox.Show(MPlayer_FormVer.Properties.Resources.STRING_ALREADY_LAUNCHED);
                         return;
@@ -188,7 +188,7 @@ namespace MPlayer_FormVer
         [SecurityCritical]
         private static UInt32 Application_UnhandledExFilter(IntPtr exceptionPointers)
         {
-            var currentProccess_ = Process.GetCurrentProcess();
+            var currentProcess_ = Process.GetCurrentProcess();
             var threadId_ = GetCurrentThreadId();
             var exceptionRecord = (_EXCEPTION_RECORD)Marshal.PtrToStructure(
                 ((_EXCEPTION_POINTERS)Marshal.PtrToStructure(exceptionPointers, typeof(_EXCEPTION_POINTERS))).pExceptionRecord,
@@ -206,8 +206,8 @@ namespace MPlayer_FormVer
             param_.Add(String.Empty);                                   // 5: 未使用
             param_.Add(String.Format("{0:x8}", exceptionRecord.ExceptionCode));     // 6: 例外コード
             param_.Add(String.Format("{0:x8}", (int)exceptionRecord.ExceptionAddress));  // 7: 例外発生アドレス
-            param_.Add(String.Format("{0:x8}", currentProccess_.Id));   // 8: プロセスID
-            param_.Add(String.Format("{0:x16}", currentProccess_.StartTime.ToBinary()));    // 9: アプリケーションタイムスタンプ
+            param_.Add(String.Format("{0:x8}", currentProcess_.Id));   // 8: プロセスID
+            param_.Add(String.Format("{0:x16}", currentProcess_.StartTime.ToBinary()));    // 9: アプリケーションタイムスタンプ
             param_.Add(Application.ExecutablePath);             // 10: アプリケーションパス                                 
             param_.Add(String.Empty);                           // 11: モジュールのパス   
             param_.Add(String.Empty);                           // 12: 不明
@@ -218,18 +218,18 @@ namespace MPlayer_FormVer
             log_.WriteEvent(event_, param_.ToArray());
 
             var exceptionCode_ = exceptionRecord.ExceptionCode;
-            var flag = 0;
+            var readWriteFlag = 0;
             var virtualAddress = 0;
             if (exceptionRecord.ExceptionCode == 0xc0000005)
             {
-                flag = (int)exceptionRecord.ExceptionInformation[0];
+                readWriteFlag = (int)exceptionRecord.ExceptionInformation[0];
                 virtualAddress = (int)exceptionRecord.ExceptionInformation[1];
             }
 
             MessageBox.Show(".NET  Framework の内部処理で、修復不可能なエラーが発生しました。\n" +
                     "アプリケーションを終了します。" +
                     String.Format("\n\nException Code:{0:x8}", exceptionCode_) +
-                    String.Format("\n\nread-write flag:{0:x8}\nvirtual address:{1:x8}", flag, virtualAddress) +
+                    String.Format("\n\nread-write flag:{0:x8}\nvirtual address:{1:x8}", readWriteFlag, virtualAddress) +
                     String.Format("\n\nThreadID:{0:x8}", threadId_),//現在のスレッドのIDを表示
                     Path.GetFileNameWithoutExtension(Application.ExecutablePath) // アプリケーション
                     );
