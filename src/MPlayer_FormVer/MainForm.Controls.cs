@@ -35,7 +35,6 @@ namespace MPlayer_FormVer
             picCIBrkOff.Visible = picCIBakOff.Visible = picCIWkLOff.Visible = picCIWkROff.Visible = false;
             Size pSize = panel_MediaPlayer.ClientSize;
             int w = pSize.Width;
-            int h = pSize.Height;
             int margin = picCIBrkOn.Width / 2;
             picCIWkLOn.Size = picCIWkROn.Size = picCIBrkOn.Size = picCIBakOn.Size = picCIBrkOff.Size = picCIBakOff.Size = picCIWkLOff.Size = picCIWkROff.Size = picCIBrkOn.Size;
             Point p = new Point(w / 2, picCIBrkOn.Height / 2);
@@ -459,8 +458,7 @@ namespace MPlayer_FormVer
                 f.StartPosition = FormStartPosition.Manual;
                 f.Location = this.panel_LeftRegion.PointToScreen(new Point(0, 0));
 
-                var res = f.ShowDialog();
-                if (res == System.Windows.Forms.DialogResult.Cancel)
+                if (f.ShowDialog() == System.Windows.Forms.DialogResult.Cancel)
                 {
                     return;
                 }
@@ -665,7 +663,7 @@ namespace MPlayer_FormVer
             int margin = 12;
             int slidableX = e.X - margin;
             int slidableW = this.trackBarPlayPosition.Width - (margin * 2);
-            double valuePerPixel = (double)this.trackBarPlayPosition.Maximum / (double)slidableW;
+            double valuePerPixel = (double)this.trackBarPlayPosition.Maximum / slidableW;
             int newValue = (int)((slidableX) * valuePerPixel);
             newValue = Math.Min(newValue, this.trackBarPlayPosition.Maximum);
             newValue = Math.Max(newValue, this.trackBarPlayPosition.Minimum);

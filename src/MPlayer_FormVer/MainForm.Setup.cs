@@ -87,8 +87,7 @@ namespace MPlayer_FormVer
             Log.Write("settings.xml read process end");
             stdLog = new LogWriter((LogWriter.OUTPUT_DEST)settings.LogOut, Path.Combine(AppFilesPath, "std.log"));
             StdLog.Write("settings.xml read process end");
-            CultureInfo ci = string.IsNullOrEmpty(locale) ? new CultureInfo(settings.LCID) : new CultureInfo(locale, false);
-            Thread.CurrentThread.CurrentUICulture = ci;
+            Thread.CurrentThread.CurrentUICulture = string.IsNullOrEmpty(locale) ? new CultureInfo(settings.LCID) : new CultureInfo(locale, false);
             settings.LCID = Thread.CurrentThread.CurrentUICulture.LCID;
             var langs = new[]
             {
@@ -182,9 +181,8 @@ namespace MPlayer_FormVer
             CtrlTimer(TimerActions.TIMER_START);
             Log.Write("Timer start OK");
             {
-                VideoPlayer.PLAYER_MODE player_mode = VideoPlayer.PLAYER_MODE.DSP;
                 helpMenuItem.DropDownItems.Remove(videoPlayerModeMenuItem);
-                player = new VideoPlayer(panel_MediaPlayer,player_mode);
+                player = new VideoPlayer(panel_MediaPlayer,VideoPlayer.PLAYER_MODE.DSP);
                 player.Volume = settings.Volume;
                 player.MediaChanged += new EventHandler(WMP_MediaChange);
                 player.StatusChanged += new EventHandler(WMP_StatusChange);

@@ -226,7 +226,6 @@ namespace MPlayer_FormVer
             GetRemovalDrives();
             Log.Write("Removal Drives has been retrieved");
             label_PlayState.Text = Properties.Resources.STRING_MEDIA_UNLOAD;
-            Panel panelChart = this.panelChart;
             int top = 0;
             picboxScope.Top = top;
             panelSpeedMeter.Top = top;
@@ -240,7 +239,7 @@ namespace MPlayer_FormVer
 
             this.playlistWindow.Size = this.panelTitlelist.Size;
             this.playlistWindow.Dock = DockStyle.Fill;
-            int width = this.playlistWindow.FileList.Columns[0].Width = this.playlistWindow.EventList.Columns[0].Width = this.playlistWindow.PictureList.Columns[0].Width =
+            this.playlistWindow.FileList.Columns[0].Width = this.playlistWindow.EventList.Columns[0].Width = this.playlistWindow.PictureList.Columns[0].Width =
 				this.playlistWindow.FileList.Width - this.playlistWindow.FileList.Columns[1].Width - new VScrollBar().Width - 2;
 
             this.panel_LeftRegion.Resize += new EventHandler(Panel_LeftRegion_Resize);

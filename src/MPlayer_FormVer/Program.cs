@@ -69,7 +69,7 @@ namespace MPlayer_FormVer
             [SecurityCritical]
             public Exception GetException()
             {
-                var ret = (Exception)null;
+                Exception ret = null;
                 try
                 {
                     Program.RaiseException(this.ExceptionCode, this.ExceptionFlags, this.NumberParameters, this.ExceptionInformation);
