@@ -683,7 +683,7 @@ namespace MPlayer_FormVer
             if (m.Msg == WM_WTSSESSION_CHANGE)
             {
                 int sessionEvent = m.WParam.ToInt32();
-                if (sessionEvent == 0x7)
+                if (sessionEvent == WTS_SESSION_LOCK)
                 {
                     //ロックされたときの処理
                     StdLog.Write("ロックの通知");
@@ -696,7 +696,7 @@ namespace MPlayer_FormVer
                     }
                     StdLog.Write("ロックへ移行");
                 }
-                else if (sessionEvent == 0x8)
+                else if (sessionEvent == WTS_SESSION_UNLOCK)
                 {
                     this.WindowState = windowState;
                     StdLog.Write("ロックから復帰");

@@ -388,9 +388,9 @@ namespace MPlayer_FormVer
         {
             if(lengthSec <= 0 || entryCount == 0)
             {
-                return 1500;
+                return ConstC.DATA_ENTRY_INTERVAL;
             }
-            return Math.Min(1500, lengthSec * 1000 / entryCount);
+            return Math.Min(ConstC.DATA_ENTRY_INTERVAL, lengthSec * 1000 / entryCount);
         }
 
         private double GetMediaLength()
@@ -492,14 +492,14 @@ namespace MPlayer_FormVer
                     }
                     labelDCFNo.Text = string.Empty;
                     labelFileName.Text = string.Empty;
-                    labelTimeDisplay.Text = "----/--/-- --:--:--";
+                    labelTimeDisplay.Text = ConstC.TIMECOUNT_NO_MEDIA;
                     break;
 
                 case VideoPlayer.PLAYSTATE.STOPPED:
                     label_PlayState.Text = MPlayer_FormVer.Properties.Resources.STRING_MEDIA_STOP;
                     labelDCFNo.Text = string.Empty;
                     labelFileName.Text = string.Empty;
-                    labelTimeDisplay.Text = "----/--/-- --:--:--";
+                    labelTimeDisplay.Text = ConstC.TIMECOUNT_NO_MEDIA;
                     break;
             }
 

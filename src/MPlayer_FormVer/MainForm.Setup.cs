@@ -57,7 +57,7 @@ namespace MPlayer_FormVer
         #endregion
 
         #region timers
-        System.Windows.Forms.Timer sliderTimer = new System.Windows.Forms.Timer { Interval = 20 };
+        System.Windows.Forms.Timer sliderTimer = new System.Windows.Forms.Timer { Interval = ConstC.TIMER_SLIDER_INTERVAL };
         #endregion
 
         #region constructor
@@ -269,7 +269,7 @@ namespace MPlayer_FormVer
         #region internal_method
         public void SessionChangeHandler()
         {
-            if (!WTSRegisterSessionNotification(Handle, 0))
+            if (!WTSRegisterSessionNotification(Handle, NOTIFY_FOR_THIS_SESSION))
             {
                 Marshal.ThrowExceptionForHR(Marshal.GetLastWin32Error());
             }
@@ -392,7 +392,7 @@ namespace MPlayer_FormVer
                 mapWindow.Browser.Refresh();
             }else if (loadNew == 1)
             {
-                mapWindow.Browser.DocumentText = Maps.CreateOpenLayers(new LocationData(DateTime.Now, -77.04137, 38.90756, String.Empty, 0, 0, true, true, 99, 0));
+                mapWindow.Browser.DocumentText = Maps.CreateOpenLayers(new LocationData(DateTime.Now, ConstC.MAP_INIT_X, ConstC.MAP_INIT_Y, String.Empty, 0, 0, true, true, 99, 0));
             }
 
             try

@@ -145,7 +145,7 @@ namespace MPlayer_FormVer
 
             try
             {
-                int checksLeft = 20;
+                int checksLeft = ConstC.MULTIPLE_LAUNCH_CHECK_TIMES;
 
                 // 多重起動チェック
                 while (Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).Length > 1)
@@ -158,7 +158,7 @@ namespace MPlayer_FormVer
                         MessageBox.Show(MPlayer_FormVer.Properties.Resources.STRING_ALREADY_LAUNCHED);
                         return;
                     }
-                    System.Threading.Thread.Sleep(250);
+                    System.Threading.Thread.Sleep(ConstC.MULTIPLE_LAUNCH_CHECK_INTERVAL);
                 }
 
                 if (args.Length == 0)
