@@ -427,7 +427,7 @@ namespace MPlayer_FormVer
                 labelDCFNo.Text = Path.GetFileName(info_.InfoFilePath) + (File.Exists(info_.InfoFilePath) ? " Found" : " Not Found");
             }
 
-            GettDataOfCurrentCED(filePath_);
+            GetDataOfCurrentCED(filePath_);
             playlistWindow.ChangeVideoSelection(filePath_);
 
             if (player.PlayerMode == VideoPlayer.PLAYER_MODE.DSP)
@@ -515,7 +515,7 @@ namespace MPlayer_FormVer
             SetTimeDisplay(trackBarPlayPosition.Value, mediaLength_);
         }
 
-        private void RegistTimer()
+        private void RegisterTimer()
         {
             sliderTimer.Tick += new EventHandler(Slider_Tick);
         }

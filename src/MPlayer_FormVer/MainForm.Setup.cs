@@ -177,7 +177,7 @@ namespace MPlayer_FormVer
             EventMarkerB64.Add(ImageProcess.GetBase64FromImage(Resources.Accident, null));
             EventMarkerB64.Add(ImageProcess.GetBase64FromImage(Resources.Parking, null));
             Log.Write("Image resource dispatch OK");
-            RegistTimer();
+            RegisterTimer();
             CtrlTimer(TimerActions.TIMER_START);
             Log.Write("Timer start OK");
             {
@@ -436,15 +436,15 @@ namespace MPlayer_FormVer
             SetLoadWaitingMsg(Resources.STRING_LOAD_FILE_COLLECT);
             while (isLoadWaiting)
             {
-                if (LoadWaitingActivate)
+                if (loadWaitingActivate)
                 {
-                    LoadWaitingActivate = false;
+                    loadWaitingActivate = false;
                     BeginInvoke((Action)loadWaitingDlg.Activate);
                 }
                 if (isLoadWaitingMsg)
                 {
                     isLoadWaitingMsg = false;
-                    string msg = LoadWaitingMsg;
+                    string msg = loadWaitingMsg;
                     BeginInvoke((Action)(() => loadWaitingDlg.SetLabelText(msg)));
                 }
                 Thread.Sleep(50);
@@ -467,7 +467,7 @@ namespace MPlayer_FormVer
         }
         public void SetLoadWaitingMsg(string msg)
         {
-            LoadWaitingMsg = msg;
+            loadWaitingMsg = msg;
             isLoadWaitingMsg = true;
         }
         public void StopLoadWaiting()

@@ -155,11 +155,11 @@ namespace MPlayer_FormVer
         private bool? dst = null;
 
         private bool isLoadWaiting = false;
-        private bool LoadWaitingActivate = false;
+        private bool loadWaitingActivate = false;
 
         private bool isLoadWaitingMsg = false;
 
-        private string LoadWaitingMsg = string.Empty;
+        private string loadWaitingMsg = string.Empty;
 
         // 画面状態
         private bool isCarInfoDisplaying = false;
@@ -383,7 +383,7 @@ namespace MPlayer_FormVer
         {
             if (isLoadWaiting)
             {
-                LoadWaitingActivate = true;
+                loadWaitingActivate = true;
             }
         }
 
@@ -417,7 +417,7 @@ namespace MPlayer_FormVer
                 playlistWindow.LoadEvents(eventDatas);
                 playlistWindow.LoadPictures(pictureLists);
                 previousFilePath = string.Empty;
-                GettDataOfCurrentCED(string.Empty);
+                GetDataOfCurrentCED(string.Empty);
                 if ((mapWindow != null) && !mapWindow.IsDisposed)
                 {
                     LoadPage(-1);
@@ -452,7 +452,7 @@ namespace MPlayer_FormVer
         }
 
         // 再生中ファイルの位置・チャート・ADASデータ
-        private void GettDataOfCurrentCED(string path)
+        private void GetDataOfCurrentCED(string path)
         {
             locationData = new LocationData[0];
             chartData = new ChartData[0];

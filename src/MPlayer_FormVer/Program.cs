@@ -141,7 +141,7 @@ namespace MPlayer_FormVer
             // アプリケーションの回復不可能な例外を捕捉し、ログを出力するように対応する。あわせて稀に回復可能な場合がある例外については
             // 無視するように対応する。
             var oldErrorMode_ = SetErrorMode(ErrorModes.SEM_NOGPFAULTERRORBOX);
-            uhehLastHandler = SetUnhandledExceptionFilter(uhefHandler); // 前のハンドラを保存する
+            previousExceptionFilter = SetUnhandledExceptionFilter(exceptionFilter); // 前のハンドラを保存する
 
             try
             {
@@ -174,7 +174,7 @@ namespace MPlayer_FormVer
             finally
             {
                 // 例外ハンドラを元に戻す
-                SetUnhandledExceptionFilter(uhehLastHandler);
+                SetUnhandledExceptionFilter(previousExceptionFilter);
                 SetErrorMode(oldErrorMode_);
             }
         }
@@ -242,7 +242,7 @@ namespace MPlayer_FormVer
         /// </summary>
         private delegate UInt32 UnhandledExceptionFilter(IntPtr exceptionPointers);
 
-        private static UnhandledExceptionFilter uhefHandler = new UnhandledExceptionFilter(Application_UnhandledExFilter);
-        private static UnhandledExceptionFilter uhehLastHandler = null;
+        private static UnhandledExceptionFilter exceptionFilter = new UnhandledExceptionFilter(Application_UnhandledExFilter);
+        private static UnhandledExceptionFilter previousExceptionFilter = null;
     }
 }
