@@ -197,23 +197,23 @@ namespace MPlayer_FormVer.ChildForms
             if (image == null) return;
 
             // 拡大範囲（プレイヤーと同じ計算。右下もはみ出さないように収める）
-            int width1 = image.Width / drawMulti;
-            int height1 = image.Height / drawMulti;
-            int x = Math.Max((int)(image.Width * drawCenterX) - width1 / 2, 0);
-            int y = Math.Max((int)(image.Height * drawCenterY) - height1 / 2, 0);
-            x = Math.Min(x, image.Width - width1);
-            y = Math.Min(y, image.Height - height1);
-            if (width1 <= 0 || height1 <= 0) return;
+            int cropWidth = image.Width / drawMulti;
+            int cropHeight = image.Height / drawMulti;
+            int x = Math.Max((int)(image.Width * drawCenterX) - cropWidth / 2, 0);
+            int y = Math.Max((int)(image.Height * drawCenterY) - cropHeight / 2, 0);
+            x = Math.Min(x, image.Width - cropWidth);
+            y = Math.Min(y, image.Height - cropHeight);
+            if (cropWidth <= 0 || cropHeight <= 0) return;
 
             // 縦横比を保ってウィンドウ中央に収める
             Size client = ClientSize;
-            double scale = Math.Min((double)client.Width / width1, (double)client.Height / height1);
-            int width2 = (int)(width1 * scale);
-            int height2 = (int)(height1 * scale);
-            var dest = new Rectangle((client.Width - width2) / 2, (client.Height - height2) / 2, width2, height2);
+            double scale = Math.Min((double)client.Width / cropWidth, (double)client.Height / cropHeight);
+            int drawWidth = (int)(cropWidth * scale);
+            int drawHeight = (int)(cropHeight * scale);
+            var dest = new Rectangle((client.Width - drawWidth) / 2, (client.Height - drawHeight) / 2, drawWidth, drawHeight);
 
             e.Graphics.InterpolationMode = InterpolationMode.HighQualityBilinear;
-            e.Graphics.DrawImage(image, dest, new Rectangle(x, y, width1, height1), GraphicsUnit.Pixel);
+            e.Graphics.DrawImage(image, dest, new Rectangle(x, y, cropWidth, cropHeight), GraphicsUnit.Pixel);
         }
 
         protected override void OnMouseDoubleClick(MouseEventArgs e)
