@@ -17,18 +17,18 @@ namespace MPlayer_FormVer.ChildForms
             InitializeComponent();
             directory = folder_;
 
-            List<Control> list = new List<Control>()
+            List<Control> groups = new List<Control>()
             {
                 groupImpactLevel, groupVideoClipTime, groupVideoQuality,
                 groupWirelessLan
             };
 
-            foreach (var item in list)
+            foreach (var item in groups)
             {
                 item.ForeColor = Color.White;
             }
 
-            List<Control> list2 = new List<Control>()
+            List<Control> fontControls = new List<Control>()
             {
                 groupImpactLevel, groupVideoClipTime, groupVideoQuality,
                 groupWirelessLan, radioButton1min, radioButton30sec, radioButton3min,
@@ -38,7 +38,7 @@ namespace MPlayer_FormVer.ChildForms
                 labelTimeZone, radioButton24ghz, radioButton5ghz, comboTimeZone,
                 button_reset, buttonCancel, buttonOk
             };
-            foreach (Control item in list2)
+            foreach (Control item in fontControls)
             {
                 item.Font = new Font(item.Font.Name, item.Font.Size * MainForm.Instance.FontMulti);
             }
