@@ -85,7 +85,7 @@ namespace MPlayer_FormVer.ChildForms
       e.Graphics.FillRectangle(foreColorBrush, progressBarRectangle);
 
       // パーセント表示
-      double percentValue = (double)(this.Value - this.Minimum) / (double)(this.Maximum - this.Minimum);
+      double percentValue = (double)(this.Value - this.Minimum) / (this.Maximum - this.Minimum);
       string percent = string.Format("{0}%", (int)(percentValue * 100));
       TextFormatFlags flags = TextFormatFlags.HorizontalCenter | TextFormatFlags.SingleLine | TextFormatFlags.VerticalCenter;
       TextRenderer.DrawText(e.Graphics, percent, this.perFont, this.ClientRectangle, SystemColors.ControlText, flags);
