@@ -70,8 +70,8 @@ namespace MPlayer_FormVer.ChildForms
         public PlayListWindow(VideoPlayer mediaPlayer_, MainForm mainForm_)
         {
             InitializeComponent();
-            List<Control> fonts = new List<Control>() { tabPageFiles, tabPageEvents, tabPagePicture };
-            foreach (Control c in fonts)
+            List<Control> controls = new List<Control>() { tabPageFiles, tabPageEvents, tabPagePicture };
+            foreach (Control c in controls)
             {
                 c.Font = new Font(c.Font.Name, c.Font.Size * MainForm.Instance.FontMulti );
             }
@@ -81,9 +81,9 @@ namespace MPlayer_FormVer.ChildForms
                dGridEvent.DefaultCellStyle,
                dGridPicture.DefaultCellStyle
             };
-            foreach(var ds in styles)
+            foreach(var style in styles)
             {
-                ds.Font = new Font(ds.Font.Name, ds.Font.Size * MainForm.Instance.FontMulti);
+                style.Font = new Font(style.Font.Name, style.Font.Size * MainForm.Instance.FontMulti);
             }
 
 
@@ -617,8 +617,8 @@ namespace MPlayer_FormVer.ChildForms
 		                }
 		            }
 
-	                string str = finished ? "{0} 正常終了" : "{0} タイムアウトによる強制終了";
-	                MainForm.Log.Write(String.Format(str,name));
+	                string format = finished ? "{0} 正常終了" : "{0} タイムアウトによる強制終了";
+	                MainForm.Log.Write(String.Format(format,name));
                 }
             };
             cancel(bgWorkerFile, "bgWorkerFile");
@@ -1045,14 +1045,14 @@ namespace MPlayer_FormVer.ChildForms
 
         private String FileNameLineBreak(string filename)
         {
-            string str = filename;
+            string result = filename;
             if (filename.Length > FILE_NAME_SEPARATE_INDEX)
             {
-                str = filename.Substring(0, FILE_NAME_SEPARATE_INDEX)
+                result = filename.Substring(0, FILE_NAME_SEPARATE_INDEX)
                     + Environment.NewLine
                     + filename.Substring(FILE_NAME_SEPARATE_INDEX, filename.Length - FILE_NAME_SEPARATE_INDEX);
             }
-            return str;
+            return result;
         }
 
         private void DGridFile_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
@@ -1081,10 +1081,10 @@ namespace MPlayer_FormVer.ChildForms
         {
             rowIndex = e.RowIndex;
 
-            MenuItem changeSpeedMenu = new MenuItem();
-            changeSpeedMenu.Text = "改ざんチェック";
-            changeSpeedMenu.Click += new EventHandler(tamperedCheck);
-            ContextMenu menu = new ContextMenu(new MenuItem[] { changeSpeedMenu });
+            MenuItem tamperCheckMenu = new MenuItem();
+            tamperCheckMenu.Text = "改ざんチェック";
+            tamperCheckMenu.Click += new EventHandler(tamperedCheck);
+            ContextMenu menu = new ContextMenu(new MenuItem[] { tamperCheckMenu });
 
             menu.Show(this, PointToClient(Cursor.Position));
         }
