@@ -113,7 +113,7 @@ namespace MPlayer_FormVer.ChildForms
             mainForm.GUI.DataGridView.SetDGV(dGridPicture);
 
             // column width
-            var width = Thumb.Width = EventThumb.Width = pictureThumb.Width
+            Thumb.Width = EventThumb.Width = pictureThumb.Width
                 = (int)((double)dGridFile.RowTemplate.Height / 9 * 16);
             InfoText.Width = EventInfoText.Width = pictureInfoText.Width
                 = mainForm.GUI.DataGridView.LineWidth
