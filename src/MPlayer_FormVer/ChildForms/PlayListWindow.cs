@@ -35,7 +35,7 @@ namespace MPlayer_FormVer.ChildForms
         private VideoFileBuffer fileVideobuff = new VideoFileBuffer();
         private VideoFileBuffer picVideobuff = new VideoFileBuffer();
 
-        private Size thumSize = new Size(192, 108);
+        private Size thumSize = new Size(ConstC.THUMB_WIDTH, ConstC.THUMB_HEIGHT);
         private FileDatas playlist = new FileDatas();
         private FileDatas files = new FileDatas();
         private EventDatas events = new EventDatas();
@@ -122,7 +122,7 @@ namespace MPlayer_FormVer.ChildForms
                 - mainForm.GUI.DataGridView.LineMargin;
 
             // thumbnail directory
-            ThumbSearchPath = Path.Combine(MainForm.Instance.AppFilesPath, "thumbs");
+            ThumbSearchPath = Path.Combine(MainForm.Instance.AppFilesPath, ConstC.PATH_THUMBS);
 
             // remove picture tab page
             TabControl.Controls.Remove(tabPagePicture);
