@@ -639,12 +639,12 @@ public partial class DSP
             Size size = this.GetVideoSize();
             if (size == Size.Empty)
                 return;
-            int width1 = size.Width / multi;
-            int height1 = size.Height / multi;
-            int num1 = (int)((double)size.Width * centerX);
-            int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
-            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
+            int srcWidth = size.Width / multi;
+            int srcHeight = size.Height / multi;
+            int centerPosX = (int)(size.Width * centerX);
+            int centerPosY = (int)(size.Height * centerY);
+            int x = Math.Min(Math.Max(centerPosX - srcWidth / 2, 0), size.Width - srcWidth);
+            int y = Math.Min(Math.Max(centerPosY - srcHeight / 2, 0), size.Height - srcHeight);
 
             // 表示更新タイミングでは、描画範囲が変わっていなければ処理をスキップする
             try
@@ -653,60 +653,60 @@ public partial class DSP
                     return;
                 if (isDispayChanged)
                 {
-                    int now1, now2, now3, now4;
-                    basicVideo.GetSourcePosition(out now1, out now2, out now3, out now4);
-                    if (now1 == x && now2 == y && now3 == width1 && now4 == height1)
+                    int curX, curY, curWidth, curHeight;
+                    basicVideo.GetSourcePosition(out curX, out curY, out curWidth, out curHeight);
+                    if (curX == x && curY == y && curWidth == srcWidth && curHeight == srcHeight)
                         return;
                 }
 
-                this.basicVideo.SetSourcePosition(x, y, width1, height1);
+                this.basicVideo.SetSourcePosition(x, y, srcWidth, srcHeight);
 
                 if (!this.fullScreen)
                 {
-                    int width2, height2;
+                    int destWidth, destHeight;
                     if (hasVideo2)
                     {
                         // Two views: each gets half of control's width. Example: a 1280x720 clip
                         // in a 1600x600 control gives ratios 800/1280 = 0.625 and 600/720 = 0.833,
                         // so an 800x450 box at (0, 75) in the left half. control.Width / 2 is
                         // integer division, so an odd width loses one pixel.
-                        double a1 = (double)(this.control.Width / 2) / (double)size.Width;
-                        double b1 = (double)this.control.Height / (double)size.Height;
-                        width2 = (int)((double)size.Width * Math.Min(a1, b1));
-                        height2 = (int)((double)size.Height * Math.Min(a1, b1));
-                        this.Location = new Point((this.control.Width / 2 - width2) / 2, (this.control.Height - height2) / 2);
+                        double scaleX = (double)(this.control.Width / 2) / size.Width;
+                        double scaleY = (double)this.control.Height / size.Height;
+                        destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));
+                        destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));
+                        this.Location = new Point((this.control.Width / 2 - destWidth) / 2, (this.control.Height - destHeight) / 2);
                     }
                     else
                     {
-                        double a = (double)this.control.Width / (double)size.Width;
-                        double b = (double)this.control.Height / (double)size.Height;
-                        width2 = (int)((double)size.Width * Math.Min(a, b));
-                        height2 = (int)((double)size.Height * Math.Min(a, b));
-                        this.Location = new Point((this.control.Width - width2) / 2, (this.control.Height - height2) / 2);
+                        double scaleX = (double)this.control.Width / size.Width;
+                        double scaleY = (double)this.control.Height / size.Height;
+                        destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));
+                        destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));
+                        this.Location = new Point((this.control.Width - destWidth) / 2, (this.control.Height - destHeight) / 2);
                     }
                     // This form is sized to the left video's box, and the renderer window is
                     // placed over the same rectangle with the destination filling it.
-                    this.Size = new Size(width2, height2);
-                    basicVideo.SetDestinationPosition(0, 0, width2, height2);
-                    this.videoWindow.SetWindowPosition(Location.X, Location.Y, width2, height2);
+                    this.Size = new Size(destWidth, destHeight);
+                    basicVideo.SetDestinationPosition(0, 0, destWidth, destHeight);
+                    this.videoWindow.SetWindowPosition(Location.X, Location.Y, destWidth, destHeight);
                 }
                 else
                 {
                     // Fullscreen letterboxes the clip on the fullscreen window's screen. Both
                     // views compute this; Play(int) shrinks the view that was not chosen to zero
                     // size.
-                    Size size2 = Screen.GetBounds(this.fullWnd.Location).Size;
-                    double a = (double)size2.Width / (double)size.Width;
-                    double b = (double)size2.Height / (double)size.Height;
-                    int width2 = (int)((double)size.Width * Math.Min(a, b));
-                    int height2 = (int)((double)size.Height * Math.Min(a, b));
-                    this.basicVideo.SetDestinationPosition((size2.Width - width2) / 2, (size2.Height - height2) / 2, width2, height2);
-                    this.videoWindow.SetWindowPosition(0, 0, size2.Width, size2.Height);
+                    Size screenSize = Screen.GetBounds(this.fullWnd.Location).Size;
+                    double scaleX = (double)screenSize.Width / size.Width;
+                    double scaleY = (double)screenSize.Height / size.Height;
+                    int destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));
+                    int destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));
+                    this.basicVideo.SetDestinationPosition((screenSize.Width - destWidth) / 2, (screenSize.Height - destHeight) / 2, destWidth, destHeight);
+                    this.videoWindow.SetWindowPosition(0, 0, screenSize.Width, screenSize.Height);
                 }
             }
             catch (Exception e)
             {
-                Console.WriteLine("SetDrawPositionでエラー: {0}", (object)e);
+                Console.WriteLine("SetDrawPositionでエラー: {0}", e);
             }
         }
         private void SetDrawPosition2(bool isDispayChanged)
@@ -716,12 +716,12 @@ public partial class DSP
             Size size = this.GetVideoSize2();
             if (size == Size.Empty)
                 return;
-            int width1 = size.Width / multi;
-            int height1 = size.Height / multi;
-            int num1 = (int)((double)size.Width * centerX);
-            int num2 = (int)((double)size.Height * centerY);
-            int x = Math.Min(Math.Max(num1 - width1 / 2, 0), size.Width - width1);
-            int y = Math.Min(Math.Max(num2 - height1 / 2, 0), size.Height - height1);
+            int srcWidth = size.Width / multi;
+            int srcHeight = size.Height / multi;
+            int centerPosX = (int)(size.Width * centerX);
+            int centerPosY = (int)(size.Height * centerY);
+            int x = Math.Min(Math.Max(centerPosX - srcWidth / 2, 0), size.Width - srcWidth);
+            int y = Math.Min(Math.Max(centerPosY - srcHeight / 2, 0), size.Height - srcHeight);
 
             // 表示更新タイミングでは、描画範囲が変わっていなければ処理をスキップする
             try
@@ -730,41 +730,41 @@ public partial class DSP
                     return;
                 if (isDispayChanged)
                 {
-                    int now1, now2, now3, now4;
-                    basicVideo2.GetSourcePosition(out now1, out now2, out now3, out now4);
-                    if (now1 == x && now2 == y && now3 == width1 && now4 == height1)
+                    int curX, curY, curWidth, curHeight;
+                    basicVideo2.GetSourcePosition(out curX, out curY, out curWidth, out curHeight);
+                    if (curX == x && curY == y && curWidth == srcWidth && curHeight == srcHeight)
                         return;
                 }
 
-                this.basicVideo2.SetSourcePosition(x, y, width1, height1);
+                this.basicVideo2.SetSourcePosition(x, y, srcWidth, srcHeight);
 
                 if (!this.fullScreen)
                 {
-                    double a = (double)(this.control.Width / 2) / (double)size.Width;
-                    double b = (double)this.control.Height / (double)size.Height;
-                    int width2 = (int)((double)size.Width * Math.Min(a, b));
-                    int height2 = (int)((double)size.Height * Math.Min(a, b));
+                    double scaleX = (double)(this.control.Width / 2) / size.Width;
+                    double scaleY = (double)this.control.Height / size.Height;
+                    int destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));
+                    int destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));
 
-                    basicVideo2.SetDestinationPosition(0, 0, width2, height2);
+                    basicVideo2.SetDestinationPosition(0, 0, destWidth, destHeight);
                     // Right half: x is control.Width/2 plus the leftover margin inside that half.
                     // Example: in a 1600x600 control with an 800x450 box, x = 800 + 0 = 800 and y
                     // = 75.
-                    this.videoWindow2.SetWindowPosition(this.control.Width / 2 + (this.control.Width / 2 - width2) / 2, (this.control.Height - height2) / 2, width2, height2);
+                    this.videoWindow2.SetWindowPosition(this.control.Width / 2 + (this.control.Width / 2 - destWidth) / 2, (this.control.Height - destHeight) / 2, destWidth, destHeight);
                 }
                 else
                 {
-                    Size size2 = Screen.GetBounds(this.fullWnd.Location).Size;
-                    double a = (double)size2.Width / (double)size.Width;
-                    double b = (double)size2.Height / (double)size.Height;
-                    int width2 = (int)((double)size.Width * Math.Min(a, b));
-                    int height2 = (int)((double)size.Height * Math.Min(a, b));
-                    this.basicVideo2.SetDestinationPosition((size2.Width - width2) / 2, (size2.Height - height2) / 2, width2, height2);
-                    this.videoWindow2.SetWindowPosition(0, 0, size2.Width, size2.Height);
+                    Size screenSize = Screen.GetBounds(this.fullWnd.Location).Size;
+                    double scaleX = (double)screenSize.Width / size.Width;
+                    double scaleY = (double)screenSize.Height / size.Height;
+                    int destWidth = (int)(size.Width * Math.Min(scaleX, scaleY));
+                    int destHeight = (int)(size.Height * Math.Min(scaleX, scaleY));
+                    this.basicVideo2.SetDestinationPosition((screenSize.Width - destWidth) / 2, (screenSize.Height - destHeight) / 2, destWidth, destHeight);
+                    this.videoWindow2.SetWindowPosition(0, 0, screenSize.Width, screenSize.Height);
                 }
             }
             catch (Exception e)
             {
-                Console.WriteLine("SetDrawPositionでエラー: {0}", (object)e);
+                Console.WriteLine("SetDrawPositionでエラー: {0}", e);
             }
         }
 
