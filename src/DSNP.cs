@@ -974,7 +974,7 @@ public partial class DSP
                 this.PlayPosition = 0;
                 // 映像停止
                 if (this.videoWindow != null)
-                    this.videoWindow.put_Visible((OABool)OABool.False);
+                    this.videoWindow.put_Visible(OABool.False);
                 this.basicAudio = null;
                 this.basicVideo = null;
             }
@@ -986,7 +986,7 @@ public partial class DSP
                 this.SyncPlayPosition();
                 // 映像停止
                 if (this.videoWindow2 != null)
-                    this.videoWindow2.put_Visible((OABool)OABool.False);
+                    this.videoWindow2.put_Visible(OABool.False);
                 this.basicVideo2 = null;
             }
 
@@ -1265,7 +1265,7 @@ public partial class DSP
             }
             if (this.videoWindow != null)
             {
-                this.videoWindow.put_Visible((OABool)OABool.False);
+                this.videoWindow.put_Visible(OABool.False);
                 this.videoWindow = null;
             }
             if (this.basicAudio != null)
@@ -1321,7 +1321,7 @@ public partial class DSP
             }
             if (this.videoWindow2 != null)
             {
-                this.videoWindow2.put_Visible((OABool)OABool.False);
+                this.videoWindow2.put_Visible(OABool.False);
                 this.videoWindow2 = null;
             }
             if (this.mediaEvent2 != null)
@@ -1514,7 +1514,7 @@ public partial class DSP
                                 case REPEATMODE.ALL_REPEAT: this.Play(0, 0.0); break;                   // リピートオン時リストの最後は先頭に戻る
                                 case REPEATMODE.ONE_REPEAT: this.Play(currentIndex, 0.0); break;        // 現在の曲を再生
                                 case REPEATMODE.ONE: // ファイル毎停止、再生を止めて映像停止。
-                                    this.videoWindow.put_Visible((OABool)OABool.False);
+                                    this.videoWindow.put_Visible(OABool.False);
                                     this.Stop();
                                     break;
                             }
@@ -2028,8 +2028,8 @@ public partial class DSP
                 // デジタルズームの表示範囲を切り出す
                 int width = captured.Width / multi;
                 int height = captured.Height / multi;
-                int centerPosX = (int)((double)captured.Width * centerX);
-                int centerPosY = (int)((double)captured.Height * centerY);
+                int centerPosX = (int)(captured.Width * centerX);
+                int centerPosY = (int)(captured.Height * centerY);
                 int left = Math.Min(Math.Max(centerPosX - width / 2, 0), captured.Width - width);
                 int top = Math.Min(Math.Max(centerPosY - height / 2, 0), captured.Height - height);
                 Rectangle srcRect = new Rectangle(left, top, width, height);
@@ -2043,7 +2043,7 @@ public partial class DSP
             }
             catch (Exception e)
             {
-                Console.WriteLine("キャプチャ失敗 : {0}", (object)e);
+                Console.WriteLine("キャプチャ失敗 : {0}", e);
                 return null;
             }
             finally
@@ -2073,8 +2073,8 @@ public partial class DSP
                 // デジタルズームの表示範囲を切り出す
                 int width = captured.Width / multi;
                 int height = captured.Height / multi;
-                int centerPosX = (int)((double)captured.Width * centerX);
-                int centerPosY = (int)((double)captured.Height * centerY);
+                int centerPosX = (int)(captured.Width * centerX);
+                int centerPosY = (int)(captured.Height * centerY);
                 int left = Math.Min(Math.Max(centerPosX - width / 2, 0), captured.Width - width);
                 int top = Math.Min(Math.Max(centerPosY - height / 2, 0), captured.Height - height);
                 Rectangle srcRect = new Rectangle(left, top, width, height);
@@ -2088,7 +2088,7 @@ public partial class DSP
             }
             catch (Exception e)
             {
-                Console.WriteLine("2ndキャプチャ失敗 : {0}", (object)e);
+                Console.WriteLine("2ndキャプチャ失敗 : {0}", e);
                 return null;
             }
             finally
@@ -2137,7 +2137,7 @@ public partial class DSP
             }
             catch (Exception e)
             {
-                Console.WriteLine("GetPictureDshowNet : {0}", (object)e);
+                Console.WriteLine("GetPictureDshowNet : {0}", e);
                 return null;
             }
             finally
@@ -2171,7 +2171,7 @@ public partial class DSP
                 process.StartInfo.CreateNoWindow = true;
                 process.StartInfo.UseShellExecute = false;
                 process.StartInfo.Arguments = string.Format("-ss {1} -i \"{0}\" -vframes 1 -q:v 1 -qmin 1 -qmax 1 -f image2 \"{2}\"", inputPath, position, outputPath);
-                Console.WriteLine("argument: {0}", (object)process.StartInfo.Arguments);
+                Console.WriteLine("argument: {0}", process.StartInfo.Arguments);
                 process.Start();
                 process.WaitForExit();
             }
@@ -2618,7 +2618,7 @@ public partial class DSP
                 catch
                 {
                     // 取得できない場合はタイマー間隔分の秒数を返す
-                    return (double)TIMER_INTERVAL * 0.001;
+                    return TIMER_INTERVAL * 0.001;
                 }
             }
         }
