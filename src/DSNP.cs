@@ -1012,12 +1012,11 @@ public partial class DSP
                 this.Pause();
             }
             // Seconds per frame, about 0.0334 at 29.97 fps.
-            double one_frame;
+            double frameDuration;
             int res;
-            if ((res = this.basicVideo.get_AvgTimePerFrame(out one_frame)) == 0)
+            if ((res = this.basicVideo.get_AvgTimePerFrame(out frameDuration)) == 0)
             {
-                double posi = this.PlayPosition;
-                this.PlayPosition = posi + one_frame;
+                this.PlayPosition += frameDuration;
             }
             else
             {
@@ -1041,12 +1040,11 @@ public partial class DSP
             {
                 this.Pause();
             }
-            double one_frame;
+            double frameDuration;
             int res;
-            if ((res = this.basicVideo.get_AvgTimePerFrame(out one_frame)) == 0)
+            if ((res = this.basicVideo.get_AvgTimePerFrame(out frameDuration)) == 0)
             {
-                double posi = this.PlayPosition;
-                this.PlayPosition = posi - one_frame;
+                this.PlayPosition -= frameDuration;
             }
             else
             {
@@ -1090,17 +1088,17 @@ public partial class DSP
         {
             // Without a graph, steps back to the previous entry in the same folder group. With a
             // graph, it steps back only within the first second; later it restarts the current
-            // pair. If no earlier match exists, tmp ends at -1, currentIndex is kept, and the
+            // pair. If no earlier match exists, prevIndex ends at -1, currentIndex is kept, and the
             // current pair is replayed from 0.
-            int tmp = currentIndex;
+            int prevIndex = currentIndex;
             if (this.mediaPosition == null)
             {
-                while (tmp >= 0)
+                while (prevIndex >= 0)
                 {
-                    tmp--;
+                    prevIndex--;
                     // 範囲内(-1が現れたら範囲外なので打ち切り)
                     // リストの中身が存在する　且つ　今見てるフォルダの中　なら処理終了。
-                    if (tmp >= 0 && !string.IsNullOrEmpty(playList[tmp]) && IsSameList(this.FilePath, playList[tmp]))
+                    if (prevIndex >= 0 && !string.IsNullOrEmpty(playList[prevIndex]) && IsSameList(this.FilePath, playList[prevIndex]))
                         break;
                 }
             }
@@ -1111,18 +1109,18 @@ public partial class DSP
                 // ファイルの先頭付近なら前のファイルを再生する(0-1sec)
                 if (this.PlayPosition < 1.0)
                 {
-                    while (tmp >= 0)
+                    while (prevIndex >= 0)
                     {
-                        tmp--;
+                        prevIndex--;
                         // 範囲内(-1が現れたら範囲外なので打ち切り)
                         // リストの中身が存在する　且つ　今見てるフォルダの中　なら処理終了。
-                        if (tmp >= 0 && !string.IsNullOrEmpty(playList[tmp]) && IsSameList(this.FilePath, playList[tmp]))
+                        if (prevIndex >= 0 && !string.IsNullOrEmpty(playList[prevIndex]) && IsSameList(this.FilePath, playList[prevIndex]))
                             break;
                     }
                 }
             }
-            if (tmp >= 0)
-                currentIndex = tmp;
+            if (prevIndex >= 0)
+                currentIndex = prevIndex;
             // ファイルの途中なら現在のファイルを再生し直す
             this.Play(this.currentIndex, 0);
             return true;
@@ -1219,12 +1217,12 @@ public partial class DSP
         {
             switch (m.Msg)
             {
-                case 0x0203://0x0203=WM_LBUTTONDBLCLK(ダブルクリック)
+                case (int)WM.WM_LBUTTONDBLCLK://0x0203=WM_LBUTTONDBLCLK(ダブルクリック)
                     // 2画面表示時、右側がダブルクリックされたら右側の映像をフルスクリーン対象にする
                     if (this.basicVideo2 != null)
                     {
-                        Point oya = this.PointToClient(System.Windows.Forms.Cursor.Position);
-                        if (oya.X >= control.Width / 2)
+                        Point cursorPos = this.PointToClient(System.Windows.Forms.Cursor.Position);
+                        if (cursorPos.X >= control.Width / 2)
                         {
                             fullScreen2nd = true;
 
@@ -1280,15 +1278,15 @@ public partial class DSP
             }
             this.basicVideo = null;
             this.mediaPosition = null;
-            IBaseFilter[] iBaseFilter = { vRender, aRender, vCodec, aCodec, splitter, source };
-            for (int i = 0; i < iBaseFilter.Length; i++)
+            IBaseFilter[] filters = { vRender, aRender, vCodec, aCodec, splitter, source };
+            for (int i = 0; i < filters.Length; i++)
             {
-                if (iBaseFilter[i] != null && this.graph != null)
+                if (filters[i] != null && this.graph != null)
                 {
                     try
                     {
-                        iBaseFilter[i].Stop();
-                        this.graph.RemoveFilter(iBaseFilter[i]);
+                        filters[i].Stop();
+                        this.graph.RemoveFilter(filters[i]);
                     }
                     catch (Exception) { }
                 }
@@ -1331,15 +1329,15 @@ public partial class DSP
             }
             this.basicVideo2 = null;
             this.mediaPosition2 = null;
-            IBaseFilter[] iBaseFilter = { vRender2, vCodec2, splitter2, source2 };
-            for (int i = 0; i < iBaseFilter.Length; i++)
+            IBaseFilter[] filters = { vRender2, vCodec2, splitter2, source2 };
+            for (int i = 0; i < filters.Length; i++)
             {
-                if (iBaseFilter[i] != null && this.graph2 != null)
+                if (filters[i] != null && this.graph2 != null)
                 {
                     try
                     {
-                        iBaseFilter[i].Stop();
-                        this.graph2.RemoveFilter(iBaseFilter[i]);
+                        filters[i].Stop();
+                        this.graph2.RemoveFilter(filters[i]);
                     }
                     catch (Exception) { }
                 }
@@ -1362,8 +1360,8 @@ public partial class DSP
             // Sleeps 30 ms between polls instead of processing messages, so no window messages are
             // handled during the wait. Each GetState call can itself loop for up to 20 s.
             TimeCounter tm = new TimeCounter(); tm.Start();
-            double dto = timeOut * 0.001;
-            while (tm.ElapsedSec() < dto)
+            double timeOutSec = timeOut * 0.001;
+            while (tm.ElapsedSec() < timeOutSec)
             {
                 if (this.GetState() == state)
                     break;
@@ -1374,8 +1372,8 @@ public partial class DSP
         private void WaitState2(PLAYSTATE state, int timeOut = STATE_LOAD_TIMEOUT)
         {
             TimeCounter tm = new TimeCounter(); tm.Start();
-            double dto = timeOut * 0.001;
-            while (tm.ElapsedSec() < dto)
+            double timeOutSec = timeOut * 0.001;
+            while (tm.ElapsedSec() < timeOutSec)
             {
                 if (this.GetState2() == state)
                     break;
@@ -1463,7 +1461,7 @@ public partial class DSP
         /// <summary>
         /// タイマーによる監視
         /// </summary>
-        private void Timer_Tick(object sende, System.EventArgs e)
+        private void Timer_Tick(object sender, System.EventArgs e)
         {
             // The polling loop matches QTLP's with these differences. At the end of the last file,
             // ALL does nothing and leaves the graph at its end, while ONE hides the video and
@@ -2209,16 +2207,16 @@ public partial class DSP
         /// <summary>
         /// 2つのファイルが同じフォルダ(EVENTとMANUALは同一扱い)にあるかを判定する
         /// </summary>
-        private bool IsSameList(string curentDirectory, string targetDirectory)
+        private bool IsSameList(string currentPath, string targetPath)
         {
             // Compares only the immediate parent folder names, ignoring case through ToUpper, and
             // treats EVENT and MANUAL as one group. Example: a file under EVENT and one under
             // manual match; EVENT and OTHER do not. An empty path on either side gives false.
             bool isSame = false;
-            if (!string.IsNullOrEmpty(curentDirectory) && !string.IsNullOrEmpty(targetDirectory))
+            if (!string.IsNullOrEmpty(currentPath) && !string.IsNullOrEmpty(targetPath))
             {
-                string currentFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(curentDirectory)).ToUpper();
-                string targetFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(targetDirectory)).ToUpper();
+                string currentFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(currentPath)).ToUpper();
+                string targetFolder = System.IO.Path.GetFileName(System.IO.Path.GetDirectoryName(targetPath)).ToUpper();
                 if (currentFolder.Equals(targetFolder))
                 {
                     isSame = true;
@@ -2346,13 +2344,13 @@ public partial class DSP
                     {
                         if (connected_) break;
 
-                        IPin pintou;
-                        pin[0].ConnectedTo(out pintou);
-                        if (pintou == null)
+                        IPin connectedPin;
+                        pin[0].ConnectedTo(out connectedPin);
+                        if (connectedPin == null)
                         {
                             break;
                         }
-                        pintou = null;
+                        connectedPin = null;
                     }
                     pin[0] = null;
                 }
@@ -2389,10 +2387,10 @@ public partial class DSP
                     pin[0].QueryDirection(out direction);
                     if (direction == pinDirection_)
                     {
-                        IPin pintou;
-                        pin[0].ConnectedTo(out pintou);
-                        if (connected_ || pintou == null) pins.Add(pin[0]);
-                        pintou = null;
+                        IPin connectedPin;
+                        pin[0].ConnectedTo(out connectedPin);
+                        if (connected_ || connectedPin == null) pins.Add(pin[0]);
+                        connectedPin = null;
                     }
                     pin[0] = null;
                 }
@@ -2610,10 +2608,10 @@ public partial class DSP
                 {
                     long stopCounter = 0;
                     QueryPerformanceCounter(ref stopCounter);
-                    long ticks_of_sec = 0;
-                    QueryPerformanceFrequency(ref ticks_of_sec);
+                    long frequency = 0;
+                    QueryPerformanceFrequency(ref frequency);
 
-                    return (double)(stopCounter - startCounter) / ticks_of_sec;
+                    return (double)(stopCounter - startCounter) / frequency;
                 }
                 catch
                 {
