@@ -1582,7 +1582,7 @@ public partial class DSP
         {
             // Set on any filter creation or connection failure; once set, the graph is built with
             // RenderFile instead of the hand-connected filters.
-            bool isChecked = false;
+            bool useRenderFile = false;
             // プレイリスト再生時のみ
             if (idx >= 0)
             {
@@ -1620,14 +1620,14 @@ public partial class DSP
                             // メディアを開くタイミングがうまくいかないデータがあるのでスリープ処理を挟む
                             System.Threading.Thread.Sleep(200);
                             if (DshowUtil.CreateAndAddFilter(this.graph, this.dshow_filter_guid, BUFF_SRC, out this.source) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             // バッファからビデオファイルをロード
                             (this.source as IBufferSourceFilter).SetBuffer(buff_.Buff, (uint)buff_.Length, null, path_);
                         }
                         else
                         {
                             if ((res = DshowUtil.CreateAndAddFilter(this.graph, this.dshow_filter_guid, SOURCE, out this.source)) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             // ファイルからビデオファイルをロード
                             (this.source as IFileSourceFilter).Load(path_, null);
                         }
@@ -1639,32 +1639,32 @@ public partial class DSP
                             MPlayer_FormVer.MainForm.Log.Write("{0}の生成に失敗しているので new VideoRender()で生成", V_RENDERER);
                             this.vRender = new VideoRenderer() as IBaseFilter;
                             if ((res = graph.AddFilter(vRender, V_RENDERER)) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             MPlayer_FormVer.MainForm.Log.Write("{0} グラフ登録 : {0:X8}", V_RENDERER, res);
                         }
                         MPlayer_FormVer.MainForm.Log.Write("source -> splitter 接続");
-                        // Each failed connection sets isChecked, but the remaining connections are
+                        // Each failed connection sets useRenderFile, but the remaining connections are
                         // still attempted.
                         if ((res = DshowUtil.ConnectFilter(this.build, this.source, this.splitter)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
                         MPlayer_FormVer.MainForm.Log.Write("splitter -> vCodec 接続");
                         if ((res = DshowUtil.ConnectFilter(this.build, this.splitter, this.vCodec)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
                         MPlayer_FormVer.MainForm.Log.Write("vCodec -> vRender 接続");
                         if ((res = DshowUtil.ConnectFilter(this.build, this.vCodec, this.vRender)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
 
                         // When everything connected, the video interfaces come from the renderer
                         // filter itself. Audio is wired only if the splitter offers an audio
                         // output. A failure there is logged and playback continues without audio,
                         // with basicAudio null.
-                        if (!isChecked)
+                        if (!useRenderFile)
                         {
                             this.videoWindow = this.vRender as IVideoWindow;
                             this.basicVideo = this.vRender as IBasicVideo;
@@ -1727,14 +1727,14 @@ public partial class DSP
                     else
                     {
                         MPlayer_FormVer.MainForm.Log.Write("LAV Splitter/Video/Audioが見つからないため、DirectShowの規定の動作に任せる");
-                        isChecked = true;
+                        useRenderFile = true;
                     }
 
                     // The field references are cleared, and any filters already added stay in the
                     // graph RenderFile works on. On success, the video and audio interfaces are
                     // taken from the graph. On failure, MediaErrorOccured is raised and the graph
                     // is released.
-                    if (isChecked)
+                    if (useRenderFile)
                     {
                         // 個別に生成したフィルタは使わない
                         this.source = this.splitter = this.vCodec = this.aCodec = this.vRender = this.aRender = null;
@@ -1815,7 +1815,7 @@ public partial class DSP
         {
             // Builds the video-only second graph for the paired file in the same way as Play, then
             // ties its clock to the first graph.
-            bool isChecked = false;
+            bool useRenderFile = false;
             if (path_ != null && idx >= 0)
             {
                 this.currentIndex = idx;
@@ -1843,14 +1843,14 @@ public partial class DSP
                             // メディアを開くタイミングがうまくいかないデータがあるのでスリープ処理を挟む
                             System.Threading.Thread.Sleep(300);
                             if (DshowUtil.CreateAndAddFilter(this.graph2, this.dshow_filter_guid, BUFF_SRC, out this.source2) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             // バッファからビデオファイルをロード
                             (this.source2 as IBufferSourceFilter).SetBuffer(buff_.Buff, (uint)buff_.Length, null, path_);
                         }
                         else
                         {
                             if ((res = DshowUtil.CreateAndAddFilter(this.graph2, this.dshow_filter_guid, SOURCE, out this.source2)) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             // ファイルからビデオファイルをロード
                             (this.source2 as IFileSourceFilter).Load(path_, null);
                         }
@@ -1860,26 +1860,26 @@ public partial class DSP
                             MPlayer_FormVer.MainForm.Log.Write("{0}の生成に失敗しているので new VideoRender()で生成", V_RENDERER);
                             this.vRender2 = new VideoRenderer() as IBaseFilter;
                             if ((res = graph2.AddFilter(vRender2, V_RENDERER)) != 0)
-                                isChecked = true;
+                                useRenderFile = true;
                             MPlayer_FormVer.MainForm.Log.Write("{0} グラフ登録 : {0:X8}", V_RENDERER, res);
                         }
                         MPlayer_FormVer.MainForm.Log.Write("source -> splitter 接続");
                         if ((res = DshowUtil.ConnectFilter(this.build2, this.source2, this.splitter2)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
                         MPlayer_FormVer.MainForm.Log.Write("splitter -> vCodec 接続");
                         if ((res = DshowUtil.ConnectFilter(this.build2, this.splitter2, this.vCodec2)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
                         MPlayer_FormVer.MainForm.Log.Write("vCodec -> vRender 接続");
                         if ((res = DshowUtil.ConnectFilter(this.build2, this.vCodec2, this.vRender2)) != 0)
                         {
-                            isChecked = true;
+                            useRenderFile = true;
                         }
 
-                        if (!isChecked)
+                        if (!useRenderFile)
                         {
                             this.videoWindow2 = this.vRender2 as IVideoWindow;
                             this.basicVideo2 = this.vRender2 as IBasicVideo;
@@ -1905,10 +1905,10 @@ public partial class DSP
                     else
                     {
                         MPlayer_FormVer.MainForm.Log.Write("LAV Splitter/Video/Audioが見つからないため、DirectShowの規定の動作に任せる");
-                        isChecked = true;
+                        useRenderFile = true;
                     }
 
-                    if (isChecked)
+                    if (useRenderFile)
                     {
                         // 個別に生成したフィルタは使わない
                         this.source2 = this.splitter2 = this.vCodec2 = this.vRender2 = null;
