@@ -551,9 +551,9 @@ public partial class DSP : System.Windows.Forms.Form
         // The double-click is swallowed and sent again to the parent window. wParam and lParam are
         // both 9999 rather than real mouse coordinates, so the parent must not read a position
         // from this message.
-        if (m.Msg == 0x0203)//0x0203=WM_LBUTTONDBLCLK(ダブルクリック)
+        if (m.Msg == (int)WM.WM_LBUTTONDBLCLK)//0x0203=WM_LBUTTONDBLCLK(ダブルクリック)
         {
-            SendMessage((int)this.Parent.Handle, 0x0203, 9999, 9999); // 親にメッセージ伝達
+            SendMessage((int)this.Parent.Handle, (int)WM.WM_LBUTTONDBLCLK, 9999, 9999); // 親にメッセージ伝達
             return;
         }
         base.WndProc(ref m);
