@@ -769,15 +769,15 @@ namespace MPlayer_FormVer.ChildForms
         {
             //スレッド作った時点でなんか入ってたら、イベント書き換わったりするの防止
             //なので作ったタイミングでコピー
-            var kopy = files.Paths.ToList();
-            for (int i = 0; i < kopy.Count; i++)
+            var paths = files.Paths.ToList();
+            for (int i = 0; i < paths.Count; i++)
             {
                 if (bgWorkerFile.CancellationPending)
                 {
                      return;
                 }
-                Image img = MakeTumbFromMovie(kopy[i],
-                    MainForm.Instance.GetVideoDCFInfo(kopy[i]).ThumbPath);
+                Image img = MakeTumbFromMovie(paths[i],
+                    MainForm.Instance.GetVideoDCFInfo(paths[i]).ThumbPath);
                 if(img == null)
                 {
                     --i;
@@ -806,15 +806,15 @@ namespace MPlayer_FormVer.ChildForms
 
         private void BGEventDoWork(object sender, DoWorkEventArgs e)
         {
-            var kopy = events.Event.Select(d=>d.Path).ToList();
-            for (int i = 0; i < kopy.Count; i++)
+            var paths = events.Event.Select(d=>d.Path).ToList();
+            for (int i = 0; i < paths.Count; i++)
             {
                 if (bgWorkerEvent.CancellationPending)
                 {
                      return;
                 }
-                Image img = MakeTumbFromMovie(kopy[i],
-                    MainForm.Instance.GetVideoDCFInfo(kopy[i]).ThumbPath);
+                Image img = MakeTumbFromMovie(paths[i],
+                    MainForm.Instance.GetVideoDCFInfo(paths[i]).ThumbPath);
                 if (img == null)
                 {
                     --i;
@@ -842,19 +842,19 @@ namespace MPlayer_FormVer.ChildForms
 
         private void BGPictureDoWork(object sender, DoWorkEventArgs e)
         {
-            var kopy = pictures.Paths.ToList();
-            for (int i = 0; i < kopy.Count; i++)
+            var paths = pictures.Paths.ToList();
+            for (int i = 0; i < paths.Count; i++)
             {
                 if (bgWorkerPicture.CancellationPending)
                 {
                      return;
                 }
-                ChkEncrypted(kopy[i]);
+                ChkEncrypted(paths[i]);
                 if (decrypt.isEncrypted(false))
                 {
                     picVideobuff.ClearBuff();
-                    picVideobuff.Path = kopy[i];
-                    if (decrypt.DecrypyVideoFiles(kopy[i], picVideobuff, false))
+                    picVideobuff.Path = paths[i];
+                    if (decrypt.DecrypyVideoFiles(paths[i], picVideobuff, false))
                     {
                         Image localImg = new Bitmap(thumSize.Width, thumSize.Height);
                         try
@@ -900,7 +900,7 @@ namespace MPlayer_FormVer.ChildForms
                 }
                 else
                 {
-                    Image img = ImageProcess.CreateThumbPicture(kopy[i], thumSize);
+                    Image img = ImageProcess.CreateThumbPicture(paths[i], thumSize);
                     if (img != null)
                     {
                         decrypt.setEncrypted(false);
@@ -1165,13 +1165,13 @@ namespace MPlayer_FormVer.ChildForms
         /// </returns>
         private bool isCorrectHash(string movieFile, string hashFile)
         {
-            string str1 = HashUtil.getHash(new FileInfo(movieFile));
-            string str2;
+            string fileHash = HashUtil.getHash(new FileInfo(movieFile));
+            string recordedHash;
             using (StreamReader sr = new StreamReader(hashFile, Encoding.ASCII))
             {
-                str2 = sr.ReadLine();
+                recordedHash = sr.ReadLine();
             }
-            if (str1 != str2)
+            if (fileHash != recordedHash)
             {
                 return false;
             }
