@@ -40,7 +40,7 @@ namespace MPlayer_FormVer
             DataClass.DCFInfo dcfInfo = dcflists[fileName];
 
             #region 直前イベントからのトリガ座標を取得
-            DataClass.LocationData resentEventData = null;
+            DataClass.LocationData recentEventData = null;
             int idx = dcflists.Keys.ToList().IndexOf(fileName) - 1;
             if (idx > -1)
             {
@@ -53,7 +53,7 @@ namespace MPlayer_FormVer
                     DataClass.NMEA nmea = new DataClass.NMEA(eventFilePath);
                     if (nmea.LocDatas.Datas.Count > 0)
                     {
-                        resentEventData = eventDci.GetEventName() == string.Empty ? nmea.LocDatas.Datas.Last() : null;
+                        recentEventData = eventDci.GetEventName() == string.Empty ? nmea.LocDatas.Datas.Last() : null;
                     }
                 }
                 else
@@ -62,7 +62,7 @@ namespace MPlayer_FormVer
                     List<DataClass.LocationData> cedLocDatas = ced.ToLocationDatas();
                     if (cedLocDatas.Count > 0)
                     {
-                        resentEventData = eventDci.GetEventName() == string.Empty ? cedLocDatas.Last() : null;
+                        recentEventData = eventDci.GetEventName() == string.Empty ? cedLocDatas.Last() : null;
                     }
                 }
             }
@@ -98,11 +98,11 @@ namespace MPlayer_FormVer
             //地図表示用データ整理
             if (locDatas.Count > 0)
             {
-                locDatas = RebuildLocationDatas(locDatas, resentEventData);
+                locDatas = RebuildLocationDatas(locDatas, recentEventData);
                 if (bkDate.Date == dcfInfo.FileDate.Date)
                 {
                     //同日と判定できる データは継続
-                    if (resentEventData == null)
+                    if (recentEventData == null)
                     {
                         routeResult.Add(new DataClass.LocationDataSet(filePath, locDatas, dcfInfo.FileDate));
                     }
@@ -120,7 +120,7 @@ namespace MPlayer_FormVer
             }
             else
             {
-                resentEventData = null;
+                recentEventData = null;
             }
             bkDate = dcfInfo.FileDate;
             chartDataList.Add(new DataClass.ChartDataSet(filePath, chDatas));
@@ -151,7 +151,7 @@ namespace MPlayer_FormVer
 
             #region 地図表示用データの作成（なぜか一括処理のほうが速い
             //ファイル読み込み
-            DataClass.LocationData resentEventData = null;
+            DataClass.LocationData recentEventData = null;
             IMEI = null;
             int loopCount = 0;
             foreach (var kv in dcflists)
@@ -194,11 +194,11 @@ namespace MPlayer_FormVer
                 if (locDatas.Count > 0)
                 {
                     //不足分の座標補完
-                    locDatas = RebuildLocationDatas(locDatas, resentEventData);
+                    locDatas = RebuildLocationDatas(locDatas, recentEventData);
                     if (bkDate.Date == kv.Value.FileDate.Date)
                     {
                         //同日と判定できる データは継続
-                        if (resentEventData == null)
+                        if (recentEventData == null)
                         {
                             routeResult.Add(new DataClass.LocationDataSet(filePath, locDatas, kv.Value.FileDate));
                         }
@@ -215,11 +215,11 @@ namespace MPlayer_FormVer
                     }
 
                     //次のために
-                    resentEventData = kv.Value.GetEventName() == string.Empty ? locDatas.Last() : null;
+                    recentEventData = kv.Value.GetEventName() == string.Empty ? locDatas.Last() : null;
                 }
                 else
                 {
-                    resentEventData = null;
+                    recentEventData = null;
                 }
 
                 bkDate = kv.Value.FileDate;
