@@ -116,7 +116,7 @@ namespace MPlayer_FormVer
             Log.Write("Language & CultureInfo OK");
             Application.AddMessageFilter(this);
             RegisterChangeNotify();
-            SessionChangeHandler();
+            RegisterSessionNotification();
             Log.Write("Message Regist OK");
             // insert drive combobox
             var driveBox = new ToolStripControlHost(comboBox_Drives);
@@ -267,7 +267,7 @@ namespace MPlayer_FormVer
         #endregion
 
         #region internal_method
-        public void SessionChangeHandler()
+        public void RegisterSessionNotification()
         {
             if (!WTSRegisterSessionNotification(Handle, NOTIFY_FOR_THIS_SESSION))
             {
