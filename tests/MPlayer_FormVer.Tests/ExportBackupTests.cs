@@ -14,7 +14,7 @@ namespace MPlayer_FormVer.Tests
 {
     /// <summary>
     /// File › Export to KMZ/KML (ExportToKmz → KmlCreate) and File › Backup (ShowBackupWindow → BackupWindow)
-    /// on a generated recorder card (jobs.md J7, J8).
+    /// on a generated recorder card.
     /// </summary>
     [Collection("App")]
     public class ExportBackupTests : IDisposable

@@ -11,7 +11,7 @@ namespace MPlayer_FormVer.Tests
 {
     /// <summary>
     /// Files on the recorder's SD card: moto_settings.ini (MotoData/IniFile), SYSTEM/settings.bin|old
-    /// (SettingRead), the .HASH recipe (HashUtil). Formats: jobs.md §5.5-5.7. Needs MONO_IOMAP=all.
+    /// (SettingRead), the .HASH recipe (HashUtil). Needs MONO_IOMAP=all.
     /// </summary>
     public class RecorderFilesTests : IDisposable
     {
@@ -133,7 +133,7 @@ namespace MPlayer_FormVer.Tests
             Assert.Equal(Encoding.UTF8.GetBytes("DVR_RESET ON" + Environment.NewLine), File.ReadAllBytes(Ini));
         }
 
-        // A settings file (jobs.md §5.6). Kinds: A = valid, UTC+9 (540 min), DST on; B = valid, UTC-5 (-300 min), DST off;
+        // A settings file. Kinds: A = valid, UTC+9 (540 min), DST on; B = valid, UTC-5 (-300 min), DST off;
         // X = A with a wrong checksum; S = B with a wrong checksum but byte 14 = 0xFF; H = A with header "SETX"; T = A cut to 100 bytes.
         static byte[] Setting(char kind)
         {
@@ -222,7 +222,7 @@ namespace MPlayer_FormVer.Tests
             }
 
             Assert.Equal(expected, HashUtil.getHash(new FileInfo(file)));
-            // The same file's .HASH line as made by the openssl recipe of jobs.md §5.5.
+            // The same file's .HASH line as openssl makes it (SHA-256 hex, AES-256-CBC, zero IV, Base64).
             Assert.Equal("wfZIynyq2Ae8o9w5pq7uqf8M+durwv0f1yFW3f/i05N1LH3y9LtTPTOO+JFdeRSEtQlkZ7LsMCJ2B5U9gV5XZmwptWqnIYywudx9IMAFx7c=", expected);
         }
     }

@@ -158,7 +158,7 @@ namespace MPlayer_FormVer.Tests
     }
 
     /// <summary>
-    /// A recorder's SD card as jobs.md §5.1 lays it out: real clips made with ffmpeg, NMEA logs, HASH files,
+    /// A recorder's SD card: real clips made with ffmpeg, NMEA logs, HASH files,
     /// a picture pair, SYSTEM/settings.bin (UTC+0), a bad file name and a folder outside the pattern.
     /// </summary>
     public static class RecorderCard
@@ -260,7 +260,7 @@ namespace MPlayer_FormVer.Tests
             return sb.ToString();
         }
 
-        /// <summary>A .HASH line made as jobs.md §5.5 says, independently of HashUtil.</summary>
+        /// <summary>A .HASH line made independently of HashUtil.</summary>
         public static string Hash(string file)
         {
             using (var sha = SHA256())
