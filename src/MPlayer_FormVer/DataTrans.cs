@@ -296,19 +296,17 @@ namespace MPlayer_FormVer
             byte[] result = new byte[8];
 
             //分母に繰り上がり
-            double m = (uint)Math.Pow(10, digit);
+            double denominator = (uint)Math.Pow(10, digit);
 
             //分子に10の桁数回積算
-            double d = (uint)(value * m);
-            byte[] b_d = new byte[4];
-            b_d = BitConverter.GetBytes(Convert.ToUInt32(d));
+            double numerator = (uint)(value * denominator);
+            byte[] numeratorBytes = BitConverter.GetBytes(Convert.ToUInt32(numerator));
 
             //分母
-            byte[] b_m = new byte[4];
-            b_m = BitConverter.GetBytes(Convert.ToUInt32(m));
+            byte[] denominatorBytes = BitConverter.GetBytes(Convert.ToUInt32(denominator));
 
-            Array.Copy(b_d, 0, result, 0, 4);
-            Array.Copy(b_m, 0, result, 4, 4);
+            Array.Copy(numeratorBytes, 0, result, 0, 4);
+            Array.Copy(denominatorBytes, 0, result, 4, 4);
             return result;
         }
 
