@@ -63,8 +63,7 @@ public class GUISetting {
             ch_.ChartAreas.Add(new ChartArea());
             ch_.BackColor = BackColor;
             ch_.AntiAliasing = AntiAliasingStyles.None;
-            float m_ = MPlayer_FormVer.MainForm.Instance.FontMulti;
-            Font titleFont_ = new Font(titleFont.Name, titleFont.Size * m_, titleFont.Style);
+            Font titleFont_ = new Font(titleFont.Name, titleFont.Size * MPlayer_FormVer.MainForm.Instance.FontMulti, titleFont.Style);
 
             ch_.ChartAreas[0].BackColor = AreaColor1;
             ch_.ChartAreas[0].BackSecondaryColor = AreaColor2;
